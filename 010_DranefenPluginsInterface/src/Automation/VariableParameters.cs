@@ -1,0 +1,36 @@
+using System;
+using System.Collections;
+
+namespace Dranefen.PluginsInterface.Automation
+{
+	/// <summary>
+	/// Represents a collection of variable parameters.
+	/// </summary>
+	[Serializable]
+	public sealed class VariableParameters : Hashtable, IReadableVariableParamaters
+	{
+		#region IVariableParamaters
+
+		/// <summary>
+		/// Gets or sets a parameter on this collection.
+		/// </summary>
+		public new IReadableParameterValue this[string parameterName]
+		{
+			// Entries that are not IReadableParameterValue come back as null, the same as a
+			// missing key.
+			get
+			{
+				return base[parameterName] as IReadableParameterValue;
+			}
+
+			set
+			{
+				// Writes through this indexer accept only readable values; the base indexer still
+				// accepts any object.
+				base[parameterName] = value;
+			}
+		}
+
+		#endregion
+	}
+}
