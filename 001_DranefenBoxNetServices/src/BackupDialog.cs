@@ -6,6 +6,7 @@ using System.IO;
 using System.Threading;
 
 using Dranefen.General;
+using Dranefen.General.Networking;
 using Dranefen.GUI;
 
 namespace Dranefen.BoxNetServices

@@ -12,7 +12,7 @@ namespace Dranefen.BoxNetServices
 		/// <summary>
 		/// Every connector built from these settings uses this key together with the stored token.
 		/// </summary>
-		private const string ApiKey = "YOUR_BOX_API_KEY";
+		internal const string ApiKey = "YOUR_BOX_API_KEY";
 		private const string PrivateFolderId = "0";
 		private const string ParamTokenString = "TokenString";
 		private const string ParamAccountTitle = "AccountTitle";

@@ -40,7 +40,7 @@ namespace Dranefen.BoxNetServices {
 		private void Config_SavingConfiguration(Object sender, EventArgs e) {
 			this.config.VisionsBackupRoot = this.visionsBackupRootBox.Text;
 			// The combo box index is cast straight to the enum, so the item order in the designer
-			// must match the enum order: index 0 is "YYYY-MM-DD", index 1 is "YY-MM-DD".
+			// must match the enum order: index 0 is "DD-MM-YYYY" (Normal), index 1 the Extended name.
 			this.config.BackupFolderNameStyle = (BackupFolderNameStyle) this.folderNameStyleBox.SelectedIndex;
 		}
 
@@ -95,7 +95,7 @@ namespace Dranefen.BoxNetServices {
 		private void LoginLabel_LinkClicked(Object sender, LinkLabelLinkClickedEventArgs e) {
 			// When signed in, the link opens the service's site instead of the sign-in dialog.
 			if (!String.IsNullOrEmpty(this.config.CurrentAuthKey)) {
-				Dranefen.General.Web.Services.OpenUrl("http://www.box.net/");
+				Dranefen.General.Web.Services.OpenUrl(System.Configuration.ConfigurationManager.AppSettings["BoxNetWebUrl"] ?? "http://www.box.net/");
 				return;
 			}
 
@@ -188,8 +188,8 @@ namespace Dranefen.BoxNetServices {
 			this.folderNameStyleBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.folderNameStyleBox.FormattingEnabled = true;
 			this.folderNameStyleBox.Items.AddRange(new Object[] {
-            "YYYY-MM-DD",
-            "YY-MM-DD"});
+            "DD-MM-YYYY",
+            "Backup from Weekday, DD-MM-YYYY, HH:MM:SS"});
 			this.folderNameStyleBox.Location = new System.Drawing.Point(164, 85);
 			this.folderNameStyleBox.Name = "folderNameStyleBox";
 			this.folderNameStyleBox.Size = new System.Drawing.Size(316, 21);

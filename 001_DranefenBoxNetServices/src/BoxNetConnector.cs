@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Globalization;
 using System.IO;
 using System.Net;
@@ -58,13 +59,13 @@ namespace Dranefen.BoxNetServices {
 		}
 
 		private String FormatUrl(Command command) {
-			return String.Format("https://www.box.net/api/1.0/rest?action={0}&{1}&api_key={2}", "", command.ToString(), this.ApiKey);
+			return String.Format((ConfigurationManager.AppSettings["BoxNetApiUrl"] ?? "https://www.box.net/api/1.0/") + "rest?action={0}&{1}&api_key={2}", command.Action, command.ToString(), this.ApiKey);
 		}
 
 		/// <summary>
 		/// The request body is empty (ContentLength 0); everything travels in the URL.
 		/// </summary>
-		private String SendRequest(String url) {
+		private String SendRequest(String url, Int32 triesLeft = 3) {
 			HttpWebRequest request = (WebRequest.Create(url) as HttpWebRequest);
 			HttpWebResponse response = null;
 
@@ -88,11 +89,11 @@ namespace Dranefen.BoxNetServices {
 			}
 			catch (WebException ex) {
 				// A closed connection is retried by calling this method again with the same URL,
-				// with no limit on the number of tries; every other web error is passed to the
+				// up to three tries in all; every other web error is passed to the
 				// caller.
-				if (ex.Status == WebExceptionStatus.ConnectionClosed) {
+				if (ex.Status == WebExceptionStatus.ConnectionClosed && triesLeft > 1) {
 					//	Occassionally Box.Net states the connection is closed.  Try again.
-					return SendRequest(url);
+					return SendRequest(url, triesLeft - 1);
 				}
 				else {
 					throw ex;
@@ -129,16 +130,16 @@ namespace Dranefen.BoxNetServices {
 		#region Commands
 
 		public String GetAuthUrl(String ticket) {
-			return String.Format("https://www.box.net/api/1.0/auth/{0}", ticket);
+			return String.Format((ConfigurationManager.AppSettings["BoxNetApiUrl"] ?? "https://www.box.net/api/1.0/") + "auth/{0}", ticket);
 		}
 
 		public String GetFileLink(Int64 fileId) {
 			// The auth token is part of the download path, so the link works for anyone who has
 			// it.
-			return String.Format("https://www.box.net/api/1.0/download/{0}/{1}", AuthToken, fileId.ToString(CultureInfo.InvariantCulture));
+			return String.Format((ConfigurationManager.AppSettings["BoxNetApiUrl"] ?? "https://www.box.net/api/1.0/") + "download/{0}/{1}", AuthToken, fileId.ToString(CultureInfo.InvariantCulture));
 		}
 		public String GetPrivateFolderUrl(String folderId) {
-			return String.Format("http://www.box.net/files/0/f/{0}", folderId);
+			return String.Format((ConfigurationManager.AppSettings["BoxNetWebUrl"] ?? "http://www.box.net/") + "files/0/f/{0}", folderId);
 		}
 
 		//
@@ -330,7 +331,7 @@ namespace Dranefen.BoxNetServices {
 			command.AddParameter("target_id", targetId.ToString(CultureInfo.InvariantCulture));
 			ResponseBase response = (this.SendCommandAndDeserialize(command, typeof(ResponseBase)) as ResponseBase);
 
-			if (response.Status == "s_shared") {
+			if (response.Status == "s_unshared") {
 				return true;
 			}
 			else {

@@ -3834,7 +3834,9 @@ namespace Dranefen.GUI
             Width,
             Height,
             Actual,
-            None
+            None,
+            FitBest = All,
+            FitNo = None
         }
 
         public enum BackgroundTypes
@@ -3862,7 +3864,10 @@ namespace Dranefen.GUI
         {
             Normal,
             Ratio,
-            Fixed
+            Fixed,
+            Ellipse,
+            FixedSquare,
+            FixedRectangle
         }
 
         /// <summary>

@@ -52,7 +52,7 @@ namespace Dranefen.GUI {
 				// A child unlinks itself from its parent before its own children are removed, so
 				// the parent never lists a half-removed node.
 				if( this is ChildFolderTreeNode ) {
-					(this as ChildFolderTreeNode).ParentNode.ChildNodes.Remove(this as ChildFolderTreeNode);
+					(this as ChildFolderTreeNode).ParentFolderNode.ChildNodes.Remove(this as ChildFolderTreeNode);
 				}
 
 				if( removedChildren ) {
@@ -111,7 +111,7 @@ namespace Dranefen.GUI {
 			foreach( string folder in this.FolderData.SubFolders ) {
 				// The root is the parent itself or the parent's RootNode. It supplies
 				// LoadEmptyFolders and MaxLoadingDepth.
-				RootFolderTreeNode rootNode = currentParent is RootFolderTreeNode ? currentParent as RootFolderTreeNode : (currentParent as ChildFolderTreeNode).RootNode;
+				RootFolderTreeNode rootNode = currentParent is RootFolderTreeNode ? currentParent as RootFolderTreeNode : (currentParent as ChildFolderTreeNode).RootFolder;
 
 				ChildFolderTreeNode child = new ChildFolderTreeNode(rootNode, currentParent, folder, this.Patterns);
 				child.Depth = currentParent.Depth + 1;

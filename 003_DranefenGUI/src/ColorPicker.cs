@@ -55,7 +55,13 @@ namespace Dranefen.GUI
 			///<summary>
 			///The color and saturation pallete.
 			///</summary>
-			ColorSaturation
+			ColorSaturation,
+			Rgb,
+			Web216,
+			WindowsSpectrum,
+			Triangle,
+			Saturation,
+			LuvHueSatPalette
 		}
 		/// <summary>
 		/// Denotes the the type of the picker.
@@ -69,7 +75,8 @@ namespace Dranefen.GUI
 			/// <summary>
 			/// The line picker.
 			/// </summary>
-			Line
+			Line,
+			Horizontal
 		}
 		/// <summary>
 		/// This delegate handles color picker's events.

@@ -18,6 +18,15 @@ namespace Dranefen.GUI
 		private Bitmap mediumImage;
 		private Bitmap largeImage;
 
+		public ExtendedFolderData()
+		{
+		}
+
+		public ExtendedFolderData(string path, string[] patterns)
+			: base(path, patterns)
+		{
+		}
+
 		public bool IsExpanded
 		{
 			get { return isExpanded; }

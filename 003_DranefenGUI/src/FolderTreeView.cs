@@ -98,7 +98,7 @@ namespace Dranefen.GUI
                 // Must be set before the refresh so UpdateNodeImage no longer returns early.
                 HasLoaded = true;
 
-                UpdateImageForDisplay(false);
+                (TreeView as FolderTreeView).UpdateNodeImage(this);
             });
             this.node.StartedLoadingChildren += new EventHandler<TreeNodeEventArgs>(OnStartedLoadingChildren);
             this.node.ContentChanged += new EventHandler<TreeNodeEventArgs>(delegate(object sender, TreeNodeEventArgs e)
@@ -193,13 +193,13 @@ namespace Dranefen.GUI
             // Only an explicit refresh also reloads the logical node; a content change just clears
             // images.
             if (forRealRefresh)
-                node.ResetNode();
+                node.UpdateNode();
 
             SmallLoaded = MediumLoaded = LargeLoaded = false;
             SmallImage = null;
             MediumImage = null;
             LargeImage = null;
-            UpdateImageForDisplay(false);
+            (TreeView as FolderTreeView).UpdateNodeImage(this);
         }
 
         /// <summary>
@@ -271,7 +271,7 @@ namespace Dranefen.GUI
         {
             // Lists this folder alone and recurses through the child tree nodes, so only
             // subfolders already loaded into the tree are included.
-            List<string> result = General.Files.ListFilesRaw(LogicalNode.Path, LogicalNode.Patterns, SearchOption.TopDirectoryOnly);
+            List<string> result = Dranefen.General.Files.ListFilesRaw(LogicalNode.Path, LogicalNode.Patterns, SearchOption.TopDirectoryOnly);
 
             if (includeChildren)
                 foreach (FolderTreeNode child in Nodes)
@@ -386,7 +386,7 @@ namespace Dranefen.GUI
                 if (node.IsVisible) // only for visible nodes
                 {
                     if (node.LogicalNode.LoadingState != NodeLoadingState.Full && node.LogicalNode is ChildFolderTreeNode)
-                        (node.LogicalNode as ChildFolderTreeNode).NotifyLoadingDetailsStatus();
+                        (node.LogicalNode as ChildFolderTreeNode).BeginLoadingChildren();
                 }
             }
         }
@@ -594,14 +594,14 @@ namespace Dranefen.GUI
             // Clearing the flag before refreshing lets UpdateNodeImage queue another request if
             // the image is still missing.
             ftn.IsRequestingImages = false;
-            ftn.UpdateImageForDisplay(false);
+            UpdateNodeImage(ftn);
         }
 
         /// <summary>
         /// Verify if we can update the image for display
         /// </summary>
         /// <param name="node"></param>
-        void UpdateNodeImage(FolderTreeNode node)
+        internal void UpdateNodeImage(FolderTreeNode node)
         {
             // Nodes whose children are still loading keep their current image; the
             // completed-loading handler sets HasLoaded and refreshes.
@@ -897,7 +897,7 @@ namespace Dranefen.GUI
         /// </summary>
         public void FlushCacheChanges()
         {
-            this.cachedFolders.FlushChanges();
+            this.cachedFolders.SaveAll();
         }
 
         /// <summary>
@@ -905,7 +905,7 @@ namespace Dranefen.GUI
         /// </summary>
         public void CompactCacheFolder()
         {
-            this.cachedFolders.CompactCache();
+            this.cachedFolders.RemoveInvalidFolders();
         }
 
         /// <summary>

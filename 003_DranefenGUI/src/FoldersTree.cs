@@ -615,6 +615,9 @@ namespace Dranefen.GUI
 		#endregion
 	}
 
+	// A second copy of the two classes in DirectoryNodeEventArgs.cs (same members); the build
+	// uses that file, so this copy is left out.
+#if FOLDERSTREE_EVENTARGS_COPY
 	public class DirectoryNodeEventArgs : EventArgs
 	{
 		private DirectoryNode m_Node;
@@ -644,4 +647,5 @@ namespace Dranefen.GUI
 			get { return m_Node; }
 		}
 	}
+#endif
 }

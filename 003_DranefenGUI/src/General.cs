@@ -161,9 +161,9 @@ namespace Dranefen.GUI
 							else
 							{
 								FileInfo info = new FileInfo(file);
-								// Adds a dot before the lower-cased extension, so the match only
-								// works if the list holds entries in that exact form.
-								if (Array.IndexOf(extensions, "." + info.Extension.ToLower()) >= 0) { paths.Add(file); }
+								// The list holds file patterns ("*.jpg"), so the lower-cased
+								// extension is matched in that form.
+								if (Array.IndexOf(extensions, "*" + info.Extension.ToLower()) >= 0) { paths.Add(file); }
 							}
 						}
 					}

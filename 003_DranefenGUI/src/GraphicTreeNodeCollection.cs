@@ -98,7 +98,7 @@ namespace Dranefen.GUI
 		
 		public void RemoveAt(int index)
 		{
-			if(index > list.Count) throw new ArgumentOutOfRangeException();
+			if(index >= list.Count) throw new ArgumentOutOfRangeException();
 			GraphicTreeNode node = list[index];
 			node.Deselect(true);
 			list.RemoveAt(index);

@@ -22,6 +22,9 @@ namespace Dranefen.GUI
 			FitWithoutStretch,
 			ProportionalFit,
 			NoResize,
+			Fit = ProportionalFit,
+			Resize = StretchToFit,
+			Zoom
 		}
 
 		#region Fields

@@ -17,6 +17,7 @@ namespace Dranefen.GUI
       FileSystemWatchers.FileSystemContentChanged 
         += delegate(object sender, ContentChangedEventArgs e)
         { if (e.Path == Path) this.ScheduleRefresh(e.EventArgs); };
+      FileSystemWatchers.Add(path);
     }
 
     #endregion
@@ -51,7 +52,7 @@ namespace Dranefen.GUI
       // The check and the state change happen under one lock, so two concurrent callers cannot
       // both start a load unless force is set.
       lock (this)
-      if (LoadingState == NodeLoadingState.Empty || force)
+      if (LoadingState == NodeLoadingState.Unloaded || force)
       {
         LoadingState = NodeLoadingState.StartedLoadingChildren;  // Let others know we have started load
         beginLoad = true;
@@ -68,8 +69,8 @@ namespace Dranefen.GUI
           loadingThread = null;
         }
 
-        // Children are built only when sz returns true for this node.
-        loadingThread = new Thread(new ParameterizedThreadStart(delegate { if (sz(this)) this.CreateChildren(this, 0); }));
+        // Children are built only when InitNode succeeds for this node.
+        loadingThread = new Thread(new ParameterizedThreadStart(delegate { if (InitNode(this)) this.CreateChildren(this, 0); }));
         loadingThread.Priority = threadPriority;
         loadingThread.Start();
       }
@@ -86,10 +87,10 @@ namespace Dranefen.GUI
         loadingThread.Join(3000);
         loadingThread = null;
 
-        // After the abort, every child node that was already created has ww called on it.
+        // After the abort, every child node that was already created has its loader stopped.
         lock (this) if (ChildNodes != null)
           foreach (ChildFolderTreeNode node in ChildNodes)
-            if (node != null) node.ww();
+            if (node != null) node.StopLoadingChildren();
       }
 
       aborting = false;

@@ -18,6 +18,17 @@ namespace Dranefen.GUI
 		/// <summary>
 		/// Use custom path as skin path.
 		/// </summary>
-		Custom
+		Custom,
+		Bar,
+		Container,
+		DefaultMenuColor,
+		HTMLColor,
+		HTMLColor2,
+		NotSkinned,
+		Shadow,
+		Static,
+		Text,
+		White,
+		Skin
 	}
 }

@@ -1149,7 +1149,9 @@ namespace Dranefen.GUI
 			/// <summary>
 			/// The task panel is closed.
 			/// </summary>
-			Closed
+			Closed,
+			Collapsed = Closed,
+			Maximized = Open
 		}
 	}
 }

@@ -10,6 +10,10 @@ namespace Dranefen.GUI
 		/// </summary>
 		Tile,
 		Stretch,
-		None
+		None,
+		Tiled = Tile,
+		Clamp,
+		TileX,
+		Stretched = Stretch
 	}
 }

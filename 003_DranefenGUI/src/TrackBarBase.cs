@@ -803,7 +803,8 @@ namespace Dranefen.GUI
         {
             Near,
             Center,
-            Far
+            Far,
+            Thin
         }
         /// <summary>
         /// Determine TrackBars' Ruler Type.
@@ -814,7 +815,31 @@ namespace Dranefen.GUI
             Values,
             CustomValues,
             ImageList,
-            None
+            None,
+            Auto,
+            Both,
+            Bottom,
+            BottomDashes,
+            BottomLeft,
+            BottomRight,
+            Composite,
+            Custom,
+            DownSide,
+            Inside,
+            LabelledUppertDashes,
+            Left,
+            Line,
+            LineRuler,
+            LinesAlnig,
+            MarkerBottomRight,
+            MarkerTopLeft,
+            MinimalRule,
+            Right,
+            SmallRulers,
+            Ticks,
+            Top,
+            TopLeft,
+            TopRight
         }
         /// <summary>
         /// Structure of Track Bounds.

@@ -13,6 +13,7 @@ namespace Dranefen.GUI
 		cm,
 		mm,
 		points,
-		picas
+		picas,
+		Inches = inches
 	}
 }

@@ -27,6 +27,11 @@ namespace Dranefen.Global
             base.Close();
         }
 
+        public FileAssociationDialog()
+        {
+            this.InitializeComponent();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && this.components != null)

@@ -30,10 +30,10 @@ namespace Dranefen.Global
 		{
 			// The configuration is written only on OK, so Cancel leaves it unchanged.
 			MainApplication.Configuration.DefaultJPEGQuality = jpegQualityPanel.QualityFactor;
-			MainApplication.Configuration.AskForJpegQuality =  !rb_AlwaysAsk.Checked;	
-			MainApplication.Configuration.RememberJPEGQualityForThisSession = rb_AlwaysSame.Checked;
-			// AskForJpegQuality is false only when "always ask" is checked, so only that choice
-			// shows the restart notice.
+			MainApplication.Configuration.AskForJpegQuality =  !rb_AlwaysSame.Checked;	
+			MainApplication.Configuration.RememberJPEGQualityForThisSession = rb_RememberInSession.Checked;
+			// AskForJpegQuality is false only when "always use these settings" is checked, so only
+			// that choice shows the restart notice.
 			if (!MainApplication.Configuration.AskForJpegQuality)
 			{
 				string msg = "Aby zastosować ustawienia, uruchom ponownie program.";
@@ -55,6 +55,11 @@ namespace Dranefen.Global
         #endregion
 
 		#region Constructor/Destructor
+        public JPEGQualityParamsDialog()
+        {
+            InitializeComponent();
+        }
+
         protected override void Dispose(bool disposing)
 		{
 			if(disposing && (components != null))

@@ -667,20 +667,20 @@ namespace Dranefen.Global
             string param = args[i].Trim();
             switch (param) // switch check if the process should be continued
             {
-                case Constants.flagSendToMail:
+                case Constants.flagPrintWithPrint:
                     i++;
-                    // Whatever the flag is named, this handler opens the print dialog for the
-                    // named file or list.
+                    // Despite its name, this handler opens the print dialog for the named file or
+                    // list.
                     handle_cmdline_SEND_TO_MAIL(args, i);
                     continueLoading = false;
                     break;
-                case Constants.flagPrintWithPrint:
+                case Constants.flagSendToMail:
                     // The print handler gets i by value, so the values it reads after the flag are
                     // not consumed from i. Only the merge and backup handlers advance i through
                     // what they read.
                     int temp = i + 1;
                     i = temp;
-                    // Whatever the flag is named, this handler mails the named image or list.
+                    // Despite its name, this handler mails the named image or list.
                     handle_cmdline_PRINT(args, temp);
                     continueLoading = false;
                     break;
@@ -772,6 +772,7 @@ namespace Dranefen.Global
                         if (files == null || files.Length == 0)
                         {
                             MsgBox.Show(UIStrings.SendToMailLoadListAnnouncement, UIStrings.SendToMailTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                            return;
                         }
                         dialog = new ImageMergingDialog(format, files);
                         break;
@@ -810,6 +811,7 @@ namespace Dranefen.Global
                         if (listi == null || listi.Length == 0)
                         {
                             MsgBox.Show(UIStrings.SendToMailLoadListAnnouncement, UIStrings.SendToMailTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                            return;
                         }
                         dialog = new BackupDialog(listi);
                         break;
@@ -907,7 +909,7 @@ namespace Dranefen.Global
         {
             get 
             {
-                return "http://www.dranefen-solutions.com/app";
+                return System.Configuration.ConfigurationManager.AppSettings["ServicesBaseUrl"] ?? "http://www.dranefen-solutions.com/app";
             }
         }
 

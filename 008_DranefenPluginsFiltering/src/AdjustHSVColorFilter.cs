@@ -3,6 +3,7 @@ namespace Dranefen.Plugins.Filtering
     using System;
     using System.Runtime.InteropServices;
     using Dranefen.PluginsInterface;
+    using Dranefen.Imaging;
 
     [GuidAttribute("5c631fe7-7143-4480-8469-6c5309ef2962"), KeyAttribute("AdjustHSV")]
     public sealed class AdjustHSVColorFilter : ColorFilter
@@ -98,6 +99,27 @@ namespace Dranefen.Plugins.Filtering
             {
                 return this.filterDate;
             }
+        }
+
+        /// <summary>
+        /// values are the hue shift in degrees and the relative saturation and brightness
+        /// changes: the hue turns round the colour circle, saturation and brightness are scaled
+        /// by 1 + change and kept within 0..1.
+        /// </summary>
+        protected override unsafe void ProcessPixel(byte* pixel, params float[] values)
+        {
+            double h = 0.0, s = 0.0, v = 0.0;
+            ImagingHelpers.RGBtoHSV(pixel[2], pixel[1], pixel[0], ref h, ref s, ref v);
+
+            h = (h + values[0]) % 360.0;
+            if (h < 0.0)
+            {
+                h += 360.0;
+            }
+            s = Math.Min(Math.Max(s * (1.0 + values[1]), 0.0), 1.0);
+            v = Math.Min(Math.Max(v * (1.0 + values[2]), 0.0), 1.0);
+
+            ImagingHelpers.HSVtoRGB(h, s, v, ref pixel[2], ref pixel[1], ref pixel[0]);
         }
         #endregion
     }

@@ -10,6 +10,10 @@ namespace Dranefen.Plugins.Filtering {
 	/// </summary>
 	[ToolboxItem(false)]
 	public sealed class AdjustHSVSettings : PluginSettingsEditor {
+		public AdjustHSVSettings() {
+			InitializeComponent();
+		}
+
 		private System.ComponentModel.IContainer components;
 		private Dranefen.GUI.CheckBox checkBoxHue;
 		private Dranefen.GUI.HorizontalTrackBar trackBarSaturation;

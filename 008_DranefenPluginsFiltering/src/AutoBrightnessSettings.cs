@@ -6,6 +6,11 @@ namespace Dranefen.Plugins.Filtering
 	[ToolboxItem(false)]
 	public sealed class AutoBrightnessSettings : Dranefen.PluginsInterface.PluginSettingsEditor
 	{
+		public AutoBrightnessSettings()
+		{
+			InitializeComponent();
+		}
+
 		private IContainer components;
 		private Dranefen.GUI.HorizontalTrackBar trackBarLightness;
 		private Label lblSettingIndicator;

@@ -3,7 +3,6 @@ using System.Drawing;
 
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Filtering;
-using Dranefen.PluginsInterface.Managament;
 using Dranefen.General;
 
 namespace Dranefen.Plugins.Filtering

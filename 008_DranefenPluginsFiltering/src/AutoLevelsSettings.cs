@@ -16,6 +16,11 @@ namespace Dranefen.Plugins.Filtering
 	[ToolboxItem(false)]
 	public sealed class AutoLevelsSettings : Dranefen.PluginsInterface.PluginSettingsEditor
 	{
+		public AutoLevelsSettings()
+		{
+			InitializeComponent();
+		}
+
 		#region Dispose and InitailizeComponent methods
 
 		protected override void Dispose(bool disposing)
@@ -220,8 +225,8 @@ namespace Dranefen.Plugins.Filtering
 			
 			// Control names must match those written by SaveState, and int.Parse throws if a
 			// stored value is not a whole number.
-			this.strengthBar.Value = int.Parse(state.GetControlState("strengthBar", "Value"));
-			this.radiusBar.Value = int.Parse(state.GetControlState("radiusBar", "Value"));
+			this.strengthBar.Value = int.Parse(state.GetControlState("strengthBar", "40"));
+			this.radiusBar.Value = int.Parse(state.GetControlState("radiusBar", "20"));
 		}
 		
 		public override Dranefen.General.Controls.DialogState SaveState()

@@ -15,7 +15,7 @@ namespace Dranefen.Plugins.Filtering
 		/// Each gamma must be between 0.2 and 5. Entries are 255 * (i / 255)^(1 / gamma), rounded,
 		/// so gamma 2 maps 64 to 128 and values above 1 brighten.
 		/// </summary>
-		private void SetGammaValue(float red, float green, float blue)
+		protected void SetGammaValue(float red, float green, float blue)
 		{
 			if (red < 0.2 || red > 5F)
 				throw new ArgumentOutOfRangeException("red");

@@ -138,7 +138,7 @@ namespace Dranefen.Plugins.Filtering
 			// The midpoint therefore maps to 128, and the curve levels off near 0 and 256. With
 			// contrast 0.5, ten levels above the midpoint gives about 240.
 			for (int i = 0; i < 256; i++)
-				bwParameters.GetValues()[i] = (float) (Math.Atan(bwParameters.Contrast * (i - midPoint)) / division + 128.0) ;
+				bwParameters.Get()[i] = (float) (Math.Atan(bwParameters.Contrast * (i - midPoint)) / division + 128.0) ;
 		}
 
 		///<summary>

@@ -10,6 +10,11 @@ namespace Dranefen.Plugins.Filtering
 	[ToolboxItem(false)]
 	public sealed class BlackAndWhiteSettings : PluginSettingsEditor
 	{
+		public BlackAndWhiteSettings()
+		{
+			InitializeComponent();
+		}
+
 		private IContainer components;
         private HorizontalTrackBar trackbarPowerLevel;
 		private Label label20;

@@ -9,6 +9,11 @@ namespace Dranefen.Plugins.Filtering
 	[ToolboxItem(false)]
 	public sealed class BlurSettings : PluginSettingsEditor
 	{
+		public BlurSettings()
+		{
+			InitializeComponent();
+		}
+
 		private IContainer components;
 		private Label label1;
 		private Label labelRadius;

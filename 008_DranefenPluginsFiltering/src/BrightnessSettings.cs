@@ -14,6 +14,11 @@ namespace Dranefen.Plugins.Filtering
 	[ToolboxItem(false)]
 	public sealed class BrightnessSettings : PluginSettingsEditor
 	{
+		public BrightnessSettings()
+		{
+			InitializeComponent();
+		}
+
 		private IContainer components;
 
 		private HorizontalTrackBar trackBar_BrightnessValue;

@@ -12,6 +12,11 @@ namespace Dranefen.Plugins.Filtering
 	[ToolboxItem(false)]
 	public sealed class ColorizeSettings : PluginSettingsEditor
 	{
+		public ColorizeSettings()
+		{
+			InitializeComponent();
+		}
+
 		private IContainer components;
 
 		private Dranefen.GUI.CheckBox checkBox_UseSaturation;

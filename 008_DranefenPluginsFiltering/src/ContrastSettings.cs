@@ -15,6 +15,11 @@ namespace Dranefen.Plugins.Filtering
 	[ToolboxItem(false)]
 	public sealed class ContrastSettings : PluginSettingsEditor
 	{
+		public ContrastSettings()
+		{
+			InitializeComponent();
+		}
+
 		#region Dispose
 
 		protected override void Dispose(bool disposing)

@@ -11,6 +11,11 @@ namespace Dranefen.Plugins.Filtering
 	/// </summary>
 	public abstract class ConvolutionFilter : CommonFilteringPlugin
 	{
+		protected ConvolutionFilter(PluginConfiguration configuration)
+			: base(configuration)
+		{
+		}
+
 		#region Plugin overrides
 
 		public override string Author

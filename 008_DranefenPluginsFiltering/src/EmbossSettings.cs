@@ -178,6 +178,13 @@ namespace Dranefen.Plugins.Filtering
 			base.InitiateSettingChangedEvent();
 		}
 
+		private void OnAngleNUDValueChanged( object sender, EventArgs e )
+		{
+			// Keeps the selector, which Parameters reads, in step with the numeric box.
+			this.mcAngleSelector.Angle = (int)this.mcAngleNumericUpDown.Value;
+			base.InitiateSettingChangedEvent();
+		}
+
 		public override void LoadState( DialogState state )
 		{
 			// The numeric box accepts only 0 to 359, so a stored angle outside that range makes

@@ -1,10 +1,12 @@
 namespace Dranefen.Plugins.Filtering
 {
     /// <summary>
-    /// The values start at 1, so default(FlipDirection), which is 0, names no member.
+    /// Flags: Horizontal and Vertical combine; None (0) is no flip.
     /// </summary>
+    [System.Flags]
     public enum FlipDirection
     {
+        None = 0,
         Horizontal = 1,
         Vertical = 2
     }

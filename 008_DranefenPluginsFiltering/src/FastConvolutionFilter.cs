@@ -78,6 +78,11 @@ namespace Dranefen.Plugins.Filtering
 
 	public abstract class FastConvolutionFilter : CommonFilteringPlugin
 	{
+		protected FastConvolutionFilter( PluginConfiguration configuration )
+			: base( configuration )
+		{
+		}
+
 		public override bool RequiresSourceCopy
 		{
 			get

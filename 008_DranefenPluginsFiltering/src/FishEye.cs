@@ -142,6 +142,10 @@ namespace Dranefen.Plugins.Filtering {
 	public sealed class FishEyeSettings: PluginSettingsEditor {
 		private IContainer components = null;
 
+		public FishEyeSettings() {
+			InitializeComponent();
+		}
+
 		protected override void Dispose(bool disposing) {
 			if(disposing && (components != null)) {
 				components.Dispose();

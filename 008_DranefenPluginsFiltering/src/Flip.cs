@@ -26,6 +26,41 @@ namespace Dranefen.Plugins.Filtering {
 		public override string Type => "Flip";
 		public override string Category => "Transform";
 		public override PluginSettingsEditor CreateSettingsDialog() { return new FlipSettings(); }
+		/// <summary>
+		/// Mirrors each bound in place: Horizontal swaps the columns, Vertical swaps the rows of
+		/// this part (the filter runs on one thread, so the part spans the whole bound).
+		/// </summary>
+		public override unsafe void Process(Surface source, Surface target, PluginParameters parameters, ProcessArguments processArgs, IProcessedPartDetails partData) {
+			FlipDirection direction = ((FlipParameters)parameters).FlipDirection;
+			System.Drawing.Rectangle[] bounds = processArgs.Bounds;
+			for(int i = 0; i < bounds.Length; i++) {
+				int left = bounds[i].Left, right = bounds[i].Right;
+				int top = partData.PartTop[i], bottom = partData.PartBottom[i];
+				if((direction & FlipDirection.Horizontal) != 0) {
+					for(int y = top; y < bottom; y++) {
+						for(int x = left, mx = right - 1; x < mx; x++, mx--) {
+							int* a = target.GetPixelPointerAsInt(x, y);
+							int* b = target.GetPixelPointerAsInt(mx, y);
+							int swap = *a;
+							*a = *b;
+							*b = swap;
+						}
+					}
+				}
+				if((direction & FlipDirection.Vertical) != 0) {
+					for(int y = top, my = bottom - 1; y < my; y++, my--) {
+						for(int x = left; x < right; x++) {
+							int* a = target.GetPixelPointerAsInt(x, y);
+							int* b = target.GetPixelPointerAsInt(x, my);
+							int swap = *a;
+							*a = *b;
+							*b = swap;
+						}
+					}
+				}
+				partData.CompletedPixels += (long)(right - left) * (bottom - top);
+			}
+		}
 		public override string Author => "Alex Morgan";
 		public override string Title => Localization.FG_Title;
 		public override string Description => Localization.DS_DreamscapeImageTransformation;
@@ -50,6 +85,10 @@ namespace Dranefen.Plugins.Filtering {
 		private CheckBox flipVerticalCheckBox;
 		private CheckBox flipHorizontalCheckBox;
 		#endregion
+
+		public FlipSettings() {
+			InitializeComponent();
+		}
 
 		public override bool CanResetSettings => true;
 

@@ -186,8 +186,20 @@ namespace Dranefen.Plugins.Filtering
 		/// Channel lock.
 		/// </summary>
 		private bool changing;
+		/// <summary>
+		/// Format of the value labels beside the sliders.
+		/// </summary>
+		private const string IntegerFormatString = "{0}";
 
 		#endregion
+
+		/// <summary>
+		/// Initializes a new instance of the <c>GammaSettings</c> class.
+		/// </summary>
+		public GammaSettings()
+		{
+			InitializeComponent();
+		}
 
 		#region Properties and indexers
 
@@ -277,9 +289,9 @@ namespace Dranefen.Plugins.Filtering
 		public override void LoadState(DialogState state)
 		{
 			int blue = 100, green = 100, red = 100;
-			int.TryParse(state.GetControlState("trackBarBlue", "trackBarRed"), out blue);
-			int.TryParse(state.GetControlState("trackBarGreen", "trackBarRed"), out green);
-			int.TryParse(state.GetControlState("trackBarRed", "trackBarRed"), out red);
+			int.TryParse(state.GetControlState("trackBarBlue", "100"), out blue);
+			int.TryParse(state.GetControlState("trackBarGreen", "100"), out green);
+			int.TryParse(state.GetControlState("trackBarRed", "100"), out red);
 			// bool.Parse throws FormatException if the stored text is not True or False.
 			this.checkLock.Checked = bool.Parse(state.GetControlState("checkLock", bool.FalseString));
 			this.trackBarBlue.Value = blue;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Dranefen.General.Controls;
-using Dranefen.General.Misc;
 using Dranefen.GUI;
 using Dranefen.PluginsInterface;
 

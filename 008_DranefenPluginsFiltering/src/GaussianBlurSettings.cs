@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 
 using Dranefen.General.Controls;
-using Dranefen.General.Misc;
 using Dranefen.GUI;
 using Dranefen.PluginsInterface;
 
@@ -11,6 +10,11 @@ namespace Dranefen.Plugins.Filtering
 	[ToolboxItem (false)]
 	public sealed partial class GaussianBlurSettings : PluginSettingsEditor
 	{
+		public GaussianBlurSettings()
+		{
+			InitializeComponent();
+		}
+
 		public override bool CanResetSettings
 		{
 			get
@@ -35,7 +39,7 @@ namespace Dranefen.Plugins.Filtering
 
 		private void SizeTrackBar_ValueChanged (object sender, EventArgs e)
 		{
-			SizeInfoLabel.Text = String.Format("{$View.KeyPointFindersView.DifferenceOfGaussianSettingsControl.SigmaDifferenceEstimationMockNormalDistributionSizeInfoLabel}", SizeTrackBar.Value.ToString());
+			SizeInfoLabel.Text = String.Format("{0} px", SizeTrackBar.Value.ToString());
 			InitiateSettingChangedEvent();
 		}
 

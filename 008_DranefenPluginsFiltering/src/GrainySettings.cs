@@ -8,6 +8,11 @@ namespace Dranefen.Plugins.Filtering
     [ToolboxItem(false)]
     public sealed class GrainySettings : PluginSettingsEditor
     {
+        public GrainySettings()
+        {
+            InitializeComponent();
+        }
+
         IContainer components;
         Label label1;
         Label label2;

@@ -92,9 +92,9 @@ namespace Dranefen.Plugins.Filtering
                         intensFactor = oneDiv255 * ImagingHelpers.GetPixelIntensity(p[2], p[1], p[0]);
                         // get target surface pixel
                         p = target.GetPixelPointerAsByte(x, y);
-                        p[2] = (byte)(p[2] * 1 - intensFactor);
-                        p[1] = (byte)(p[1] * 1 - intensFactor);
-                        p[0] = (byte)(p[0] * 1 - intensFactor);
+                        p[2] = (byte)(p[2] * (1 - intensFactor));
+                        p[1] = (byte)(p[1] * (1 - intensFactor));
+                        p[0] = (byte)(p[0] * (1 - intensFactor));
                         // A BackColor of Color.Empty skips the blend entirely.
                         if (backColor != Color.Empty)
                         {

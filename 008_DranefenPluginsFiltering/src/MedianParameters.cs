@@ -29,6 +29,11 @@ namespace Dranefen.Plugins.Filtering
 			get { return strength; }
 		}
 
+		// Full strength: the median replaces the pixel.
+		public MedianParameters( int radius ) : this( radius, 1f )
+		{
+		}
+
 		public MedianParameters( int radius, float strength )
 		{
 			this.radius		= radius;

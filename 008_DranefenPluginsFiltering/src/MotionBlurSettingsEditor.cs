@@ -162,6 +162,12 @@ namespace Dranefen.Plugins.Filtering {
             InitiateSettingChangedEvent();
         }
 
+        private void numAngle_ValueChanged(object sender, EventArgs e) {
+            // Keeps the dial, which Parameters reads, in step with the numeric box.
+            angleControl.Angle = (int)numAngle.Value;
+            InitiateSettingChangedEvent();
+        }
+
         /// <seealso cref="PluginSettingsEditor.LoadState"/>
         public override void LoadState(DialogState state) {
             // Int32.Parse throws on stored text that is not an integer; the current value is

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using Dranefen.Imaging;
 using Dranefen.PluginsInterface;
-using Dranefen.PluginsInterface.Configuration;
 using Dranefen.PluginsInterface.Filtering;
 
 namespace Dranefen.Plugins.Filtering

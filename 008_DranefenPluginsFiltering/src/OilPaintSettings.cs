@@ -7,6 +7,11 @@ namespace Dranefen.Plugins.Filtering
 {
 	public sealed partial class OilPaintSettings : PluginSettingsEditor
 	{
+		public OilPaintSettings()
+		{
+			InitializeComponent();
+		}
+
 		public override bool CanResetSettings
 		{
 			get { return true; }
@@ -45,8 +50,8 @@ namespace Dranefen.Plugins.Filtering
 
 		public override void LoadState(DialogState state)
 		{
-			radiusTrackBar.Value = int.Parse(state.GetControlState("radiusTrackBar", "horizontalTrackBar1"));
-			intensityTrackBar.Value = int.Parse(state.GetControlState("intensityTrackBar", "horizontalTrackBar"));
+			radiusTrackBar.Value = int.Parse(state.GetControlState("radiusTrackBar", "8"));
+			intensityTrackBar.Value = int.Parse(state.GetControlState("intensityTrackBar", "20"));
 		}
 
 		public override DialogState SaveState()

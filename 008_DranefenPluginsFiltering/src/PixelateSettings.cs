@@ -5,6 +5,11 @@ namespace Dranefen.Plugins.Filtering
 {
 	public sealed partial class PixelateSettings : PluginSettingsEditor
 	{
+		public PixelateSettings()
+		{
+			InitializeComponent();
+		}
+
 		public override bool CanResetSettings
 		{
 			get { return true; }
@@ -28,7 +33,7 @@ namespace Dranefen.Plugins.Filtering
 		public override void LoadState(DialogState state)
 		{
 			// Reads the key that SaveState writes.
-			sliderCellSize.Value = int.Parse(state.GetControlState("sliderCellSize", "horizontalTrackBar"));
+			sliderCellSize.Value = int.Parse(state.GetControlState("sliderCellSize", "10"));
 		}
 
 		public override DialogState SaveState()

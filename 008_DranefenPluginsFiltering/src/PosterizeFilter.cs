@@ -105,9 +105,9 @@ namespace Dranefen.Plugins.Filtering
 			}
 
 			// Calculate region boundaries
-            pZeParameters.setRedLookup(AdaptiveRegionLevels(pZeParameters.RedLevels, r_probabilities));
-			pZeParameters.setGreenLookup(AdaptiveRegionLevels(pZeParameters.GreenLevels, g_probabilities));
-			pZeParameters.setBlueLookup(AdaptiveRegionLevels(pZeParameters.BlueLevels, b_probabilities));
+            pZeParameters.SetRedLookupTable(AdaptiveRegionLevels(pZeParameters.RedLevels, r_probabilities));
+			pZeParameters.SetGreenLookupTable(AdaptiveRegionLevels(pZeParameters.GreenLevels, g_probabilities));
+			pZeParameters.SetBlueLookupTable(AdaptiveRegionLevels(pZeParameters.BlueLevels, b_probabilities));
 
 		}
 
@@ -148,7 +148,7 @@ namespace Dranefen.Plugins.Filtering
 				 Reconstants[i] = top / bottom;
 			  }
 			  maxMovement = 0f;
-			  for(int i = 2; i < nColors; i++)
+			  for(int i = 1; i < nColors; i++)
 			  {
 				 float boundaryValue = (Reconstants[i-1] + Reconstants[i]) / 2f;
 				 maxMovement = Math.Max(Math.Abs(regions[i] - boundaryValue), maxMovement);

@@ -8,6 +8,15 @@ namespace Dranefen.Plugins.Filtering {
     /// </summary>
     public sealed class PosterizeParameters : PluginParameters {
 
+        /// <summary>
+        /// Level counts in the blue, green, red order that the settings and the preview pass.
+        /// </summary>
+        public PosterizeParameters(byte blueLevels, byte greenLevels, byte redLevels) {
+            SetBlueLevels(blueLevels);
+            SetGreenLevels(greenLevels);
+            SetRedLevels(redLevels);
+            }
+
         private byte redLevels;
         public byte RedLevels {
             get { return redLevels; }

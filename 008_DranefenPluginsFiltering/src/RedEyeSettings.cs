@@ -10,6 +10,11 @@ namespace Dranefen.Plugins.Filtering
     [ToolboxItem(false)]
     public sealed partial class RedEyeSettings : PluginSettingsEditor
     {
+        public RedEyeSettings()
+        {
+            InitializeComponent();
+        }
+
         public override bool CanResetSettings
         {
             get { return true; }

@@ -7,13 +7,7 @@ using Dranefen.General;
 using Dranefen.GUI;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Filtering;
-using Dranefen.Pixels;
-using Dranefen.Pixels.Processing.Filters.Colors;
-using Dranefen.PluginsStorage;
-using Dranefen.SkinSupport;
-using Dranefen.GUI.SkinnableControls;
 using System.ComponentModel.Design;
-using Dranefen.Pixels.Processing.Indexed;
 
 namespace Dranefen.Plugins.Filtering
 {
@@ -243,6 +237,13 @@ namespace Dranefen.Plugins.Filtering
             // Keeps the numeric box in step with the selector. The box accepts 0 to 359, and
             // NumericUpDown throws for any value outside that range.
             valueNumeric.Value = angleSelector.Angle;
+            InitiateSettingChangedEvent();
+        }
+
+        private void valueNumeric_ValueChanged(object sender, EventArgs e)
+        {
+            // Keeps the selector, which Parameters reads, in step with the numeric box.
+            angleSelector.Angle = (int)valueNumeric.Value;
             InitiateSettingChangedEvent();
         }
 

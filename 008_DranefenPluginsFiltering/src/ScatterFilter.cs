@@ -3,8 +3,6 @@ using System.Runtime.InteropServices;
 using Dranefen.General;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Filtering;
-using Dranefen.Pixels;
-using Dranefen.Pixels.Processing.Filters;
 
 namespace Dranefen.Plugins.Filtering
 {
@@ -63,6 +61,42 @@ namespace Dranefen.Plugins.Filtering
         {
             // Each call builds a new settings dialog; no instance is shared between callers.
             return new ScatterSettings();
+        }
+
+        ///<summary>
+        /// Swaps every pixel with a random neighbour up to half the range away in each direction.
+        /// The neighbour is kept within this part's rows and the bound's columns, so threads never
+        /// touch each other's pixels and the image keeps the same set of colours.
+        ///</summary>
+        public override unsafe void Process(Surface source, Surface target, PluginParameters parameters, ProcessArguments processArgs, IProcessedPartDetails partData)
+        {
+            ScatterParameters sp = (ScatterParameters)parameters;
+            Random random = new Random(Environment.TickCount + partData.ID);
+            int rangeD2 = sp.Range / 2;
+            System.Drawing.Rectangle[] bounds = processArgs.Bounds;
+
+            for (int i = 0; i < bounds.Length; i++)
+            {
+                System.Drawing.Rectangle bound = bounds[i];
+                int top = partData.PartTop[i];
+                int bottom = partData.PartBottom[i];
+                for (int x = bound.Left; x < bound.Right; x++)
+                {
+                    for (int y = top; y < bottom; y++)
+                    {
+                        int nx = Math.Min(Math.Max(x + random.Next(-rangeD2, rangeD2 + 1), bound.Left), bound.Right - 1);
+                        int ny = Math.Min(Math.Max(y + random.Next(-rangeD2, rangeD2 + 1), top), bottom - 1);
+
+                        int* p = target.GetPixelPointerAsInt(x, y);
+                        int* n = target.GetPixelPointerAsInt(nx, ny);
+                        int swap = *p;
+                        *p = *n;
+                        *n = swap;
+
+                        partData.CompletedPixels++;
+                    }
+                }
+            }
         }
 
         #endregion

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Dranefen.Pixels;
 using Dranefen.PluginsInterface;
 
 namespace Dranefen.Plugins.Filtering

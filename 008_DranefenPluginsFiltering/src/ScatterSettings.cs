@@ -14,6 +14,11 @@ namespace Dranefen.Plugins.Filtering
     [ToolboxItem(false)]
     public sealed class ScatterSettings : PluginSettingsEditor
     {
+        public ScatterSettings()
+        {
+            InitializeComponent();
+        }
+
         private System.ComponentModel.IContainer components;
         private Label valueLabel;
         private Label label1;

@@ -3,8 +3,6 @@ using System.Runtime.InteropServices;
 using Dranefen.General;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Filtering;
-using Dranefen.Pixels;
-using Dranefen.Pixels.Processing.Filters.Colors;
 
 namespace Dranefen.Plugins.Filtering
 {
@@ -82,5 +80,20 @@ namespace Dranefen.Plugins.Filtering
             get { return releaseDate; }
         }
         #endregion
+
+        /// <summary>
+        /// Sepia tone: each channel becomes a warm-weighted mix of the original red, green and
+        /// blue, clamped to 255. The filter takes no parameters.
+        /// </summary>
+        protected override unsafe void ProcessPixel(byte* pixel, params float[] values)
+        {
+            float r = pixel[2];
+            float g = pixel[1];
+            float b = pixel[0];
+
+            pixel[2] = (byte)Math.Min(0.393f * r + 0.769f * g + 0.189f * b, 255f);
+            pixel[1] = (byte)Math.Min(0.349f * r + 0.686f * g + 0.168f * b, 255f);
+            pixel[0] = (byte)Math.Min(0.272f * r + 0.534f * g + 0.131f * b, 255f);
+        }
     }
 }

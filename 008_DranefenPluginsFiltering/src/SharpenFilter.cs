@@ -2,8 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Filtering;
-using Dranefen.Pixels;
-using Dranefen.Pixels.Processing.Filters;
 
 namespace Dranefen.Plugins.Filtering
 {

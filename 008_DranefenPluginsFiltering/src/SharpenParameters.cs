@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using Dranefen.PluginsInterface;
-using Dranefen.Pixels.Processing.Filters;
 
 namespace Dranefen.Plugins.Filtering
 {

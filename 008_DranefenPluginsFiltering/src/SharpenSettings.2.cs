@@ -11,6 +11,11 @@ namespace Dranefen.Plugins.Filtering
 	[ToolboxItem(false)]
 	public sealed class SharpenSettings : PluginSettingsEditor
 	{
+		public SharpenSettings()
+		{
+			InitializeComponent();
+		}
+
 		public override bool CanResetSettings
 		{
 			get { return true; }

@@ -11,6 +11,11 @@ namespace Dranefen.Plugins.Filtering
 	[ToolboxItem(false)]
 	public sealed class WavesSettings: PluginSettingsEditor
 	{
+		public WavesSettings()
+		{
+			InitializeComponent();
+		}
+
 	    #region Variables
 	    
 	    private IContainer components = null;

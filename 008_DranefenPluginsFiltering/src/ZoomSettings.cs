@@ -11,6 +11,11 @@ namespace Dranefen.Plugins.Filtering
     [ToolboxItem(false)]
     public sealed class ZoomSettings : PluginSettingsEditor
     {
+        public ZoomSettings()
+        {
+            InitializeComponent();
+        }
+
         #region Properties
 
         /// <summary>

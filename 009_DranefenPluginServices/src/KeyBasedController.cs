@@ -11,6 +11,12 @@ namespace Dranefen.PluginServices
     // Key for this controller instance.
     private string key;
 
+    public KeyBasedController(Type type)
+      : base(type)
+    {
+      GetKey();
+    }
+
     /// <summary>
     /// Exposes the key for this plugin instance.
     /// </summary>

@@ -10,12 +10,16 @@ namespace Dranefen.PluginServices
     // Plugin controller instance.
     private BaseController plugin;
 
+    public PluginAddedEventArgs(BaseController plugin)
+    {
+      Fill(plugin);
+    }
+
     /// <summary>
     /// Gets plugin controller instance.
     /// </summary>
     public BaseController PluginController
     {
-      // Stays null unless Fill has run, and Fill is private and is not called in this class.
       get { return plugin; }
     }
 

@@ -8,6 +8,10 @@ namespace Dranefen.PluginsInterface
     /// </summary>
     public abstract class ParameterizedPluginBase : PluginBase
     {
+        protected ParameterizedPluginBase(PluginConfiguration configuration) : base(configuration)
+        {
+        }
+
         public abstract PluginParameters DefaultParameters { get; }
      
         /// <summary>

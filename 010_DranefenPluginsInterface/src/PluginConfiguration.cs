@@ -5,6 +5,18 @@ namespace Dranefen.PluginsInterface
 {
 	public class PluginConfiguration : Configuration
 	{
+		// Named after the derived type, like the base class's parameterless configuration.
+		public PluginConfiguration()
+		{
+		}
+
+		// The file is kept in the "Plug-Ins" folder below the configuration root, as
+		// RootConfigurationPath names it.
+		public PluginConfiguration(string name)
+			: base(string.Format(@"{0}\{1}", "Plug-Ins", name))
+		{
+		}
+
 		#region Configuration
 
 	

@@ -5,6 +5,14 @@ namespace Dranefen.PluginsInterface
 {
     public class StateEnabledPluginConfiguration : PluginConfiguration
     {
+        public StateEnabledPluginConfiguration()
+        {
+        }
+
+        public StateEnabledPluginConfiguration(string name) : base(name)
+        {
+        }
+
         public override void LoadDefaults()
         {
             base.LoadDefaults();

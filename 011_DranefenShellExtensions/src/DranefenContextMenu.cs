@@ -124,6 +124,7 @@ namespace Dranefen.ShellExtensions
                     // This must run before the switch, because it sets m_SelectionKind.
                     // InvokeCommand and GetCommandString later reuse the kind set here.
                     ReadSelectedFilesOrFolders();
+                    m_CommandsMap.Clear();
 
                     // Create the popup menu
                     HMenu pSubMenu = API.CreatePopupMenu();
@@ -220,7 +221,7 @@ namespace Dranefen.ShellExtensions
                 case GCS.HELPTEXTW:
                     // The W variant sets the Unicode bit, so testing that bit separates the wide
                     // request from the ANSI one.
-                    bool ReturnUnicode = ((uType & (uint)GCS.HELPTEXTW) != 0);
+                    bool ReturnUnicode = ((uType & (uint)GCS.UNICODE) != 0);
                     switch (m_SelectionKind)
                     {
                         case SelectionKind.None:
@@ -300,8 +301,8 @@ namespace Dranefen.ShellExtensions
                 ShellExtensions.Resources.SendMenuTitle, m_SendBmp);
             AddMenuItem(SupportedCommands.Backup, idCmdFirst, ref cmdId, ref pSubMenu,
                 ShellExtensions.Resources.BackupMenuTitle, m_BackupBmp);
-            // The quick commands submenu is inserted at position 8 of the product submenu, after
-            // the regular commands. Its bitmap is set at the same position.
+            // The quick commands submenu is inserted at position 8 of the product submenu, which
+            // appends it after the regular commands. Its bitmap is set on the last item.
             AddQuickCommands(ref pSubMenu, idCmdFirst, ref cmdId, 8);
 
         }
@@ -452,9 +453,8 @@ namespace Dranefen.ShellExtensions
             }
 
             API.InsertMenu(pSubMenu, indexMenu, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, pQuickMenu.handle, ShellExtensions.Resources.QuickCommandsMenuTitle);
-            // MF_BYPOSITION with indexMenu addresses the quick submenu just inserted at that
-            // position, not a command ID.
-            API.SetMenuItemBitmaps(pSubMenu, new IntPtr(indexMenu), MFPOS.MF_BYPOSITION, m_QuickBmp, m_QuickBmp);
+            // A position past the end appends, so the quick submenu is the last item of pSubMenu.
+            API.SetMenuItemBitmaps(pSubMenu, new IntPtr(API.GetMenuItemCount(pSubMenu) - 1), MFPOS.MF_BYPOSITION, m_QuickBmp, m_QuickBmp);
         }
 
         private void NoSelectionCommandString(int idCmd, ref IntPtr pszName, int cchMax, bool ReturnUnicode)
@@ -1078,7 +1078,7 @@ namespace Dranefen.ShellExtensions
             }
             else
             {
-                Encoding.ASCII.GetBytes(string.Empty).CopyTo(r, 0);
+                Encoding.ASCII.GetBytes(StringToCopy).CopyTo(r, 0);
             }
 
             Marshal.Copy(r, 0, pszName, r.Length);

@@ -8,11 +8,8 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-using GlobalResources;
-
 using Dranefen.General;
 using Dranefen.General.Networking;
-using Dranefen.General.Registry;
 using Dranefen.GUI;
 using Dranefen.Update;
 
@@ -166,7 +163,7 @@ internal sealed class UpdateManager
         {
             ex = e;
 
-            RestoreBackups(0);                                          // Restore backups (0 = restore all items)
+            RestoreBackups(m_Session.GetUpdateItems().Count);           // Restore backups (all items)
 
             m_State = RunningState.Idle;                                // Mark state as idle
             OnFailed(this, new ProgressFailedEventArgs(ex));            // Notify listeners that the update failed
@@ -674,8 +671,8 @@ internal sealed class UpdateManager
                 {
                     RestoreBackup(vo);                          // Restore the backup
 
-                    int NumRestored = numItems - i + 1;
-                    OnRollbackProgressed(this, new ProgressEventArgs(vo.GetTarget(), NumRestored, numItems - 1));  // Notify about the progress made
+                    int NumRestored = numItems - i;
+                    OnRollbackProgressed(this, new ProgressEventArgs(vo.GetTarget(), NumRestored, numItems));  // Notify about the progress made
                 }
                 catch(Exception ex)
                 {

@@ -40,6 +40,11 @@ namespace Dranefen.Update
     {
         Ignore,
 
+        /// <summary>
+        /// Same as Ignore: go on with the next step.
+        /// </summary>
+        Continue = Ignore,
+
         Retry,
 
         Cancel

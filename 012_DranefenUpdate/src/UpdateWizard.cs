@@ -186,7 +186,7 @@ namespace Dranefen.Update
 		{
 			InitializeComponent();
 
-			chkNonFinal.Checked = !MainApplication.Configuration.CheckForNonFinalVersions;
+			chkNonFinal.Checked = MainApplication.Configuration.CheckForNonFinalVersions;
 
 			// Validate the version
 			if ( currentVersion.Equals( targetVersion ) )
@@ -229,7 +229,7 @@ namespace Dranefen.Update
 		{
 			InitializeComponent();
 
-			chkNonFinal.Checked = !MainApplication.Configuration.CheckForNonFinalVersions;
+			chkNonFinal.Checked = MainApplication.Configuration.CheckForNonFinalVersions;
 
 			this.restartAfterUpdate = restartAfterUpdate;
 			this.applicationLocations = applicationLocations;
@@ -628,7 +628,7 @@ namespace Dranefen.Update
 			this.panel6.Visible = !chkNonFinal.Checked;
 
 			// Modify the check-for-non-final-versions regarding to this value.
-			MainApplication.Configuration.CheckForNonFinalVersions = !chkNonFinal.Checked;
+			MainApplication.Configuration.CheckForNonFinalVersions = chkNonFinal.Checked;
 		}
 
 		private void linkLabel1_LinkClicked( object sender, LinkLabelLinkClickedEventArgs e )

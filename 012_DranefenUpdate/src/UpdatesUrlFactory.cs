@@ -14,7 +14,7 @@ namespace Dranefen.Update
 
         public static string GetUpdateInfoUrl(string productName, SerializableVersion version)
         {
-            string versionString = string.Format("{0}.{1}.{2}.{3}", new object[] { version.Major, version.Minor, version.Build, version.Revision });
+            string versionString = string.Format("{0}.{1}.{2}.{3}", new object[] { version.Major, version.Minor, Math.Max(version.Build, 0), Math.Max(version.Revision, 0) });
             return string.Format("{0}/{1}", productName.Replace(" ", string.Empty), versionString);
         }
 

@@ -25,7 +25,13 @@ namespace Dranefen.Update
         Beta = 2,
 
         [XmlEnum("Final")]
-        Final = 3
+        Final = 3,
+
+        /// <summary>
+        /// Daily builds, below Alpha, so asking for Nightly or later takes every stage.
+        /// </summary>
+        [XmlEnum("Nightly")]
+        Nightly = -1
     }
 
     /// <summary>

@@ -41,6 +41,11 @@ namespace Dranefen.Update
         public Boolean DeleteKeyIfEmpty;
 
         /// <summary>
+        /// Default constructor for serialization.
+        /// </summary>
+        public VersionRegistryValue() {}
+
+        /// <summary>
         /// Creates a new VersionRegistryValue.
         /// </summary>
         /// <param name="hive"></param>

@@ -6,6 +6,10 @@ using Dranefen.GUI.Components;
 
 namespace Dranefen.GUI.Controls
 {
+    // The designer meant the framework panel and picture box, not the skinned ones of Dranefen.GUI.
+    using Panel = System.Windows.Forms.Panel;
+    using PictureBox = System.Windows.Forms.PictureBox;
+
     partial class FolderSuggestResultsList
     {
         /// <summary> 
@@ -30,12 +34,12 @@ namespace Dranefen.GUI.Controls
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FolderSuggestResultsList));
-            this.simplePanel1 = new Dranefen.GUI.Components.SimplePanel();
+            this.simplePanel1 = new Dranefen.GUI.SimplePanel();
             this.contentFrame = new System.Windows.Forms.Panel();
-            this.itemsList = new Dranefen.GUI.Components.ControlsList();
+            this.itemsList = new Dranefen.GUI.ControlsList();
             this.header = new System.Windows.Forms.Panel();
             this.topLeftBox = new System.Windows.Forms.Panel();
-            this.cancelBtn = new Dranefen.GUI.Components.IconButton();
+            this.cancelBtn = new Dranefen.GUI.IconButton();
             this.headerControls = new System.Windows.Forms.Panel();
             this.lbCacheStats = new System.Windows.Forms.Label();
             this.headerText = new System.Windows.Forms.Label();

@@ -168,11 +168,11 @@ namespace Dranefen.GUI.Controls
             this.Width = suggestControl.Width;  // to align our suggest box's borders
             int headerHeight = header.Height;
 
-            // With the defaults (max 10, min 5) and 32-pixel items, the list area is Min(Max(n,
-            // 10) * 32, 5 * 32) = 160 pixels for any count n. Add the header height and the bottom
-            // margin.
-            this.Height = headerHeight + this.Margin.Bottom + Math.Min(
-                Math.Max(itemsList.Controls.Count, _maxItems) * itemHeight,
+            // The list shows between MinItems and MaxItems rows: with the defaults (max 10, min 5)
+            // and 32-pixel items, 3 results give 5 * 32, 7 give 7 * 32 and 20 give 10 * 32 pixels.
+            // Add the header height and the bottom margin.
+            this.Height = headerHeight + this.Margin.Bottom + Math.Max(
+                Math.Min(itemsList.Controls.Count, _maxItems) * itemHeight,
                 _minItems * itemHeight);
         }
 

@@ -13,6 +13,21 @@ namespace Dranefen.General
 
     public class Configuration
     {
+        // A configuration named after the derived type, loaded at once, saved automatically and
+        // not encrypted
+        public Configuration()
+            : this(null, false, true, false)
+        {
+            m_ConfigurationName = GetType().FullName;
+            LoadConfiguration();
+        }
+
+        // A named configuration, loaded at once, saved automatically and not encrypted
+        public Configuration(string configurationName)
+            : this(configurationName, true, true, false)
+        {
+        }
+
         // Creates an instance of the configuration, using the name of the
         // configuration and whether or not automatically load and save
         public Configuration(string configurationName, bool tryLoading, bool autoSave, bool encrypt)
@@ -170,7 +185,7 @@ namespace Dranefen.General
 
                     // The deserializer builds the parameters without an owner, so the owner is
                     // attached again here.
-                    m_Parameters.SetOwner(this);
+                    m_Parameters.setHostingConfiguration(this);
 
                     // Ensures that the parameter and current setting states match
                     m_Parameters.SettingsChanged = false;

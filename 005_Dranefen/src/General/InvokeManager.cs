@@ -794,8 +794,9 @@ namespace Dranefen.General
                 ParameterizedInvokeHandler<T> method
             )
             {
-                // A null args array tells the core to invoke with no arguments across threads.
-                return InvokeMethod<T>(control, method, false, null);
+                // An empty args array, as in the non-generic overloads, so the delegate always gets
+                // its one parameter.
+                return InvokeMethod<T>(control, method, false, new object[] { });
             }
 
             /// <summary>
@@ -832,7 +833,7 @@ namespace Dranefen.General
             {
                 // Starts an asynchronous call, so T receives the BeginInvoke result, not the
                 // delegate's value, when a marshal is needed.
-                return InvokeMethod<T>(control, method, true, null);
+                return InvokeMethod<T>(control, method, true, new object[] { });
             }
 
             /// <summary>

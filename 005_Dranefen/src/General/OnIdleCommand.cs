@@ -33,6 +33,14 @@ namespace Dranefen.General {
             });
         }
        
+        public OnIdleCommand(int interval) : this() {
+            this.Interval = interval;
+        }
+
+        public OnIdleCommand(int interval, EventHandler idle) : this(interval) {
+            this.Idle += idle;
+        }
+
         public int Interval {
             get { return interval; }
             // Also sets the poll period, so Idle fires between one and two intervals after the

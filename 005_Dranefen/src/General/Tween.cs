@@ -12,7 +12,9 @@ namespace Dranefen.General{
 			EaseInOut,
 			EaseOut,
 			EaseOutIn,
-			Inherit
+			Inherit,
+			QuadInOut,
+			Sinusoidial
 		}
 
 		/// <summary>
@@ -111,6 +113,8 @@ namespace Dranefen.General{
 				case TweenType.EaseOut: return EaseOut(progress, factor);
 				case TweenType.EaseOutIn: return EaseOutIn(progress, factor);
 				case TweenType.Linear: return progress;
+				case TweenType.QuadInOut: return EaseInOut(progress, 2);
+				case TweenType.Sinusoidial: return (float)(1 - Math.Cos(progress * Math.PI)) / 2;
 			}
 			// None, Inherit and any unknown type return 1, jumping straight to the end state.
 			return 1;

@@ -710,7 +710,7 @@ namespace Dranefen.Imaging
 						uiVal |= (UInt32)property.Value[2] << 16;
 						uiVal |= (UInt32)property.Value[3] << 24;
 
-						res = System.Convert.ToDouble(uiVal).ToString(format);
+						res = BitConverter.ToSingle(BitConverter.GetBytes(uiVal), 0).ToString(format);
 						break;
 
 
@@ -725,7 +725,7 @@ namespace Dranefen.Imaging
 						luiVal |= ((UInt64)property.Value[6] << 48);
 						luiVal |= ((UInt64)property.Value[7] << 56);
 
-						res = System.Convert.ToDouble(luiVal).ToString(format);
+						res = BitConverter.Int64BitsToDouble((long)luiVal).ToString(format);
 						break;
 												
 					case EXIFPropertyTypes.ExifTypeUndefined:
@@ -957,7 +957,7 @@ namespace Dranefen.Imaging
 					uiVal |= (UInt32)property.Value[2] << 16;
 					uiVal |= (UInt32)property.Value[3] << 24;
 
-					double iName = System.Convert.ToDouble (uiVal);
+					double iName = BitConverter.ToSingle(BitConverter.GetBytes(uiVal), 0);
 					
 					return iName.ToString(format);
 
@@ -972,7 +972,7 @@ namespace Dranefen.Imaging
 					luiVal |=((UInt64)property.Value[6] << 48);
 					luiVal |=((UInt64)property.Value[7] << 56);
 					
-					return System.Convert.ToDouble(luiVal).ToString(format);
+					return BitConverter.Int64BitsToDouble((long)luiVal).ToString(format);
 
 				case EXIFPropertyTypes.ExifTypeUndefined:
 				default:
@@ -1516,8 +1516,8 @@ namespace Dranefen.Imaging
 			XmlAttribute shiftAttr = node.Attributes["Shift"];
 			if (bits != null && shiftAttr != null)
 			{
-				int shift = int.Parse(bits.Value);
-				int orBitCount = int.Parse(shiftAttr.Value);
+				int shift = int.Parse(shiftAttr.Value);
+				int orBitCount = int.Parse(bits.Value);
 				//get the mask
 				int mask = ((1 << orBitCount) - 1) << shift;
 				//shift the bit to get the right valuea

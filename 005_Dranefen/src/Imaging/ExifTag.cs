@@ -5,16 +5,16 @@ using System.Drawing.Imaging;
 namespace Dranefen.Imaging
 {
 	[Serializable]
-    [XmlRoot("tag", Namespace = "", IsNullable = false)]
+    [XmlRoot("ExifTagInfo", Namespace = "", IsNullable = false)]
     public class ExifTag
 	{
-        [XmlElement("description")]
+        [XmlElement("Description")]
         public string Description;
 
-        [XmlAttribute("id")]
+        [XmlAttribute("ID")]
         public int ID;
 
-        [XmlAttribute("title")]
+        [XmlAttribute("Title")]
         public string Title;
 
         [XmlAttribute("type")]
@@ -29,10 +29,10 @@ namespace Dranefen.Imaging
         [XmlAttribute("encode_as")]
         public EncodingType EncodeAs = EncodingType.UTF8;
 
-        [XmlAttribute("units")]
+        [XmlAttribute("Units")]
         public string Units;
 
-        [XmlElement("section")]
+        [XmlElement("Values")]
         public ExifTagSection[] Sections;
 
         public static readonly ExifTag Empty = null;
@@ -46,7 +46,7 @@ namespace Dranefen.Imaging
 
             // The id is formatted as lowercase hex without padding, e.g. 0x9003 gives "9003" in
             // the format.
-            newTag.Title = string.Format(ExifEditor.UntitledExifKeyNameFormat, property.Id.ToString("x"));
+            newTag.Title = string.Format(ExifEditor.EMPTYTITLE, property.Id.ToString("x"));
             newTag.ID = property.Id;
             newTag.Type = (EXIFPropertyTypes)property.Type;
             newTag.Sections = null;
@@ -87,7 +87,7 @@ namespace Dranefen.Imaging
 
             if (String.IsNullOrEmpty(tag.Title))
             {
-                tag.Title = string.Format(ExifEditor.UntitledExifKeyNameFormat, property.Id.ToString("x"));
+                tag.Title = string.Format(ExifEditor.EMPTYTITLE, property.Id.ToString("x"));
             }
 
             if (tag.ID != property.Id)
@@ -130,7 +130,7 @@ namespace Dranefen.Imaging
     [Serializable]
     public class ExifTagSection
     {
-        [XmlAttribute("name")]
+        [XmlAttribute("Section")]
         public string Name;
 
         [XmlAttribute("mask_start")]
@@ -139,7 +139,7 @@ namespace Dranefen.Imaging
         [XmlAttribute("mask_length")]
         public int MaskLength;
 
-        [XmlElement("value")]
+        [XmlElement("Value")]
         public ExifTagValue[] Values;
 
         public override string ToString()
@@ -158,7 +158,7 @@ namespace Dranefen.Imaging
     [Serializable]
     public class ExifTagValue
     {
-        [XmlAttribute("raw")]
+        [XmlAttribute("Key")]
         public string Raw;
 
         [XmlText]

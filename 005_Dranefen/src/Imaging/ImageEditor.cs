@@ -15,6 +15,16 @@ namespace Dranefen.Imaging
 		protected Bitmap m_Bitmap;
 		protected Stream m_OpenedBitmap;
 
+		public ImageEditor(string filename) { LoadImage(filename); }
+
+		public ImageEditor(string filename, bool validateImageData) { LoadImage(filename, validateImageData); }
+
+		public ImageEditor(string filename, bool validateImageData, bool readOnly) { LoadImage(filename, validateImageData, readOnly); }
+
+		public ImageEditor(Bitmap bitmap) { LoadImage(bitmap); }
+
+		public ImageEditor(Stream stream) { LoadImage(stream); }
+
 		/// <summary>
 		/// Loads a image from a stream.
 		/// </summary>

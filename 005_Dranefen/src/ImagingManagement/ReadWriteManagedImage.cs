@@ -7,15 +7,20 @@ namespace Dranefen.ImagingManagement
 	/// </summary>
 	public sealed class ReadWriteManagedImage : ManagedImage
 	{
+		public ReadWriteManagedImage(string imagePath, IImageConsumer consumer)
+			: base(consumer, imagePath, System.IO.FileAccess.ReadWrite, System.IO.FileShare.Read)
+		{
+		}
+
 		/// <summary>
 		/// Overrides the <see cref="ManagedImage.Attach"/> method to make sure that when a new
 		/// attachment is made the current attachment is released.
 		/// </summary>
 		public override void Attach(IImageConsumer consumer)
 		{
-			// When more than one consumer is attached, the first is asked to release its image and
+			// When a consumer is attached, the first is asked to release its image and
 			// is then dropped before the new one is attached.
-			if(Consumers.Count > 1)
+			if(Consumers.Count > 0)
 			{
 				Consumers[0].TryReleaseImage(false);
 				Release(Consumers[0],true,false);

@@ -216,6 +216,10 @@ namespace Dranefen.Thumbnails
 					{
 						proportionalSize = new Size((int)Math.Ceiling(sourceImage.Width / widthRatio), (int)Math.Ceiling(sourceImage.Height / widthRatio));
 					}
+					if (thumbnailAttributes.FitType == ThumbnailFitTypes.DownscaleOnly && sourceImage.Width <= finalSize.Width && sourceImage.Height <= finalSize.Height)
+					{
+						proportionalSize = sourceImage.Size;
+					}
 
 					// Here horizontalOffset holds the vertical offset and verticalOffset holds the
 					// horizontal one. The Point below swaps them back.

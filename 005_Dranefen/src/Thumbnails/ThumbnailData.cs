@@ -23,6 +23,9 @@ namespace Dranefen.Thumbnails
 		private string m_ThumbnailsPath;
 
 		public bool ProcessedNow;
+		public ThumbnailData()
+		{
+		}
 		public ThumbnailData(FileInfo fileInfo, Size size, int frame)
 		{
 			m_Path = fileInfo.FullName;

@@ -250,10 +250,10 @@ namespace Dranefen.Global.Mail
                     }                                        
 
                     // resize
-                    if (MainApplication.Configuration.ResizeOnSendChoice != CustomSizes.Ask)
+                    if (MainApplication.Configuration.ResizeOnSendChoice != CustomSizes.Ask && MainApplication.Configuration.ResizeOnSendChoice != CustomSizes.Undefined)
                     {
-                        // Any configured choice other than Ask overrides the dialog, even for a
-                        // small single image. Original sends the files unchanged.
+                        // Any configured choice other than Ask or Undefined overrides the dialog,
+                        // even for a small single image. Original sends the files unchanged.
                         showResizeConfirmationDialog = false;
                         if (MainApplication.Configuration.ResizeOnSendChoice != CustomSizes.Original)
                         {
@@ -263,6 +263,7 @@ namespace Dranefen.Global.Mail
                                 ResizeImagesDialog.GetImageSize(MainApplication.Configuration.ResizeOnSendChoice),                                
                                 owner, 
                                 setWatermark);
+                            setWatermark = false; // the resized copies carry it already
                         }
                     }
 
@@ -283,6 +284,7 @@ namespace Dranefen.Global.Mail
                                     resizeDialog.SelectedSize, 
                                     owner, 
                                     setWatermark);
+                                setWatermark = false; // the resized copies carry it already
                             }
                         }
                         else
@@ -323,9 +325,10 @@ namespace Dranefen.Global.Mail
                         return;
                     }
 
-                    // Only MAPI and SMTPServer send anything. Any other value ends silently.
+                    // Outlook and MAPI go through the mail program, SMTPServer through an account.
                     switch (method)
                     {
+                        case EmailSendMethod.MicrosoftOutlook :
                         case EmailSendMethod.MAPI :
                             SendImagesUsingMapi(imagePaths, owner);
                             return;

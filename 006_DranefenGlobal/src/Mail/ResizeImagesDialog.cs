@@ -22,6 +22,11 @@ namespace Dranefen.Global.Mail
 		private Dranefen.GUI.RadioButton custom_else;
 		private Dranefen.GUI.CheckBox always_chk;
 
+		public ResizeImagesDialog()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
@@ -229,13 +234,13 @@ namespace Dranefen.Global.Mail
 				if( this.custom_if.Checked )
 				{
 					if( custom_lg.Checked )
-						return CustomSizes.Small;
+						return CustomSizes.Large;
 
 					if( original_size.Checked )
-						return CustomSizes.Medium;
+						return CustomSizes.Original;
 
 					// Reached when neither custom_lg nor original_size is checked.
-					return CustomSizes.Large;
+					return CustomSizes.Medium;
 				}
 
 				return CustomSizes.Original;

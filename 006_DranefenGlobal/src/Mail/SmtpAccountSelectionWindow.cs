@@ -25,6 +25,11 @@ namespace Dranefen.Global.Mail
 		/// </summary>
 		private SmtpAccount out_acc;
 		
+		public SmtpAccountSelectionWindow()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>

@@ -24,6 +24,11 @@ namespace Dranefen.Global.Mail
 		private Dranefen.GUI.Button ok_btn;
 		private Dranefen.GUI.Button save_btn;
 
+		public SmtpAccountsConfigWindow()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// OK button was clicked so window is closed
 		/// </summary>

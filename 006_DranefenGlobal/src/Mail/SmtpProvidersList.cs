@@ -42,6 +42,12 @@ namespace Dranefen.Global.Mail
 		private static readonly SecureString KEY_2 = Cryptography.StringToSecureString ("KEY_2_PLACEHOLDER");
 		private static readonly string url = String.Format ("{0}{1}", MainApplication.ServicesBaseUrl, "/SmtpProviders.aspx");
 
+		public SmtpProvidersList ()
+		{
+			this.InitializeComponent ();
+			this.InitializeWebPoster ();
+		}
+
 		private void InitializeWebPoster ()
 		{
 			// The poster's handlers update this control: GotResponse fills the list, and errors

@@ -61,6 +61,15 @@ namespace Dranefen.Global.Recommendation
 
 		#endregion
 
+		#region Constructors
+
+		public VisionsSharerForm()
+		{
+			this.InitializeComponent();
+		}
+
+		#endregion
+
 		#region Protected Methods
 
 		/// <summary>

@@ -4,6 +4,9 @@ using Dranefen.PluginsInterface.AutoDesigner;
 
 namespace Dranefen.PluginServices.AutoDesigner {
 	public class AutoDesignerPluginController : BasePluginController {
+		public AutoDesignerPluginController(Type type) : base(type) {
+		}
+
 		/// <summary>
 		/// Gets an instance of the plugin.
 		/// </summary>

@@ -3,6 +3,9 @@ using System.IO;
 
 namespace Dranefen.PluginServices.AutoDesigner {
 	public class AutoDesignerPluginControllers : CategorizedPluginControllers {
+		public AutoDesignerPluginControllers() : base(typeof(Dranefen.PluginsInterface.AutoDesigner.AutoDesignerPluginBase), "AutoDesigner") {
+		}
+
 		/// <summary>
 		/// Adds xml-based plugins from the specified path.
 		/// </summary>

@@ -17,6 +17,10 @@ namespace Dranefen.PluginServices.Automation
 		private AvailableRules rules;
 		private AvailableVariables variables;
 
+		public AutomationPluginController(Type type) : base(type)
+		{
+		}
+
 		private AvailableRules LoadAvailableRules()
 		{
 			XmlNode itemDef, bitmapClass;
@@ -37,20 +41,19 @@ namespace Dranefen.PluginServices.Automation
 				foreach(XmlNode node in list)
 				{
 					itemDef = node;
-					// Paths that start with "//" search the whole document rather than the current
-					// rule, so every rule gets the first bitmap, description, image and property
-					// nodes in the file.
-					bitmapClass = node.SelectSingleNode("//bitmap");
+					// Paths are relative to the current rule, so each rule reads its own bitmap,
+					// description, image and property nodes.
+					bitmapClass = node.SelectSingleNode("bitmap");
 					// When bitmapClass is present, the image resource name is
 					// MainNamespace.InnerText.
 					ressi = bitmapClass!=null? Image.FromStream(ass.GetManifestResourceStream(String.Format("{0}.{1}", this.MainNamespace, bitmapClass.InnerText))) as System.Drawing.Bitmap : null;
-					XmlNode ruleDescriptionNode = itemDef.SelectSingleNode("//description");
+					XmlNode ruleDescriptionNode = itemDef.SelectSingleNode("description");
 					string ruleDescription = ruleDescriptionNode != null ? ruleDescriptionNode.InnerText : null;
-					string bitmapFile = itemDef.SelectSingleNode("//image")!=null? itemDef.SelectSingleNode("//image").InnerText : null;
+					string bitmapFile = itemDef.SelectSingleNode("image")!=null? itemDef.SelectSingleNode("image").InnerText : null;
 					// The image48 value is preferred, and when it is absent the plain image file
 					// is used instead.
-					string bitmap = itemDef.SelectSingleNode("//image48")!=null? itemDef.SelectSingleNode("//image48").InnerText : bitmapFile;
-					XmlNodeList pNodes = itemDef.SelectNodes("//property");
+					string bitmap = itemDef.SelectSingleNode("image48")!=null? itemDef.SelectSingleNode("image48").InnerText : bitmapFile;
+					XmlNodeList pNodes = itemDef.SelectNodes(".//property");
 					AvailableRuleProperties props = new AvailableRuleProperties();
 					if (pNodes != null)
 					{
@@ -59,7 +62,7 @@ namespace Dranefen.PluginServices.Automation
 							string name = n.Attributes["name"].Value;
 							XmlAttribute defaultValueAttr = n.Attributes["defaultValue"];
 							string defaultValue = defaultValueAttr != null ? defaultValueAttr.Value : null;
-							XmlNode descriptionNode = n.SelectSingleNode("//description");
+							XmlNode descriptionNode = n.SelectSingleNode("description");
 							string description = descriptionNode != null ? descriptionNode.InnerText : null;
 							string type = n.Attributes["type"].Value;
 							// The invertedOutput, type and platform attributes are required on
@@ -83,7 +86,7 @@ namespace Dranefen.PluginServices.Automation
 								case EditPlatforms.MultiValue:
 									# region MultiValue
 									ArrayList values = null;
-									XmlNodeList valueNodes = n.SelectNodes("//range");
+									XmlNodeList valueNodes = n.SelectNodes(".//range");
 									// When no range nodes are found, values stays null rather than
 									// becoming an empty list.
 									if (valueNodes!=null && valueNodes.Count > 0)
@@ -160,21 +163,20 @@ namespace Dranefen.PluginServices.Automation
 				foreach(XmlNode node in list)
 				{
 					itemDef = node;
-					XmlNode descriptionNode = itemDef.SelectSingleNode("//description");
+					XmlNode descriptionNode = itemDef.SelectSingleNode("description");
 					string description = null;
 					if (descriptionNode != null)
 					{
 						description = descriptionNode.InnerText;
 					}
 					AvailableVariable av = new AvailableVariable(description, this.Type.GUID, itemDef.Attributes["key"].Value, itemDef.Attributes["name"].Value, itemDef.Attributes["type"].Value);
-					// The "//" paths here also search the whole document, so every variable gets
-					// the same parameter and description nodes.
-					XmlNodeList parameters = itemDef.SelectNodes("//parameter");
+					// These paths are relative to the current variable too.
+					XmlNodeList parameters = itemDef.SelectNodes(".//parameter");
 					if (parameters != null)
 					{
 						foreach(XmlNode n in parameters)
 						{
-							XmlNode parameterDescriptionNode = n.SelectSingleNode("//description");
+							XmlNode parameterDescriptionNode = n.SelectSingleNode("description");
 							string parameterDescription = null;
 							if (parameterDescriptionNode != null)
 							{
@@ -203,7 +205,7 @@ namespace Dranefen.PluginServices.Automation
 
 								case VariableEditPlatforms.MultiValue:
 									# region MultiValue
-									XmlNodeList valueNodes = n.SelectNodes("//range");
+									XmlNodeList valueNodes = n.SelectNodes(".//range");
 									ArrayList values = null;
 									// Unlike the rule loader, a match of zero nodes still produces
 									// an empty list here, because SelectNodes does not return

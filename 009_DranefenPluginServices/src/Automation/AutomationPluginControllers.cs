@@ -17,6 +17,10 @@ namespace Dranefen.PluginServices.Automation
 		private AvailableRules allRules;
 		private AvailableVariables allVariables;
 
+		public AutomationPluginControllers() : base(typeof(AutomationPluginBase), "Automation")
+		{
+		}
+
 		/// <summary>
 		/// Gets the available plugin rules for a plugin indicated by its Guid.
 		/// </summary>

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Drawing.Imaging;
 
 using Dranefen.Imaging;
-using PersonalColaboratoryNet;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Filtering;
 
@@ -590,10 +589,10 @@ namespace Dranefen.PluginServices.Filtering
         /// </summary>
         public void Abort()
         {
-            object syncLock = this.processLock;
+            object syncLock = this.abortLock;
             // Only a Running processor can move to Aborting, and the check and the change happen
-            // together under processLock. Apply already holds this lock when it calls Abort, and
-            // the lock is re-entrant on the same thread.
+            // together under abortLock. It is not processLock, which a waiting Apply holds while
+            // a failing band calls Abort.
             lock (syncLock)
             {
                 // Already idle, cannot cancel

@@ -29,6 +29,13 @@ namespace Dranefen.PluginsInterface.Artwork {
 		}
 
 		/// <summary>
+		/// Opens a block whose layer starts as a copy of the current image.
+		/// </summary>
+		public void BeginLayerBlock() {
+			BeginLayerBlock(InputSurface.LastImage);
+		}
+
+		/// <summary>
 		/// Closes the block blending into BelndingTargets.CurrentImage.
 		/// </summary>
 		public void EndLayerBlock(BlendingParameters blendParams) {

@@ -7,6 +7,9 @@ namespace Dranefen.PluginsInterface.Artwork {
 	/// throws, so callers must not invoke it on these plugins.
 	/// </summary>
 	public abstract class CommonArtworkPlugin : ArtworkPluginBase {
+		protected CommonArtworkPlugin(PluginConfiguration configuration) : base(configuration) {
+		}
+
 		#region ArtworkPluginBase Members
 
 		public override void GenerateArtworkSteps(ArtworkStepsContainer stepsContainer, PluginParameters artworkParameters, GlobalArtworkParams globalParams) {

@@ -10,6 +10,12 @@ namespace Dranefen.PluginsInterface.Artwork {
 		}
 
 		/// <summary>
+		/// The parameters are scaled with the artwork.
+		/// </summary>
+		public KeyBasedArtworkStep(string key, PluginParameters parameters, string title) : this(key, parameters, title, true) {
+		}
+
+		/// <summary>
 		/// Pobiera klucz wpisu w bazie danych artworków
 		/// </summary>
 		public string Key {

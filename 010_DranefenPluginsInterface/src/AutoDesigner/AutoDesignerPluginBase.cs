@@ -6,6 +6,9 @@ namespace Dranefen.PluginsInterface.AutoDesigner {
 	/// FillDefaultPages when types are dynamic.
 	/// </summary>
 	public abstract class AutoDesignerPluginBase : ParameterizedPluginBase {
+		protected AutoDesignerPluginBase(PluginConfiguration configuration) : base(configuration) {
+		}
+
 		/// <summary>
 		/// Null until PageTypes is first read, and again after FillDefaultPages clears it for
 		/// dynamic types.

@@ -4,6 +4,9 @@ namespace Dranefen.PluginsInterface.AutoDesigner {
 	/// <para>Pl: Bazowa klasa dla wspólnych wspólnych wtyczek generujących</para>
 	/// </summary>
 	public abstract class CommonAutoDesignerPlugin : AutoDesignerPluginBase {
+		protected CommonAutoDesignerPlugin(PluginConfiguration configuration) : base(configuration) {
+		}
+
 		#region AutoDesignerPluginBase Members
 
 		/// <summary>

@@ -36,11 +36,21 @@ namespace Dranefen.PluginsInterface.Automation
         Values,
         Filename,
         Folder,
-        Checkbox
+        Checkbox,
+        RangedInteger,
+        RangedDouble,
+        RangedPercentage,
+        MultiValue,
+        BrowseableSingleFile,
+        BrowseableSaveFile
     }
 
     public abstract class AutomationPluginBase : PluginBase
     {
+        protected AutomationPluginBase(PluginConfiguration configuration) : base(configuration)
+        {
+        }
+
         /// <summary>
         /// A rule runs against one file stream at a time. The result decides which branch of the
         /// rule node is followed next.

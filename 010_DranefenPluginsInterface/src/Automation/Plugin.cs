@@ -43,6 +43,12 @@ namespace Dranefen.PluginsInterface.Automation
         Values,
         Filename,
         Folder,
-        Checkbox
+        Checkbox,
+        RangedDouble,
+        RangedInteger,
+        RangedPercentage,
+        MultiValue,
+        BrowseableFile,
+        BrowseableSaveFile
     }
 }

@@ -6,6 +6,10 @@ namespace Dranefen.PluginsInterface.Filtering
 	/// </summary>
 	public abstract class CommonFilteringPlugin : FilteringPluginBase
 	{
+		protected CommonFilteringPlugin(PluginConfiguration configuration) : base(configuration)
+		{
+		}
+
 		#region FilteringPluginBase Members
 
 		public override bool SupportsRegionFiltering

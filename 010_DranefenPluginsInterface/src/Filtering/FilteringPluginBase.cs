@@ -2,6 +2,10 @@ namespace Dranefen.PluginsInterface.Filtering
 {
     public abstract class FilteringPluginBase : PreviewEnabledPluginBase
     {
+        protected FilteringPluginBase(PluginConfiguration configuration) : base(configuration)
+        {
+        }
+
         /// <summary>
         /// RequiresRegion is only meaningful when region filtering is supported.
         /// </summary>

@@ -61,6 +61,13 @@ namespace Dranefen.PluginsInterface.Filtering
 		}
 
 		/// <summary>
+		/// Ctor for a writable surface.
+		/// </summary>
+		public Surface(Bitmap bitmap, Rectangle boundingBox) : this(bitmap, boundingBox, false)
+		{
+		}
+
+		/// <summary>
 		/// Gets a series of permanent bytes pointing to the pixels's colors at a given point.
 		/// </summary>
 		/// <param name="x">The requested point x coordinate.</param>

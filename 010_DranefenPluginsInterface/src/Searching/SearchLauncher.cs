@@ -606,7 +606,8 @@ namespace Dranefen.PluginsInterface.Searching
 
         private void EndSearchThreadQuit()
         {
-            lock (this)
+            // Not lock(this): CancelSearch holds that lock while it joins the workers.
+            lock (endOperationLockObject)
             {
                 bool state = true;
                 if (threads != null)

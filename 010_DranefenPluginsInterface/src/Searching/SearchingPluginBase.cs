@@ -2,6 +2,10 @@ namespace Dranefen.PluginsInterface.Searching
 {
 	public abstract class SearchingPluginBase : ParameterizedPluginBase
 	{
+		protected SearchingPluginBase(PluginConfiguration configuration) : base(configuration)
+		{
+		}
+
 		#region Abstract Members
 
 		/// <summary>

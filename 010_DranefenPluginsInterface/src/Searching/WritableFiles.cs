@@ -86,9 +86,11 @@ namespace Dranefen.PluginsInterface.Searching
 	{
 		private Exception receivedException ;
 
-		/// <summary>
-		/// Private and never called here, so Exception stays null unless set by reflection.
-		/// </summary>
+		public FailedSearchEventArgs( Exception e )
+		{
+			SetException( e ) ;
+		}
+
 		private void SetException( Exception e )
 		{
 			receivedException = e ;

@@ -62,23 +62,23 @@ namespace Dranefen.General.Mail
         /// 生成：
         /// 2013/1/13 13:48:17
         /// </summary>
-        internal an.ap ToAPI()
+        internal MapiRecipDesc ToAPI()
         {
-            an.ap result = new an.ap();
+            MapiRecipDesc result = new MapiRecipDesc();
             // Only null counts as no display name; an empty string takes the else branch.
             if (this.DisplayName == null)
             {
-                // Without a display name, the address alone goes into gh and gi stays unset.
-                result.gh = this.Address;
+                // Without a display name, the address alone goes into name and address stays unset.
+                result.name = this.Address;
             }
             else
             {
-                result.gh = this.DisplayName;
-                result.gi = this.Address;
+                result.name = this.DisplayName;
+                result.address = this.Address;
             }
             // Passes the enum's numeric value, so renumbering RecipientType members changes what
-            // gg receives.
-            result.gg = (int)this.RecipientType;
+            // recipClass receives.
+            result.recipClass = (int)this.RecipientType;
             return result;
         }
     }

@@ -77,12 +77,12 @@ namespace Dranefen.General.Mail
         /// 生成：
         /// 2013/1/14 14:31:34
         /// </summary>
-        internal ab CvToAPI()
+        internal MapiRecipDescArray CvToAPI()
         {
             RecipientCollection recipients = this;
 
-            // Passes this collection instance itself to ab.
-            return new ab(recipients);
+            // Passes this collection instance itself to MapiRecipDescArray.
+            return new MapiRecipDescArray(recipients);
         }
     }
 }

@@ -39,12 +39,15 @@ namespace Dranefen.General.Mail
         [System.Xml.Serialization.XmlElement("credentials")]
         public SmtpCredentials Credentials;
 
+        public SmtpAccount() { }
+
         /// <summary>
         /// 初始化 SmtpAccount 类的新实例。
         /// </summary>
         public SmtpAccount(string name, SmtpEmail email, SmtpServer server, SmtpCredentials credentials)
         {
-            // ReplyTo is not set here and stays null until assigned.
+            // ReplyTo is not set here and stays null until assigned; the sender's address is then
+            // used for replies.
             this.AccountName = name;
             this.Email = email;
             this.Server = server;
@@ -243,6 +246,8 @@ namespace Dranefen.General.Mail
             }
         }
 
+        public SmtpCredentials() { }
+
         /// <summary>
         /// 初始化 SmtpCredentials 类的新实例。
         /// </summary>
@@ -287,6 +292,8 @@ namespace Dranefen.General.Mail
         [System.Xml.Serialization.XmlElement("address")]
         public string Address;
         
+        public SmtpEmail() { }
+
         /// <summary>
         /// 初始化 SmtpEmail 类的新实例。
         /// </summary>

@@ -133,11 +133,11 @@ namespace Dranefen.General.Mail
             }
 
             // Raised before From and ReplyTo are filled in, so handlers see the message as the
-            // caller passed it.
+            // caller passed it. An account without its own reply-to address gets replies itself.
             OnSendStarted(this, new SmtpMailEventArgs(account, message));
 
             message.From = account.Email.ToMailAddress();
-            message.ReplyTo = account.ReplyTo.ToMailAddress();
+            message.ReplyTo = (account.ReplyTo ?? account.Email).ToMailAddress();
 
             // Cleared before SendAsync so a signal left from an earlier send cannot release this
             // wait.

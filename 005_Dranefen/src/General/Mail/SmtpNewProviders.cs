@@ -19,6 +19,8 @@ namespace Dranefen.General.Mail
         [XmlElement("remarks")] public string Remarks;
         [XmlElement("configuration")] public SmtpServer Configuration;
 
+        public SmtpProvider() { }
+
         public SmtpProvider(string name, string country, SmtpServer configuration)
         {
             Name = name;

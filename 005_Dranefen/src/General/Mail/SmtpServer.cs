@@ -14,6 +14,8 @@ namespace Dranefen.General.Mail
         [XmlElement("port")] public int Port;
         [XmlElement("ssl")] public bool UseSSL;
 
+        public SmtpServer() { }
+
         public SmtpServer(string host, int port, bool useSSL)
         {
             Host = host;

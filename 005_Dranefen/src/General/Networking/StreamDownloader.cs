@@ -194,6 +194,7 @@ namespace Dranefen.General.Networking {
         /// raises DownloadAborted.
         /// </summary>
         private void EndOfDownload(bool aborted) {
+            isDownloading = false;
             if (downloadCompleted != null)
                 downloadCompleted.Set();
 

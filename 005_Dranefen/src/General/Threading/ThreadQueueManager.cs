@@ -31,6 +31,13 @@ namespace Dranefen.General.Threading {
         #endregion
 
         #region Constructors
+        /// <summary>
+        /// Starts queued work at once on at most maximumRunningThreads threads, with no cap on the
+        /// queue.
+        /// </summary>
+        public ThreadQueueManager(Int32 maximumRunningThreads) : this(maximumRunningThreads, 0, true) {
+        }
+
         public ThreadQueueManager(Int32 maximumRunningThreads, Int32 QueueLength, Boolean autoThreadStart) {
             _maxRunningThreads = maximumRunningThreads;
             _queueMaxLength = QueueLength;
@@ -379,6 +386,8 @@ namespace Dranefen.General.Threading {
                         }
                     }
                     if(_runningThreads.Contains(data)) _runningThreads.Remove(data);
+                    // Also after an abort, a caller of WaitUntilAllThreadsCompleted is released.
+                    if(_runningThreads.Count == 0 && _queuedThreads.Count == 0) _QueueEmptyWaitHandle.Set();
                     if(!jobsAreFinished && _runningThreads.Count == 0 && _queuedThreads.Count == 0) {
                         _QueueEmptyWaitHandle.Set();
                         OnAllThreadsCompleted(this, System.EventArgs.Empty);
@@ -483,6 +492,7 @@ namespace Dranefen.General.Threading {
                         if(!((QueuedThread)_runningThreads[i]).Instance.IsAlive) _runningThreads.Remove(_runningThreads[i]);
                     }
                     if(_runningThreads.Count == 0 && _queuedThreads.Count == 0) {
+                        _QueueEmptyWaitHandle.Set();
                         // If this tick already reported the abort, the completion event is skipped
                         // so only one closing event fires.
                         if(!Receded) {

@@ -8,6 +8,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.Resources;
+using System.Reflection;
 
 using Dranefen.General;
 using Dranefen.PluginsInterface;
@@ -61,6 +62,34 @@ namespace Dranefen.Plugins.AutoDesigner
 			: base(configuration)
 		{
 			_resMan = resourceMan;
+			LoadTemplate(xmlDoc);
+		}
+
+		/// <summary>
+		/// For a template compiled into a plugin assembly; Initialise loads it.
+		/// </summary>
+		protected XmlBasedTemplate()
+			: base(new AutoDesignerConfiguration("XmlBasedTemplate"))
+		{
+		}
+
+		/// <summary>
+		/// Loads the template of a plugin assembly: the XML is its manifest resource named after the
+		/// template type with ".xml" added, "Resource" images come from the resources named after
+		/// the type, and the additionals folder is found beside the assembly.
+		/// </summary>
+		/// <param name="assemblyPath">Path to the assembly that holds the template type</param>
+		public void Initialise(string assemblyPath)
+		{
+			Assembly assembly = Assembly.LoadFrom(assemblyPath);
+			string baseName = GetType().FullName;
+			XmlDocument xmlDoc = new XmlDocument();
+			using (Stream stream = assembly.GetManifestResourceStream(baseName + ".xml"))
+			{
+				xmlDoc.Load(stream);
+			}
+			_sourceFile = assemblyPath;
+			_resMan = new ResourceManager(baseName, assembly);
 			LoadTemplate(xmlDoc);
 		}
 #endregion

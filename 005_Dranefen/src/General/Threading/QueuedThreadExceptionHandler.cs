@@ -1,0 +1,4 @@
+namespace Dranefen.General.Threading
+{
+    public delegate void QueuedThreadExceptionHandler(object sender, QueuedThreadExceptionEventArgs e);
+}

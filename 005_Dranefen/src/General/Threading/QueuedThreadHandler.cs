@@ -1,0 +1,4 @@
+namespace Dranefen.General.Threading
+{
+    public delegate void QueuedThreadHandler(object sender, QueuedThreadEventArgs e);
+}

@@ -1,0 +1,12 @@
+namespace Dranefen.Imaging
+{
+	/// <summary>
+	/// Mirror axis used by ImageEditor.Flip.
+	/// </summary>
+	public enum FlipType
+	{
+		FlipHorizontal,
+		FlipVertical,
+		FlipHorizontalVertical
+	}
+}

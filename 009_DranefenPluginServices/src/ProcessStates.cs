@@ -1,0 +1,12 @@
+namespace Dranefen.PluginServices
+{
+    /// <summary>
+    /// The state of a filter, artwork or auto-designer process.
+    /// </summary>
+    public enum ProcessStates
+    {
+        Idle,
+        Running,
+        Aborting
+    }
+}

@@ -1,0 +1,6 @@
+namespace Dranefen.PluginsInterface.AutoDesigner {
+	public partial class LayerDependentByList {
+		internal LayerDependentByList(Layer owner) : base(owner) {
+		}
+	}
+}

@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// UpdateManager is internal; the tests drive it directly.
+[assembly: InternalsVisibleTo("Dranefen.Tests")]

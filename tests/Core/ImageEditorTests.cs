@@ -1,0 +1,62 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using Dranefen.Imaging;
+using Xunit;
+
+namespace Dranefen.Tests
+{
+    public class ImageEditorTests
+    {
+        [Fact]
+        public void EditsAndSavesInEachFormat()
+        {
+            string source = ThumbnailTests.WriteImage(40, 20);
+            string target = Path.ChangeExtension(source, null) + "-out";
+            try
+            {
+                using (ImageEditor editor = new ImageEditor(source))
+                {
+                    editor.Resize(50);
+                    Assert.Equal(new Size(20, 10), editor.Bitmap.Size);
+                    editor.Rotate(RotateType.Rotate90);
+                    Assert.Equal(new Size(10, 20), editor.Bitmap.Size);
+                    Assert.Equal(255, editor.Bitmap.GetPixel(5, 2).R);
+                    editor.Flip(FlipType.FlipVertical);
+                    Assert.Equal(255, editor.Bitmap.GetPixel(5, 2).B);
+                    editor.Crop(new Rectangle(0, 10, 10, 10));
+                    Assert.Equal(new Size(10, 10), editor.Bitmap.Size);
+                    Assert.Equal(255, editor.Bitmap.GetPixel(5, 5).R);
+                    editor.AddWatermark("WWW", new Point(0, 0), new Font(FontFamily.GenericSansSerif, 12), Color.Lime, 0, true);
+                    Assert.Contains(true, Pixels(editor.Bitmap, c => c.G > 200));
+
+                    EncoderParameters quality = new EncoderParameters(1);
+                    quality.Param[0] = new EncoderParameter(Encoder.Quality, 90L);
+                    editor.SaveImage(target + ".jpg", ImageFormat.Jpeg, false, quality);
+                    editor.SaveImage(target + ".any", ImageFormat.Png);
+                    editor.SaveImage(target + ".tif", new Bitmap[] { new Bitmap(10, 10) }, ImageFormat.Tiff, false, null);
+                }
+                using (Image jpeg = Image.FromFile(target + ".jpg"))
+                    Assert.Equal(ImageFormat.Jpeg.Guid, jpeg.RawFormat.Guid);
+                using (Image png = Image.FromFile(target + ".png"))
+                    Assert.Equal(new Size(10, 10), png.Size);
+                using (Image tiff = Image.FromFile(target + ".tif"))
+                    Assert.Equal(2, tiff.GetFrameCount(FrameDimension.Page));
+            }
+            finally
+            {
+                File.Delete(source);
+                foreach (string extension in new string[] { ".jpg", ".png", ".tif" })
+                    File.Delete(target + extension);
+            }
+        }
+
+        private static bool[] Pixels(Bitmap bitmap, System.Func<Color, bool> test)
+        {
+            bool[] result = new bool[bitmap.Width * bitmap.Height];
+            for (int i = 0; i < result.Length; i++)
+                result[i] = test(bitmap.GetPixel(i % bitmap.Width, i / bitmap.Width));
+            return result;
+        }
+    }
+}

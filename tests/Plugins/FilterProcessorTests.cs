@@ -1,0 +1,86 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using System.Threading.Tasks;
+using Dranefen.PluginServices;
+using Dranefen.PluginServices.Filtering;
+using Dranefen.PluginsInterface;
+using Dranefen.PluginsInterface.Filtering;
+using Xunit;
+
+namespace Dranefen.Tests
+{
+    // Fails in its first band.
+    public class TestFailingFilter : TestInvertFilter
+    {
+        public override void Process(Surface source, Surface target, PluginParameters parameters, ProcessArguments args, IProcessedPartDetails part)
+        {
+            if (part.ID == 0)
+                throw new InvalidOperationException("band failed");
+            Thread.Sleep(30000);
+        }
+    }
+
+    public class FilterProcessorTests
+    {
+        private static readonly Color Orange = Color.FromArgb(200, 100, 50);
+        private static readonly Color Inverted = Color.FromArgb(55, 155, 205);
+
+        [Fact]
+        public void FiltersRegionsOnSeveralThreadsReportingProgress()
+        {
+            Bitmap bitmap = PluginTestHelpers.Filled(64, 64, Orange);
+            TestInvertFilter filter = new TestInvertFilter { Delay = 300 };
+            FilterProcessor processor = new FilterProcessor(bitmap) { TotalThreads = 3 };
+            ManualResetEvent completed = new ManualResetEvent(false);
+            int progress = 0;
+            processor.FilterProgress += delegate { Interlocked.Increment(ref progress); };
+            processor.FilterCompleted += delegate { completed.Set(); };
+
+            processor.Apply(filter, null, new Rectangle[] { new Rectangle(0, 0, 32, 64) }, false);
+
+            Assert.True(completed.WaitOne(10000));
+            Assert.Equal(3, filter.Threads.Count);
+            Assert.True(progress > 0);
+            Assert.Equal(Inverted, bitmap.GetPixel(10, 63));
+            Assert.Equal(Orange, bitmap.GetPixel(40, 0));
+
+            FilterProcessor.Apply(bitmap, filter, null, new Rectangle(0, 0, 64, 64));
+            Assert.Equal(Orange, bitmap.GetPixel(10, 63));
+            Assert.Equal(Inverted, bitmap.GetPixel(40, 0));
+        }
+
+        [Fact]
+        public void AbortStopsTheRun()
+        {
+            Bitmap bitmap = PluginTestHelpers.Filled(64, 64, Orange);
+            FilterProcessor processor = new FilterProcessor(bitmap);
+            int aborted = 0, completed = 0;
+            processor.FilterAborted += delegate { aborted++; };
+            processor.FilterCompleted += delegate { completed++; };
+
+            processor.Apply(new TestInvertFilter { Delay = 30000 }, null, null, false);
+            Thread.Sleep(200);
+            processor.Abort();
+
+            Assert.Equal(1, aborted);
+            Assert.Equal(0, completed);
+            Assert.Equal(ProcessStates.Idle, processor.FilterState);
+            Assert.Equal(Orange, bitmap.GetPixel(5, 5));
+        }
+
+        // A band that fails while the caller waits aborts the run instead of hanging it.
+        [Fact]
+        public void FailingBandOfAWaitingRunAborts()
+        {
+            FilterProcessor processor = new FilterProcessor(PluginTestHelpers.Filled(64, 64, Orange)) { TotalThreads = 2, EnableMultiThreadingOnWait = true };
+            int aborted = 0;
+            processor.FilterAborted += delegate { aborted++; };
+
+            Task run = Task.Run(() => processor.Apply(new TestFailingFilter(), null, null, true));
+
+            Assert.True(run.Wait(10000));
+            Assert.Equal(1, aborted);
+        }
+    }
+}
