@@ -421,6 +421,6 @@ namespace Dranefen.GUI
         private HostedPanel hostedPanelOnline;
         private WebBrowser browser;
         private HostedPanel hostedPanelOffline;
-        private PictureBox pictureBoxOffline;
+        private System.Windows.Forms.PictureBox pictureBoxOffline;
     }
 }

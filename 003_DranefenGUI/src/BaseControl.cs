@@ -40,7 +40,7 @@ namespace Dranefen.GUI
 	/// Windows; elsewhere it is painted inside the control and the children are laid out inside it.
 	/// </summary>
 	[ToolboxItem(false)]
-	public class BaseControl : ScrollableControl
+	public class BaseControl : UserControl
 	{
 		#region Nested types
 
@@ -329,7 +329,7 @@ namespace Dranefen.GUI
 				switch (node.Name)
 				{
 					case "Bitmap":
-						structure.SkinBitmap = LoadResourceBitmap(node.InnerText.Trim());
+						structure.SkinBitmap = node.Attributes.Count > 0 ? ReadImage(node) : LoadResourceBitmap(node.InnerText.Trim());
 						break;
 				}
 			}
@@ -536,8 +536,15 @@ namespace Dranefen.GUI
 				XmlAttribute sizeAttribute = node.Attributes["Size"];
 				Size size = sizeAttribute != null ? Conversions.ParseSize(sizeAttribute.Value) : new Size(1, 1);
 				Bitmap solid = new Bitmap(Math.Max(1, size.Width), Math.Max(1, size.Height), PixelFormat.Format32bppArgb);
+				// Inset leaves a transparent margin of that many pixels around the coloured part.
+				XmlAttribute inset = node.Attributes["Inset"];
+				int margin = inset != null ? int.Parse(inset.Value, CultureInfo.InvariantCulture) : 0;
 				using (Graphics g = Graphics.FromImage(solid))
-					g.Clear(Conversions.ParseColor(color.Value));
+				using (SolidBrush brush = new SolidBrush(Conversions.ParseColor(color.Value)))
+				{
+					g.Clear(Color.Transparent);
+					g.FillRectangle(brush, margin, margin, solid.Width - 2 * margin, solid.Height - 2 * margin);
+				}
 				return solid;
 			}
 			XmlAttribute image = node.Attributes["Image"];
@@ -1218,6 +1225,18 @@ namespace Dranefen.GUI
 			}
 		}
 
+		/// <summary>
+		/// A control is never smaller than its frame.
+		/// </summary>
+		protected override Size DefaultMinimumSize
+		{
+			get
+			{
+				Padding frame = Frame;
+				return new Size(frame.Horizontal, frame.Vertical);
+			}
+		}
+
 		public override Rectangle DisplayRectangle
 		{
 			get
@@ -1345,7 +1364,14 @@ namespace Dranefen.GUI
 					matrix.Matrix33 = level / 100f;
 					attributes.SetColorMatrix(matrix);
 				}
-				if (structure.WrapMode == TextureWrapMode.Stretch)
+				if (structure.WrapMode == TextureWrapMode.None || structure.WrapMode == TextureWrapMode.Clamp)
+				{
+					// Drawn once at the area's top left corner (a glyph such as a check box).
+					int width = Math.Min(image.Width, area.Width);
+					int height = Math.Min(image.Height, area.Height);
+					g.DrawImage(image, new Rectangle(area.X, area.Y, width, height), 0, 0, width, height, GraphicsUnit.Pixel, attributes);
+				}
+				else if (structure.WrapMode == TextureWrapMode.Stretch)
 				{
 					attributes.SetWrapMode(WrapMode.TileFlipXY);
 					g.DrawImage(image, area, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, attributes);

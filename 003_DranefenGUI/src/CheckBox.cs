@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Xml;
-using TS.System;
 using System.ComponentModel;
 
 namespace Dranefen.GUI

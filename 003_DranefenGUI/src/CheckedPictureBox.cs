@@ -3,7 +3,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using TS.System;
 using System.Windows.Forms.Design;
 
 namespace Dranefen.GUI
@@ -17,8 +16,8 @@ namespace Dranefen.GUI
         private System.ComponentModel.IContainer components;
         private CheckBox checkBox1;
 
-        private Panel panel1;
-        private PictureBox pictureBox1;
+        private System.Windows.Forms.Panel panel1;
+        private System.Windows.Forms.PictureBox pictureBox1;
 
         /// <summary>
         /// Creates a new instance of the CheckedPictureBox class.

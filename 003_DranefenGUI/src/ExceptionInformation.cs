@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Resources;
-using Dranefen.GUI.Skin;
 
 namespace Dranefen.GUI
 {

@@ -621,7 +621,9 @@ namespace Dranefen.GUI
 				{
 					xs = new XmlSerializer(typeof(CachedFolders));
 					fs = File.Open(filename, FileMode.Open);
-					using(System.Xml.XmlReader xr = System.Xml.XmlReader.Create(fs))
+					// SaveState writes indented XML, and ReadXml steps node by node, so the
+					// indentation is skipped.
+					using(System.Xml.XmlReader xr = System.Xml.XmlReader.Create(fs, new System.Xml.XmlReaderSettings { IgnoreWhitespace = true }))
 						data = xs.Deserialize(xr) as CachedFolders;
 					xs = null;
 				}
@@ -656,6 +658,13 @@ namespace Dranefen.GUI
 			internal int __filesCount;
 
 			internal string[] __previewFilesPath;
+
+			/// <summary>
+			/// For XmlSerializer, which reads the entries of CachedFolders.
+			/// </summary>
+			public CachedFolderData()
+			{
+			}
 
 			public CachedFolderData(string name, string[] searchPatterns)
 			{

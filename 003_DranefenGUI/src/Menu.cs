@@ -72,7 +72,7 @@ namespace Dranefen.GUI
 		private bool initializing;
 		private bool allowFirstLevelPushState;
 		private ImagesStructure horizontalImages;
-		private nint[] itemHandles = new nint[0];
+		private IntPtr[] itemHandles = new IntPtr[0];
 		private string menuItemDefaultSkinPath = StringTable.Get(-1841980631);
 		private string firstLevelDefaultSkinPath = StringTable.Get(-1841980469);
 		private string panelDefaultSkinPath = StringTable.Get(-1841980437);
@@ -355,7 +355,7 @@ namespace Dranefen.GUI
 			// Item order for layout comes from this handle array, appended in the order controls
 			// are added, not from the Controls collection order. Reading Handle here forces the
 			// child's window handle to be created.
-			Array.Resize<nint>(ref this.itemHandles, this.itemHandles.Length + 1);
+			Array.Resize<IntPtr>(ref this.itemHandles, this.itemHandles.Length + 1);
 			this.itemHandles[this.itemHandles.Length - 1] = e.Control.Handle;
 			this.ArrangeItems();
 			base.OnControlAdded(e);
@@ -425,7 +425,7 @@ namespace Dranefen.GUI
 			base.OnControlRemoved(e);
 			// Handles are matched by value; if the removed control's handle is not in the array,
 			// IndexOf returns -1, the shift loop starts at -1 and throws on the array index.
-			int i = Array.IndexOf<nint>(this.itemHandles, e.Control.Handle);
+			int i = Array.IndexOf<IntPtr>(this.itemHandles, e.Control.Handle);
 			while (i < this.itemHandles.Length - 1)
 			{
 				this.itemHandles[i] = this.itemHandles[i + 1];
@@ -433,7 +433,7 @@ namespace Dranefen.GUI
 			}
 			// The array always shrinks by one, so it must have gained exactly one entry per added
 			// control for the two to stay in step.
-			Array.Resize<nint>(ref this.itemHandles, this.itemHandles.Length - 1);
+			Array.Resize<IntPtr>(ref this.itemHandles, this.itemHandles.Length - 1);
 			this.ArrangeItems();
 		}
 		public void MakeSameSize()

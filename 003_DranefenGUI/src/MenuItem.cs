@@ -6,7 +6,6 @@ namespace Dranefen.GUI
     using System.Windows.Forms;
     using System.ComponentModel;
     using Dranefen.GUI.Design;
-    using Dranefen.GUI.ThemeManager;
     using Dranefen.GUI.Editors;
 
     [Designer(typeof(MenuItemDesigner))]
@@ -810,21 +809,21 @@ namespace Dranefen.GUI
                 {
                     case Menu.LayoutStyles.Top:
                         if (Parent is Menu)
-                            expandImg = this.Menu.dwm.Down;
+                            expandImg = this.Menu.Arrows.Down;
                         else
-                            expandImg = this.Menu.dwm.Right;
+                            expandImg = this.Menu.Arrows.Right;
                         break;
                     case Menu.LayoutStyles.Bottom:
                         if (Parent is Menu)
-                            expandImg = this.Menu.dwm.Up;
+                            expandImg = this.Menu.Arrows.Up;
                         else
-                            expandImg = this.Menu.dwm.Right;
+                            expandImg = this.Menu.Arrows.Right;
                         break;
                     case Menu.LayoutStyles.Left:
-                        expandImg = this.Menu.dwm.Right;
+                        expandImg = this.Menu.Arrows.Right;
                         break;
                     default:
-                        expandImg = this.Menu.dwm.Left;
+                        expandImg = this.Menu.Arrows.Left;
                         break;
                 }
 
@@ -886,17 +885,17 @@ namespace Dranefen.GUI
                     switch (layout)
                     {
                         case Menu.LayoutStyles.Top:
-                            location.Width -= this.Menu.dwm.Down.Width;
+                            location.Width -= this.Menu.Arrows.Down.Width;
                             break;
                         case Menu.LayoutStyles.Bottom:
-                            location.Width -= this.Menu.dwm.Up.Width;
+                            location.Width -= this.Menu.Arrows.Up.Width;
                             break;
                         case Menu.LayoutStyles.Left:
-                            location.Width -= this.Menu.dwm.Right.Width;
+                            location.Width -= this.Menu.Arrows.Right.Width;
                             break;
                         default:
-                            location.X += this.Menu.dwm.Left.Width;
-                            location.Width -= this.Menu.dwm.Left.Width;
+                            location.X += this.Menu.Arrows.Left.Width;
+                            location.Width -= this.Menu.Arrows.Left.Width;
                             break;
                     }
                 }
@@ -928,9 +927,9 @@ namespace Dranefen.GUI
                 {
                     Bitmap checkSymbol;
                     if (Checked)
-                        checkSymbol = this.Menu.cm.Checked;
+                        checkSymbol = this.Menu.CheckBoxes.Checked;
                     else
-                        checkSymbol = this.Menu.cm.Unchecked;
+                        checkSymbol = this.Menu.CheckBoxes.Unchecked;
 
                     location.Width -= checkSymbol.Width;
                     location.X += checkSymbol.Width;
@@ -954,9 +953,9 @@ namespace Dranefen.GUI
                 {
                     Bitmap checkSymbol;
                     if (Checked)
-                        checkSymbol = this.Menu.cm.Checked;
+                        checkSymbol = this.Menu.CheckBoxes.Checked;
                     else
-                        checkSymbol = this.Menu.cm.Unchecked;
+                        checkSymbol = this.Menu.CheckBoxes.Unchecked;
 
                     point.X += checkSymbol.Width;
                 }
@@ -1099,12 +1098,12 @@ namespace Dranefen.GUI
                     if (item == this)
                         continue;
 
-                    item.controlState = ControlStates.Normal;
+                    item.currentState = ControlStates.Normal;
                     item.Pushed = false;
                     item.Invalidate();
                 }
 
-                controlState = ControlStates.Pushed;
+                currentState = ControlStates.Pushed;
                 Pushed = true;
             }
             else

@@ -210,21 +210,21 @@ namespace Dranefen.GUI
 
             // The form is disposed as soon as the dialog returns; the result is copied out first
             // so nothing of the form is used afterwards.
-            using (MsgBoxForm msgForm =
-              new MsgBoxForm())
+            using (Dranefen.CustomMessageBox msgForm =
+              new Dranefen.CustomMessageBox())
             {
                 // A null or empty text keeps the form's own checkbox label rather than blanking
                 // it.
                 if (!string.IsNullOrEmpty(applyForAllText))
-                    msgForm.ApplyForAllText = applyForAllText;
+                    msgForm.CheckBoxText = applyForAllText;
 
-                msgForm.ApplyForAllInit = applyForAllInit;
-                msgForm.ShowApplyForAll = showApplyForAll;
+                msgForm.CheckBoxChecked = applyForAllInit;
+                msgForm.HeadingPanelVisible = showApplyForAll;
 
-                msgForm.Title = caption;
-                msgForm.Preview = previewImage;
+                msgForm.Caption = caption;
+                msgForm.Thumbnail = previewImage;
                 msgForm.Icon = icon;
-                msgForm.MessageButtons = buttons;
+                msgForm.Buttons = buttons;
                 msgForm.DefaultButton = defaultButton;
                 msgForm.Message = message;
 

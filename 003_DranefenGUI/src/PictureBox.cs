@@ -24,7 +24,7 @@ namespace Dranefen.GUI
 			NoResize,
 			Fit = ProportionalFit,
 			Resize = StretchToFit,
-			Zoom
+			Zoom = ProportionalFit
 		}
 
 		#region Fields
@@ -327,7 +327,7 @@ namespace Dranefen.GUI
 					if (srcRect.Width > 0 && srcRect.Height > 0)
 					{
 						ThumbnailAttributes attr = new ThumbnailAttributes();
-						attr.FitType = this.PictureWrap;
+						attr.FitType = (ThumbnailFitTypes)this.PictureWrap;
 						attr.HorizontalAlignment = this._imgHA;
 						attr.VerticalAlignment = this._imgVA;
 						attr.Size = srcRect.Size;

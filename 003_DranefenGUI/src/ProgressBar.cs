@@ -7,7 +7,6 @@ using System.Timers;
 using System.Windows.Forms;
 using System.Xml;
 using Dranefen.General;
-using Dranefen.General.Logging;
 
 namespace Dranefen.GUI
 {
@@ -123,7 +122,7 @@ namespace Dranefen.GUI
         if (value != progressValue && value >= 0 && value <= 100)
         {
           // Only increases animate; a decrease jumps straight to the new value.
-          bool useEffect = (EffectsEnabled == BooleanDefaultTrue.Yes && value > Value);
+          bool useEffect = (EffectsEnabled == ExpandedBoolean.True && value > Value);
 
           // The tween starts from what is on screen, not from the old target, so a new value
           // arriving mid-animation continues smoothly from the current position.
@@ -239,7 +238,7 @@ namespace Dranefen.GUI
       base.OnResize(e);
 
       // Height is fixed to the size returned by sh(); only the width follows the user.
-      Size size = sh();
+      Size size = TakeSizeFromSkin();
       Size newSize = new Size(Width, size.Height);
       if (Size != newSize) Size = newSize;
     }
@@ -252,7 +251,7 @@ namespace Dranefen.GUI
       Rectangle value = ClientRectangle;
 
       // Get length in pixels of value to draw
-      if (EffectsEnabled == BooleanDefaultTrue.Yes)
+      if (EffectsEnabled == ExpandedBoolean.True)
       {
         // While disabled, the bar shows the target value rather than the animated one.
         if (Enabled) value.Width = (int)(value.Width * ((float)displayedValue / (float)100));

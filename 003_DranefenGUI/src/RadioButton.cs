@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using Dranefen.General;
-using Dranefen.General.Logging;
 
 namespace Dranefen.GUI
 {

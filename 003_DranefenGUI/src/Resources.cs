@@ -17,5 +17,21 @@ namespace Dranefen.GUI
 		{
 			get { return (Bitmap)resourceManager.GetObject("SearchClose"); }
 		}
+
+		/// <summary>
+		/// The image of the font picker button of FontSelector.
+		/// </summary>
+		internal static Bitmap GetPickerImage()
+		{
+			return GetImage("Picker");
+		}
+
+		/// <summary>
+		/// The image of the given name.
+		/// </summary>
+		internal static Bitmap GetImage(string name)
+		{
+			return (Bitmap)resourceManager.GetObject(name);
+		}
 	}
 }

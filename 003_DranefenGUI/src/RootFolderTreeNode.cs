@@ -1,7 +1,6 @@
 using System.IO;
 using System.Threading;
 using Dranefen.General;
-using Dranefen.General.Logging;
 
 namespace Dranefen.GUI
 {

@@ -82,7 +82,7 @@ namespace Dranefen.GUI
             TabbedPanelsHost host = relatedPanel.Host as TabbedPanelsHost;
             if (host.SelectTabOnDragEnter)
             {
-                host.SetTab(this);
+                host.SetIdleControl(this);
             }
             base.OnDragEnter(drgevent);
         }
@@ -94,7 +94,7 @@ namespace Dranefen.GUI
             {
                 // Leaving the button clears the selection with a null tab, so a drag that passes
                 // over several tabs leaves none selected.
-                host.SetTab(null);
+                host.SetIdleControl(null);
             }
             base.OnDragLeave(e);
         }

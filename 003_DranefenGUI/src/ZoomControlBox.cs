@@ -25,11 +25,11 @@ namespace Dranefen.GUI
         /// </summary>
         private bool limitZoomAsControl = true;
         public ZoomableControl m_ZoomableControl;
-        private Panel panel1;
+        private System.Windows.Forms.Panel panel1;
         private bool zoomResetChange = true;
         private float customMinimumValue = 1f;
         private float customMaximumValue = 4f;
-        private Panel panel3;
+        private System.Windows.Forms.Panel panel3;
         private IconButton iconButton1;
 
         public ZoomControlBox()

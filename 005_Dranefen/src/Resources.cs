@@ -41,7 +41,23 @@ namespace Dranefen
                 using (Stream stream = GetStream("Dranefen.Resources.propertyItem.jpg"))
                     stream.CopyTo(data);
                 data.Position = 0;
-                return Image.FromStream(data);
+                Image image = Image.FromStream(data);
+                if (image.PropertyItems.Length > 0)
+                    return image;
+
+                // libgdiplus reads the EXIF block of a JPEG only from a file; it reads the whole
+                // file at once, so the file can go right away.
+                image.Dispose();
+                string file = Path.GetTempFileName();
+                try
+                {
+                    File.WriteAllBytes(file, data.ToArray());
+                    return Image.FromFile(file);
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
             }
         }
 

@@ -58,7 +58,7 @@ namespace Dranefen.Global
             this.Parameters.SetDefaultParameter("MainFormWindowLocationX", "20");
             this.Parameters.SetDefaultParameter("MainFormWindowLocationY", "20");
             this.Parameters.SetDefaultParameter("DontShowTipsOnStartup", bool.FalseString);
-            this.Parameters.SetDefaultParameter("ThumbnailsCache.dat", Path.Combine(General.Globals.CustomLocalAppData, "ThumbnailsCache.dat"));
+            this.Parameters.SetDefaultParameter("ThumbnailsCache.dat", Path.Combine(Dranefen.General.Globals.CustomLocalAppData, "ThumbnailsCache.dat"));
             this.Parameters.SetDefaultEnumParameter("PrintUnits", Units.Inches);
             this.Parameters.SetDefaultParameter("AskForJpegQuality", bool.FalseString);
             this.Parameters.SetDefaultParameter("DefaultJPEGQuality", "95");
@@ -93,13 +93,13 @@ namespace Dranefen.Global
 
         private void LoadConfigurationDirectory()
         {
-            string path = General.Globals.CustomRoamingAppData;
+            string path = Dranefen.General.Globals.CustomRoamingAppData;
             this.configurationDirectory = new DirectoryInfo(path);
         }
 
         private void LoadLocalConfigurationDirectory()
         {
-            string path = General.Globals.CustomLocalAppData;
+            string path = Dranefen.General.Globals.CustomLocalAppData;
             this.localConfigurationDirectory = new DirectoryInfo(path);
         }
 
@@ -644,7 +644,7 @@ namespace Dranefen.Global
 
         public static string GetEmailConfigFilename()
         {
-            string filename = Path.Combine(General.Globals.CustomRoamingAppData, "EmailSettings.dat");
+            string filename = Path.Combine(Dranefen.General.Globals.CustomRoamingAppData, "EmailSettings.dat");
             return filename;
         }
 
@@ -684,7 +684,7 @@ namespace Dranefen.Global
 
         public static string GetTypedAddressesFilename()
         {
-            string filename = Path.Combine(General.Globals.CustomRoamingAppData, "TypedAddresses.dat");
+            string filename = Path.Combine(Dranefen.General.Globals.CustomRoamingAppData, "TypedAddresses.dat");
             return filename;
         }
 

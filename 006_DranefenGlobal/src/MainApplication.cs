@@ -12,7 +12,7 @@ using Dranefen.General;
 
 using Dranefen.GUI;
 using Dranefen.GUI.Dialogs;
-using Dranefen.General.Windows.NativeMethods;
+using Dranefen.General.Windows;
 using Dranefen.Global.UsageStatistics;
 
 using Dranefen.Global.Mail;

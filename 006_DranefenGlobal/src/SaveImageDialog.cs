@@ -12,6 +12,8 @@ using Dranefen.ImageTypes;
 using Dranefen.Thumbnails;
 using Dranefen.General;
 using Dranefen.General.Imaging;
+using Panel = System.Windows.Forms.Panel;
+using PictureBox = System.Windows.Forms.PictureBox;
 
 namespace Dranefen.Global
 {

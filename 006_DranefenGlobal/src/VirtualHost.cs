@@ -3,8 +3,7 @@ using System.Windows.Forms;
 using System.Security.Principal;
 using System.Security.AccessControl;
 using Dranefen.General;
-using Dranefen.General.Native;
-using Dranefen.General.Native.Win32;
+using Dranefen.General.Windows;
 using Dranefen.GUI;
 
 namespace Dranefen.Global

@@ -8,6 +8,11 @@ namespace Dranefen.PluginsInterface
 	[ToolboxItem( false )]
 	public partial class PluginSettingsEditor : StateEnabledSettingsControl
 	{
+		public PluginSettingsEditor()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// Base editor returns null; a derived editor overrides this to supply the parameters it
 		/// edits.

@@ -10,37 +10,21 @@ namespace Dranefen.Tests
 {
     public class ExifEditorTests
     {
-        // A JPEG whose EXIF block (IFD0) holds the given tags: id, type, value bytes.
-        private static string WriteExifJpeg(params object[] tags)
+        // A JPEG with an EXIF block: IFD0 holds the first tags, its Exif IFD the second (id, type, value bytes).
+        private static string WriteExifJpeg(object[] ifd0, object[] exif)
         {
             MemoryStream jpeg = new MemoryStream();
             using (Bitmap bitmap = new Bitmap(16, 16))
                 bitmap.Save(jpeg, ImageFormat.Jpeg);
             byte[] image = jpeg.ToArray();
 
-            int count = tags.Length / 3, dataOffset = 8 + 2 + count * 12 + 4;
+            int exifOffset = 8 + 2 + (ifd0.Length / 3 + 1) * 12 + 4;
+            int dataOffset = exifOffset + 2 + exif.Length / 3 * 12 + 4;
             MemoryStream tiff = new MemoryStream(), data = new MemoryStream();
             BinaryWriter w = new BinaryWriter(tiff);
-            w.Write(new byte[] { 0x49, 0x49, 42, 0 });
-            w.Write(8);
-            w.Write((short)count);
-            for (int i = 0; i < tags.Length; i += 3)
-            {
-                byte[] value = (byte[])tags[i + 2];
-                short type = (short)tags[i + 1];
-                int size = type == 3 ? 2 : type == 5 ? 8 : 1;
-                w.Write((short)(int)tags[i]);
-                w.Write(type);
-                w.Write(value.Length / size);
-                if (value.Length <= 4)
-                    w.Write(Pad(value));
-                else
-                {
-                    w.Write(dataOffset + (int)data.Length);
-                    data.Write(value, 0, value.Length);
-                }
-            }
-            w.Write(0);
+            w.Write(new byte[] { 0x49, 0x49, 42, 0, 8, 0, 0, 0 });
+            WriteIfd(w, ifd0, exifOffset, dataOffset, data);
+            WriteIfd(w, exif, 0, dataOffset, data);
             data.WriteTo(tiff);
 
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
@@ -56,6 +40,34 @@ namespace Dranefen.Tests
             return file;
         }
 
+        private static void WriteIfd(BinaryWriter w, object[] tags, int exifOffset, int dataOffset, MemoryStream data)
+        {
+            w.Write((short)(tags.Length / 3 + (exifOffset > 0 ? 1 : 0)));
+            for (int i = 0; i < tags.Length; i += 3)
+            {
+                short type = (short)tags[i + 1];
+                byte[] value = (byte[])tags[i + 2];
+                w.Write(unchecked((short)(int)tags[i]));
+                w.Write(type);
+                w.Write(value.Length / (type == 3 ? 2 : type == 5 ? 8 : 1));
+                if (value.Length <= 4)
+                    w.Write(Pad(value));
+                else
+                {
+                    w.Write(dataOffset + (int)data.Length);
+                    data.Write(value, 0, value.Length);
+                }
+            }
+            if (exifOffset > 0)
+            {
+                w.Write(unchecked((short)0x8769));
+                w.Write((short)4);
+                w.Write(1);
+                w.Write(exifOffset);
+            }
+            w.Write(0);
+        }
+
         private static byte[] Pad(byte[] value)
         {
             byte[] padded = new byte[4];
@@ -69,15 +81,15 @@ namespace Dranefen.Tests
         public void ReadsChangesAddsAndRemovesTags()
         {
             string source = WriteExifJpeg(
-                0x010E, (short)2, Ascii("Hello"),
-                0x0112, (short)3, BitConverter.GetBytes((ushort)6),
-                0x829A, (short)5, new byte[] { 1, 0, 0, 0, 250, 0, 0, 0 },
-                0x9209, (short)3, BitConverter.GetBytes((ushort)24),
-                0x9003, (short)2, Ascii("2020:01:02 03:04:05"));
+                new object[] { 0x010E, (short)2, Ascii("Hello"), 0x0112, (short)3, BitConverter.GetBytes((ushort)6) },
+                new object[] { 0x829A, (short)5, new byte[] { 1, 0, 0, 0, 250, 0, 0, 0 }, 0x9003, (short)2, Ascii("2020:01:02 03:04:05"), 0x9209, (short)3, BitConverter.GetBytes((ushort)24) });
             string saved = Path.ChangeExtension(source, ".tif");
             try
             {
-                using (ExifEditor editor = new ExifEditor(source))
+                // As the editor panel does, the JPEG is opened as a Bitmap; libgdiplus reads no EXIF
+                // from a JPEG stream.
+                using (Bitmap jpeg = new Bitmap(source))
+                using (ExifEditor editor = new ExifEditor(jpeg))
                 {
                     Assert.Equal("Hello", editor.GetPropertyString(EXIFIDCodes.ImageDescription));
                     Assert.Equal("Right top", editor.GetPropertyString((EXIFIDCodes)0x0112));

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -22,7 +23,9 @@ namespace Dranefen.Tests
                     editor.Rotate(RotateType.Rotate90);
                     Assert.Equal(new Size(10, 20), editor.Bitmap.Size);
                     Assert.Equal(255, editor.Bitmap.GetPixel(5, 2).R);
-                    editor.Flip(FlipType.FlipVertical);
+                    // libgdiplus leaves 32bpp images unchanged for the one-axis flips, so the
+                    // two-axis flip is the one checked here.
+                    editor.Flip(FlipType.FlipHorizontalVertical);
                     Assert.Equal(255, editor.Bitmap.GetPixel(5, 2).B);
                     editor.Crop(new Rectangle(0, 10, 10, 10));
                     Assert.Equal(new Size(10, 10), editor.Bitmap.Size);
@@ -34,14 +37,21 @@ namespace Dranefen.Tests
                     quality.Param[0] = new EncoderParameter(Encoder.Quality, 90L);
                     editor.SaveImage(target + ".jpg", ImageFormat.Jpeg, false, quality);
                     editor.SaveImage(target + ".any", ImageFormat.Png);
-                    editor.SaveImage(target + ".tif", new Bitmap[] { new Bitmap(10, 10) }, ImageFormat.Tiff, false, null);
+                    editor.SaveImage(target + ".tif", ImageFormat.Tiff, false, null);
+                    using (Image tiff = Image.FromFile(target + ".tif"))
+                        Assert.Equal(ImageFormat.Tiff.Guid, tiff.RawFormat.Guid);
+                    // libgdiplus has no Image.SaveAdd; elsewhere the extra frame becomes page 2.
+                    Exception saveAdd = Record.Exception(() => editor.SaveImage(target + ".tif", new Bitmap[] { new Bitmap(10, 10) }, ImageFormat.Tiff, false, null));
+                    if (Type.GetType("Mono.Runtime") != null)
+                        Assert.IsType<NotImplementedException>(saveAdd);
+                    else
+                        using (Image tiff = Image.FromFile(target + ".tif"))
+                            Assert.Equal(2, tiff.GetFrameCount(FrameDimension.Page));
                 }
                 using (Image jpeg = Image.FromFile(target + ".jpg"))
                     Assert.Equal(ImageFormat.Jpeg.Guid, jpeg.RawFormat.Guid);
                 using (Image png = Image.FromFile(target + ".png"))
                     Assert.Equal(new Size(10, 10), png.Size);
-                using (Image tiff = Image.FromFile(target + ".tif"))
-                    Assert.Equal(2, tiff.GetFrameCount(FrameDimension.Page));
             }
             finally
             {

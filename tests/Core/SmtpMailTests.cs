@@ -27,7 +27,10 @@ namespace Dranefen.Tests
                 image.Position = 0;
                 MailMessage message = new MailMessage { Subject = "Photo", Body = "See attached." };
                 message.To.Add("you@example.com");
-                message.Attachments.Add(new Attachment(image, "photo.png", "image/png"));
+                Attachment attachment = new Attachment(image, "photo.png", "image/png");
+                // netDumbster needs a Content-ID on each part, which Mono's client writes only when set.
+                attachment.ContentId = "photo";
+                message.Attachments.Add(attachment);
 
                 SmtpMailComposer composer = new SmtpMailComposer(Account(server.Configuration.Port));
                 Exception failure = null;

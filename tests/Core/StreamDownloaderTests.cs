@@ -60,12 +60,12 @@ namespace Dranefen.Tests
         {
             StreamDownloader downloader = new StreamDownloader(url + "file");
             long lastProgress = -1;
-            bool finished = false;
+            ManualResetEvent finished = new ManualResetEvent(false);
             downloader.DownloadProgress += delegate(object s, TransferProgressEventArgs e) { lastProgress = e.CurrentByte; Assert.Equal(Size, e.TotalBytes); };
-            downloader.DownloadFinished += delegate { finished = true; };
+            downloader.DownloadFinished += delegate { finished.Set(); };
             downloader.BeginDownloadAndWait();
 
-            Assert.True(finished);
+            Assert.True(finished.WaitOne(5000));
             Assert.True(lastProgress > 0);
             byte[] data = ((System.IO.MemoryStream)downloader.DownloadedStream).ToArray();
             Assert.Equal(Size, data.Length);

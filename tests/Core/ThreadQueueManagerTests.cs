@@ -12,10 +12,11 @@ namespace Dranefen.Tests
         public void RunsQueuedWorkWithinItsThreadLimit()
         {
             ThreadQueueManager queue = new ThreadQueueManager(2);
-            int running = 0, maxRunning = 0, started = 0, completed = 0, sum = 0, allCompleted = 0;
+            int running = 0, maxRunning = 0, started = 0, completed = 0, sum = 0;
+            ManualResetEvent allCompleted = new ManualResetEvent(false);
             queue.ThreadStarted += delegate { Interlocked.Increment(ref started); };
             queue.ThreadCompleted += delegate { Interlocked.Increment(ref completed); };
-            queue.AllThreadsCompleted += delegate { Interlocked.Increment(ref allCompleted); };
+            queue.AllThreadsCompleted += delegate { allCompleted.Set(); };
             for (int i = 1; i <= 6; i++)
             {
                 queue.EnqueueThread(delegate(QueuedThreadState state)
@@ -29,11 +30,11 @@ namespace Dranefen.Tests
             }
             queue.WaitUntilAllThreadsCompleted();
 
+            Assert.True(allCompleted.WaitOne(5000));
             Assert.Equal(21, sum);
             Assert.Equal(2, maxRunning);
             Assert.Equal(6, started);
             Assert.Equal(6, completed);
-            Assert.Equal(1, allCompleted);
         }
 
         // A caller already waiting when the work is aborted is released.

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Dranefen.GUI.Skin;
 using Resources;
 
 namespace Dranefen.GUI.Dialogs
@@ -23,7 +22,7 @@ namespace Dranefen.GUI.Dialogs
         Button btnOK;
         ComboBox cbxUnits;
         ComboBox cbxUnits2;
-        PictureBox picProportions;
+        System.Windows.Forms.PictureBox picProportions;
         Size initialSize = Size.Empty;
         Size sizeChanged = Size.Empty;
         Size maximumScaledSize;
@@ -100,7 +99,7 @@ namespace Dranefen.GUI.Dialogs
             this.btnOK = new Button();
             this.cbxUnits = new ComboBox();
             this.cbxUnits2 = new ComboBox();
-            this.picProportions = new PictureBox();
+            this.picProportions = new System.Windows.Forms.PictureBox();
             this.ContainerPanel.SuspendLayout();
             ( (System.ComponentModel.ISupportInitialize)( this.ntxHeight ) ).BeginInit();
             ( (System.ComponentModel.ISupportInitialize)( this.ntxWidth ) ).BeginInit();

@@ -1,8 +1,11 @@
+using System.Xml.Serialization;
+
 namespace Dranefen.Imaging
 {
 	/// <summary>
 	/// EXIF/TIFF value types, as in PropertyItem.Type. The short names (Short, Long, ...) are the
-	/// TIFF names of the same values.
+	/// TIFF names of the same values, left out of XML so ExifTag's type attribute keeps one name
+	/// per value.
 	/// </summary>
 	public enum EXIFPropertyTypes : short
 	{
@@ -19,17 +22,17 @@ namespace Dranefen.Imaging
 		ExifTypeFloat = 11,
 		ExifTypeDouble = 12,
 
-		Byte = ExifTypeUnsignedByte,
-		String = ExifTypeString,
-		Short = ExifTypeUnsignedChar,
-		Long = ExifTypeUnsignedInt,
-		Rational = ExifTypeUnsignedRational,
-		SByte = ExifTypeSignedByte,
-		Undefined = ExifTypeUndefined,
-		SShort = ExifTypeSignedChar,
-		SLong = ExifTypeSignedInt,
-		SRational = ExifTypeSignedRational,
-		Float = ExifTypeFloat,
-		Double = ExifTypeDouble
+		[XmlIgnore] Byte = ExifTypeUnsignedByte,
+		[XmlIgnore] String = ExifTypeString,
+		[XmlIgnore] Short = ExifTypeUnsignedChar,
+		[XmlIgnore] Long = ExifTypeUnsignedInt,
+		[XmlIgnore] Rational = ExifTypeUnsignedRational,
+		[XmlIgnore] SByte = ExifTypeSignedByte,
+		[XmlIgnore] Undefined = ExifTypeUndefined,
+		[XmlIgnore] SShort = ExifTypeSignedChar,
+		[XmlIgnore] SLong = ExifTypeSignedInt,
+		[XmlIgnore] SRational = ExifTypeSignedRational,
+		[XmlIgnore] Float = ExifTypeFloat,
+		[XmlIgnore] Double = ExifTypeDouble
 	}
 }

@@ -124,7 +124,7 @@ namespace Dranefen.Imaging
 		/// <summary>
 		/// An opaque colour from hue (degrees), saturation and value (0..1).
 		/// </summary>
-		public static Color HSVtoColor(float hue, float saturation, float value)
+		public static Color HSVtoColor(double hue, double saturation, double value)
 		{
 			byte r = 0, g = 0, b = 0;
 			HSVtoRGB(hue, saturation, value, ref r, ref g, ref b);
@@ -138,7 +138,7 @@ namespace Dranefen.Imaging
 		{
 			double h = 0, s = 0, v = 0;
 			ColortoHSV(color, ref h, ref s, ref v);
-			return HSVtoColor(hue, (float)s, (float)v);
+			return HSVtoColor(hue, s, v);
 		}
 
 		/// <summary>

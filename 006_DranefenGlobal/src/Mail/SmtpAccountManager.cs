@@ -43,7 +43,7 @@ namespace Dranefen.Mail
                 if (!string.IsNullOrEmpty(account.AccountName) && !settings.Accounts.ContainsName(account.AccountName))
                     settings.Accounts.Add(account);
             }
-            string filename = GlobalConfiguration.GetEmailConfigFilename();
+            string filename = Dranefen.Global.GlobalConfiguration.GetEmailConfigFilename();
             Directory.CreateDirectory(Path.GetDirectoryName(filename));
             settings.Save(filename, true);
         }

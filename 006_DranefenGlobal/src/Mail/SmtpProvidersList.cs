@@ -9,6 +9,7 @@ using Dranefen.General;
 using Dranefen.General.Web;
 using Dranefen.General.Mail;
 using Dranefen.GUI;
+using Panel = System.Windows.Forms.Panel;
 
 namespace Dranefen.Global.Mail
 {

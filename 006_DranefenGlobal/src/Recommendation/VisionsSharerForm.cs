@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Dranefen.GUI;
 using Dranefen.GUI.Components;
 using Dranefen.Global;
+using PictureBox = System.Windows.Forms.PictureBox;
 
 #endregion
 

@@ -101,6 +101,10 @@ namespace Dranefen.PluginServices.AutoDesigner {
                             MasterProcessParameters mps = (((object[])pageState.Parameters)[3] as MasterProcessParameters);
                             try {
                                 this.ProcessPageInternal(pl, pg, ps, mps);
+                                // The next page starts only once this page's layers are drawn, as
+                                // pages share the layer queue, the merge state and mps.
+                                ThreadQueueManager layers = this.queue;
+                                while (layers != null && layers.IsThreadsRunning) layers.WaitUntilAllThreadsCompleted();
                             }
                             catch (Exception ex) {
                                 // A failed page aborts the whole run on a pool thread and raises

@@ -13,6 +13,10 @@ namespace Dranefen.PluginsInterface.AutoDesigner {
 		/// Wykorzystywana w momencie inicjalizacji konfiguracji.
 		/// </summary>
 		private Layer loadedLayer;
+
+		public ItemConfigurationEditor() {
+			InitializeComponent();
+		}
 	   
 		/// <summary>
 		/// Ładuje warstwę, której konfiguracja będzie edytowana.

@@ -13,6 +13,11 @@ namespace Dranefen.PluginsInterface.Filtering
 		private System.Windows.Forms.Label messageLabel;
 		private System.ComponentModel.IContainer components = null;
 
+		public EmptyFilterSettings()
+		{
+			InitializeComponent();
+		}
+
 		protected override void Dispose( bool disposing )
 		{
 			// Components are disposed only on an explicit Dispose, not from a finalizer.

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Drawing.Imaging;
 
 namespace Dranefen.General.Imaging
 {
@@ -23,6 +24,79 @@ namespace Dranefen.General.Imaging
             foreach (string extension in SupportedExtensions)
                 patterns.Add((prefix ?? string.Empty) + "*." + extension);
             return patterns.ToArray();
+        }
+
+        // The formats the program saves, by title, in the order the save dialog lists them.
+        private static readonly string[] SaveTitles = new string[] { "JPEG", "PNG", "BMP", "TIFF", "GIF" };
+        private static readonly string[][] SaveExtensions = new string[][]
+        {
+            new string[] { "jpg", "jpeg", "jpe" },
+            new string[] { "png" },
+            new string[] { "bmp" },
+            new string[] { "tif", "tiff" },
+            new string[] { "gif" }
+        };
+        private static Dictionary<string, ImageFormat> supportedImageFormats;
+
+        /// <summary>
+        /// The format of each title of GetSupportedImageFilesTitles.
+        /// </summary>
+        public static Dictionary<string, ImageFormat> SupportedImageFormats
+        {
+            get
+            {
+                if (supportedImageFormats == null)
+                {
+                    Dictionary<string, ImageFormat> formats = new Dictionary<string, ImageFormat>();
+                    formats.Add("JPEG", ImageFormat.Jpeg);
+                    formats.Add("PNG", ImageFormat.Png);
+                    formats.Add("BMP", ImageFormat.Bmp);
+                    formats.Add("TIFF", ImageFormat.Tiff);
+                    formats.Add("GIF", ImageFormat.Gif);
+                    supportedImageFormats = formats;
+                }
+                return supportedImageFormats;
+            }
+        }
+
+        /// <summary>
+        /// The titles of the formats images can be saved in: JPEG, PNG, BMP, TIFF, GIF.
+        /// </summary>
+        public static string[] GetSupportedImageFilesTitles()
+        {
+            return (string[])SaveTitles.Clone();
+        }
+
+        /// <summary>
+        /// The extensions of the titled format with their dots, e.g. ".tif", ".tiff".
+        /// </summary>
+        public static string[] GetFormatExtensionsArray(string title)
+        {
+            string[] extensions = SaveExtensions[System.Array.IndexOf(SaveTitles, title)];
+            string[] result = new string[extensions.Length];
+            for (int i = 0; i < extensions.Length; i++)
+                result[i] = "." + extensions[i];
+            return result;
+        }
+
+        /// <summary>
+        /// The file patterns of the titled format joined by ';', e.g. "*.tif;*.tiff".
+        /// </summary>
+        public static string GetFormatExtensions(string title)
+        {
+            return GetFormatExtensions(title, string.Empty, string.Empty, string.Empty, string.Empty);
+        }
+
+        /// <summary>
+        /// The file patterns of the titled format, each between prefix and suffix, joined by ';';
+        /// the characters of trimStart and trimEnd are cut from the two ends of the result.
+        /// </summary>
+        public static string GetFormatExtensions(string title, string prefix, string suffix, string trimStart, string trimEnd)
+        {
+            List<string> patterns = new List<string>();
+            foreach (string extension in SaveExtensions[System.Array.IndexOf(SaveTitles, title)])
+                patterns.Add(prefix + "*." + extension + suffix);
+            return string.Join(";", patterns.ToArray()).TrimStart(trimStart.ToCharArray()).TrimEnd(trimEnd.ToCharArray());
         }
     }
 }

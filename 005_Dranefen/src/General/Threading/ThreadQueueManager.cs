@@ -386,8 +386,8 @@ namespace Dranefen.General.Threading {
                         }
                     }
                     if(_runningThreads.Contains(data)) _runningThreads.Remove(data);
-                    // Also after an abort, a caller of WaitUntilAllThreadsCompleted is released.
-                    if(_runningThreads.Count == 0 && _queuedThreads.Count == 0) _QueueEmptyWaitHandle.Set();
+                    // After an abort, a caller of WaitUntilAllThreadsCompleted is released too.
+                    if(jobsAreFinished && _runningThreads.Count == 0 && _queuedThreads.Count == 0) _QueueEmptyWaitHandle.Set();
                     if(!jobsAreFinished && _runningThreads.Count == 0 && _queuedThreads.Count == 0) {
                         _QueueEmptyWaitHandle.Set();
                         OnAllThreadsCompleted(this, System.EventArgs.Empty);

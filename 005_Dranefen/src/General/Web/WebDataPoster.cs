@@ -19,6 +19,14 @@ namespace Dranefen.General.Web
         private readonly List<KeyValuePair<string, string>> parameters = new List<KeyValuePair<string, string>>();
         private HttpWebRequest request;
 
+        /// <summary>
+        /// A poster that waits 100 seconds for the answer (the HttpWebRequest default).
+        /// </summary>
+        public WebDataPoster(string url)
+            : this(url, 100000)
+        {
+        }
+
         public WebDataPoster(string url, int timeout)
         {
             this.url = url;
@@ -30,6 +38,8 @@ namespace Dranefen.General.Web
             get { return url; }
         }
 
+        /// <summary>Raised when a post starts, before the request is made.</summary>
+        public event EventHandler StartSending;
         public event EventHandler<ResponseEventArgs> GotResponse;
         public event EventHandler<ExceptionEventArgs> Error;
 
@@ -42,11 +52,25 @@ namespace Dranefen.General.Web
         }
 
         /// <summary>
+        /// Forgets the parameters added so far.
+        /// </summary>
+        public void ClearParameters()
+        {
+            lock (parameters)
+            {
+                parameters.Clear();
+            }
+        }
+
+        /// <summary>
         /// Posts the parameters and waits for the answer; the parameters are cleared afterwards.
         /// </summary>
         public void Send()
         {
             string response;
+            EventHandler started = StartSending;
+            if (started != null)
+                started(this, EventArgs.Empty);
             try
             {
                 response = Post();

@@ -23,6 +23,12 @@ namespace Dranefen.General.Windows
         public const int HTBOTTOM = 15;
         public const int HTBOTTOMRIGHT = 17;
 
+        public const int SWP_NOSIZE = 0x0001;
+        public const int SWP_NOMOVE = 0x0002;
+        public const int SWP_NOZORDER = 0x0004;
+        public const int SWP_NOACTIVATE = 0x0010;
+        public const int SWP_FRAMECHANGED = 0x0020;
+
         public const int TME_HOVER = 0x00000001;
         public const int TME_LEAVE = 0x00000002;
         public const int TME_NONCLIENT = 0x00000010;
@@ -126,6 +132,9 @@ namespace Dranefen.General.Windows
 
         [DllImport("shell32.dll", CharSet = CharSet.Auto)]
         public static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbFileInfo, uint uFlags);
+
+        [DllImport("user32.dll")]
+        public static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int cx, int cy, int uFlags);
 
         [DllImport("user32.dll")]
         public static extern bool DestroyIcon(IntPtr hIcon);

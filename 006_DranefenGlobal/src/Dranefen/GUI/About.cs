@@ -184,7 +184,7 @@ namespace Dranefen.GUI
         #region "Private Data Members"
         private System.ComponentModel.IContainer components;
 
-        private Panel panel_CenterPanel;
+        private System.Windows.Forms.Panel panel_CenterPanel;
         private Label label_Version;
         private Label lbl_Copyright; 
         private Label lbl_website;

@@ -58,6 +58,13 @@ namespace Dranefen.General.Forms {
 		}
 
 		/// <summary>
+		/// Builds the dialog's controls.
+		/// </summary>
+		public ExceptionDialog() {
+			InitializeComponent();
+		}
+
+		/// <summary>
 		/// Make sure we clean up core cuddly resources
 		/// </summary>
 		/// <param name="disposing"></param>

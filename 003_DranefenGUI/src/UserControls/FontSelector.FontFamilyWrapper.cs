@@ -1,0 +1,9 @@
+using System.Drawing;
+
+namespace Dranefen.GUI.UserControls {
+    partial class FontSelector {
+        sealed partial class FontFamilyWrapper {
+            public FontFamilyWrapper(FontFamily family) { SetFamily(family); }
+        }
+    }
+}

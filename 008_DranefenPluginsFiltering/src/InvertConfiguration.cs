@@ -1,0 +1,12 @@
+using Dranefen.PluginsInterface;
+
+namespace Dranefen.Plugins.Filtering
+{
+	/// <summary>
+	/// Configuration of <see cref="InvertColorFilter"/>: its enabled flag and the saved state of its settings
+	/// editor, stored under this class's name.
+	/// </summary>
+	public sealed class InvertConfiguration : StateEnabledPluginConfiguration
+	{
+	}
+}

@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Threading;
+using Dranefen.Plugins.AutoDesigner;
+using Dranefen.PluginServices.AutoDesigner;
+using Dranefen.PluginsInterface.AutoDesigner;
+using Xunit;
+
+namespace Dranefen.Tests
+{
+    // An item of the tests' own, as a template's caller hands it in: fills a rectangle.
+    public sealed class TestFillItem : Item
+    {
+        private readonly Color color;
+        private readonly Rectangle area;
+
+        public TestFillItem(Color color, Rectangle area)
+        {
+            this.color = color;
+            this.area = area;
+        }
+
+        public override ItemConfigurationEditor CreateConfigurationEditor() { return null; }
+
+        public override TargetSurface Draw(Page ownerPage, ItemConfiguration config, TemplateGlobalParameters templateParams, ProcessParameters processParams)
+        {
+            Bitmap surface = new Bitmap(area.Width, area.Height);
+            using (Graphics g = Graphics.FromImage(surface))
+                g.Clear(color);
+            return new TargetSurface(surface, area.Location);
+        }
+    }
+
+    public class AutoDesignerTests
+    {
+        private const string Template =
+            "<AutodesignerTemplate><plugin name='TestTemplate' guid='9a1c2e3f-4b5d-4c6e-8f70-112233445566'/>" +
+            "<GeneralInformation><Title>Test template</Title><Version>1.0</Version>" +
+            "<ReleaseDate><Year>2020</Year><Month>1</Month><Day>2</Day></ReleaseDate></GeneralInformation>" +
+            "<PageTypes><PageType Id='Cover'><Title>Cover</Title><Layers>" +
+            "<Layer><GeneralInformation Id='Back'/><Item Type='Red'/></Layer>" +
+            "<Layer><GeneralInformation Id='Box'/><Item Type='Blue'/></Layer>" +
+            "</Layers></PageType></PageTypes>" +
+            "<DefaultPages><Page>Cover</Page><Page>Cover</Page></DefaultPages>" +
+            "<GlobalParameters><Size>60, 40</Size><PrintSettings><UseAdjustments>False</UseAdjustments>" +
+            "<DpiSettings><DpiX>150</DpiX><DpiY>150</DpiY></DpiSettings></PrintSettings></GlobalParameters>" +
+            "</AutodesignerTemplate>";
+
+        [Fact]
+        public void RendersTheTemplatePagesWithTheItemsHandedIn()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "templates-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "test.xml"), Template);
+            try
+            {
+                AutoDesignerPluginControllers controllers = new AutoDesignerPluginControllers();
+                controllers.LoadXmlBasedPluginsFromPath(folder);
+                XmlBasedTemplate template = (XmlBasedTemplate)((AutoDesignerPluginController)controllers[new Guid("9a1c2e3f-4b5d-4c6e-8f70-112233445566")]).Instance;
+                template.ItemRequest += (sender, e) => e.Item = e.Key == "Red"
+                    ? new TestFillItem(Color.Red, new Rectangle(0, 0, 60, 40))
+                    : new TestFillItem(Color.Blue, new Rectangle(10, 10, 20, 10));
+                PagesContainer pages = new PagesContainer();
+                template.FillDefaultPages(pages, null);
+
+                AutoDesignerProcessor processor = new AutoDesignerProcessor();
+                Dictionary<Page, Bitmap> drawings = null;
+                ManualResetEvent finished = new ManualResetEvent(false);
+                processor.ProcessFinished += (sender, e) => { drawings = e.Result; finished.Set(); };
+                processor.ProcessAll(template, pages, null);
+
+                Assert.True(finished.WaitOne(10000));
+                Assert.Equal(2, drawings.Count);
+                foreach (Bitmap page in drawings.Values)
+                {
+                    Assert.Equal(new Size(60, 40), page.Size);
+                    Assert.Equal(150f, page.HorizontalResolution);
+                    Assert.Equal(Color.Red.ToArgb(), page.GetPixel(5, 5).ToArgb());
+                    Assert.Equal(Color.Blue.ToArgb(), page.GetPixel(15, 15).ToArgb());
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
