@@ -2789,7 +2789,7 @@ namespace Dranefen.GUI
             // The rubber band is rebuilt on every move, in image coordinates.
             _lastSelection.Reset();
 
-            switch (this.SelectionShape)
+            switch (this.SelectionType == SelectionTypes.Ellipse ? SelectionShapes.Ellipse : this.SelectionShape)
             {
                 case SelectionShapes.Ellipse:
                     {
@@ -3866,8 +3866,10 @@ namespace Dranefen.GUI
             Ratio,
             Fixed,
             Ellipse,
-            FixedSquare,
-            FixedRectangle
+            // The names the editor's selection dialog uses: a square-ratio selection and a
+            // fixed-size one.
+            FixedSquare = Ratio,
+            FixedRectangle = Fixed
         }
 
         /// <summary>

@@ -648,6 +648,8 @@ namespace Dranefen.GUI
         {
             // free images queue if we adorted the load
             Abort();
+            foreach (RootFolderTreeNode root in rootFolders)
+                root.StopFollowingDisk();
 
             // abort all images queued for loading (part of the image queue)
             this.imagesLoader.Abort(AbortMethods.ActiveAndQueued, true);
@@ -809,6 +811,7 @@ namespace Dranefen.GUI
                     {
                         Nodes.Remove(folder);
                         rootFolders.Remove(folder.LogicalNode as RootFolderTreeNode);
+                        (folder.LogicalNode as RootFolderTreeNode).StopFollowingDisk();
                         return;
                     }
                 }
@@ -824,6 +827,8 @@ namespace Dranefen.GUI
             // Begin Critical Section
             lock (this)
             {
+                foreach (RootFolderTreeNode root in rootFolders)
+                    root.StopFollowingDisk();
                 rootFolders.Clear();
                 Nodes.Clear();
             }

@@ -74,7 +74,8 @@ namespace Dranefen.GUI
 		public void UpdateSelectedPaths()
 		{
 			foreach (DirectoryNode node in tvDirectories.Nodes)
-				CheckAllChildNodes(node);
+				if (_selectedPaths.ContainsKey(node.FullPath))
+					CheckAllChildNodes(node);
 		}
 		#endregion
 

@@ -5,7 +5,7 @@ namespace Dranefen.GUI
 {
 	internal static class R
 	{
-		internal static readonly string _72033343 = "R_72033343 {0} {1}";
+		internal static readonly string _72033343 = "R_72033343";
 		internal static readonly string _72033364 = "R_72033364";
 	}
 }

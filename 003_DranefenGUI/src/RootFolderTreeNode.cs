@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Threading;
 using Dranefen.General;
@@ -13,10 +14,24 @@ namespace Dranefen.GUI
       this.LoadingPriority = loadingPriority;
 
       // Only change events whose path equals this root's path schedule a refresh.
-      FileSystemWatchers.FileSystemContentChanged 
-        += delegate(object sender, ContentChangedEventArgs e)
+      contentChanged
+        = delegate(object sender, ContentChangedEventArgs e)
         { if (e.Path == Path) this.ScheduleRefresh(e.EventArgs); };
+      FileSystemWatchers.FileSystemContentChanged += contentChanged;
       FileSystemWatchers.Add(path);
+    }
+
+    EventHandler<ContentChangedEventArgs> contentChanged;
+
+    /// <summary>
+    /// Stops refreshing from disk changes, for a root taken out of its tree (the tree nodes it
+    /// would refresh are gone).
+    /// </summary>
+    internal void StopFollowingDisk()
+    {
+      FileSystemWatchers.FileSystemContentChanged -= contentChanged;
+      if (refreshTimer != null) refreshTimer.Dispose();
+      refreshTimer = null;
     }
 
     #endregion

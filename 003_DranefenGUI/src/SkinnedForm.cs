@@ -110,6 +110,21 @@ namespace Dranefen.GUI
 		}
 
 		/// <summary>
+		/// The font of the title bar's text.
+		/// </summary>
+		public Font CaptionFont
+		{
+			get { return captionFont; }
+			set
+			{
+				captionFont = value ?? SystemFonts.CaptionFont;
+				Invalidate();
+			}
+		}
+
+		private Font captionFont = SystemFonts.CaptionFont;
+
+		/// <summary>
 		/// The bounds of ContainerPanel in the window's client area.
 		/// </summary>
 		public Rectangle GetContainerPanelRectangle()
@@ -157,7 +172,7 @@ namespace Dranefen.GUI
 			}
 
 			Rectangle textArea = new Rectangle(BorderWidth + 2, 0, Math.Max(0, ButtonBounds(CaptionButton.Minimize).Left - BorderWidth - 4), CaptionHeight);
-			TextRenderer.DrawText(e.Graphics, Text, SystemFonts.CaptionFont, textArea, Color.White,
+			TextRenderer.DrawText(e.Graphics, Text, CaptionFont, textArea, Color.White,
 				TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
 
 			DrawCaptionButton(e.Graphics, CaptionButton.Close);

@@ -167,7 +167,9 @@ namespace Dranefen.GUI
             // The loop starts at 1, so the first name declared in Units is never offered. Items
             // hold enum names, which the combo handler parses back.
             for (int i = 1; i < units.Length; i++)
-                this.comboBoxUnits.Items.Add(units[i]);
+                // An alias (Inches for inches) sorts next to its value and is offered once.
+                if (!Enum.Parse(typeof(Units), units[i]).Equals(Enum.Parse(typeof(Units), units[i - 1])))
+                    this.comboBoxUnits.Items.Add(units[i]);
             this.comboBoxUnits.SelectedIndex = 0;
         }
 

@@ -77,10 +77,10 @@ namespace Dranefen.Plugins.Artwork
             BoldPaintingParameters parameters = artworkParameters as BoldPaintingParameters;
             
             //paint
-            stepsContainer.AddStep(new KeyBasedArtworkStep("OilPainting", new OilPaintParameters(parameters.BrushSize, 51), "static_forwardWallpaperSteps.xml"));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("OilPaint", new OilPaintParameters(parameters.BrushSize, 51), "static_forwardWallpaperSteps.xml"));
             // Sharpening takes pencil thickness as its first argument and strength as its second,
             // the reverse of the constructor order of BoldPaintingParameters.
-            stepsContainer.AddStep(new KeyBasedArtworkStep("Sharpening", new SharpenParameters(parameters.PencilThickness, parameters.PencilStrength), "static_backwardWallpaperSteps.xml"));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("Sharpen", new SharpenParameters(parameters.PencilThickness, parameters.PencilStrength), "static_backwardWallpaperSteps.xml"));
             //amplify contrast
             stepsContainer.AddStep(new KeyBasedArtworkStep("AutoBrightness", new AutoBrightnessParameters(0.025f), "entire_CommonWallpaperSteps.xml"));
         }
@@ -148,6 +148,11 @@ namespace Dranefen.Plugins.Artwork
     }
     public class BoldPaintingSettings : PluginSettingsEditor
     {
+        public BoldPaintingSettings()
+        {
+            InitializeComponent();
+        }
+
         public override bool CanResetSettings
         {
             get

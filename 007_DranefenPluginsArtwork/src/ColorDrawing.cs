@@ -72,26 +72,26 @@ namespace Dranefen.Plugins.Artwork
             ColorDrawingParameters parameters = artworkParameters as ColorDrawingParameters;
 
             stepsContainer.BeginLayerBlock(InputSurface.OriginalImage);
-            stepsContainer.AddStep(new KeyBasedArtworkStep("ConvolutionFilter", SobelConvolutionParameters.StandardLeftRight, "static_leftRight.xml", false));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("CustomFastConvolution", SobelConvolutionParameters.StandardLeftRight, "static_leftRight.xml", false));
             // The first edge pass uses no blender, so it sets the foreground; later passes are
             // merged into the saved image with Maximum, keeping the strongest edge from any
             // direction.
             stepsContainer.EndLayerBlock(new BlendingParameters(null, 1), BelndingTargets.Foreground);
 
             stepsContainer.BeginLayerBlock(InputSurface.OriginalImage);
-            stepsContainer.AddStep(new KeyBasedArtworkStep("ConvolutionFilter", SobelConvolutionParameters.StandardTopBottom, "static_topBottom.xml", false));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("CustomFastConvolution", SobelConvolutionParameters.StandardTopBottom, "static_topBottom.xml", false));
             stepsContainer.EndLayerBlock(new BlendingParameters(Blenders.Maximum, 1), BelndingTargets.SavedImage);
 
             stepsContainer.BeginLayerBlock(InputSurface.OriginalImage);
-            stepsContainer.AddStep(new KeyBasedArtworkStep("ConvolutionFilter", SobelConvolutionParameters.StandardRightLeft, "static_rightLeft.xml", false));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("CustomFastConvolution", SobelConvolutionParameters.StandardRightLeft, "static_rightLeft.xml", false));
             stepsContainer.EndLayerBlock(new BlendingParameters(Blenders.Maximum, 1), BelndingTargets.SavedImage);
 
             stepsContainer.BeginLayerBlock(InputSurface.OriginalImage);
-            stepsContainer.AddStep(new KeyBasedArtworkStep("ConvolutionFilter", SobelConvolutionParameters.StandardBottomTop, "static_bottomTop.xml", false));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("CustomFastConvolution", SobelConvolutionParameters.StandardBottomTop, "static_bottomTop.xml", false));
             stepsContainer.EndLayerBlock(new BlendingParameters(Blenders.Maximum, 1), BelndingTargets.SavedImage);
 
             // Runs outside any layer block, on the current image after the edge passes.
-            stepsContainer.AddStep(new KeyBasedArtworkStep("OilPainting", new OilPaintParameters(parameters.BrushSize, 51), "static_alternativeUpdateSteps.xml"));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("OilPaint", new OilPaintParameters(parameters.BrushSize, 51), "static_alternativeUpdateSteps.xml"));
 
             stepsContainer.BeginLayerBlock(InputSurface.HistoryImage);
             // A detail level of 0 skips the contrast step, leaving the block with no steps; the

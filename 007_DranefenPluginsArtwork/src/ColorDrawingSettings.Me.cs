@@ -10,6 +10,11 @@ namespace Dranefen.Plugins.Artwork
 {
     public partial class ColorDrawingSettings : PluginSettingsEditor
     {
+        public ColorDrawingSettings()
+        {
+            InitializeComponent();
+        }
+
         public override PluginParameters Parameters
         {
             get

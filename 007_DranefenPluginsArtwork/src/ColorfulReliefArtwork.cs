@@ -74,7 +74,7 @@ namespace Dranefen.Plugins.Artwork
             stepsContainer.BeginLayerBlock( InputSurface.Original );
 
             // Only this step reads the user's settings. The steps after it take no parameters.
-            stepsContainer.AddStep( new KeyBasedArtworkStep( "Filter::Artistic::Emboss", new EmbossParameters( parameters.Thickness, 45 ), "OnDisplay" ) );
+            stepsContainer.AddStep( new KeyBasedArtworkStep( "Emboss", new EmbossParameters( parameters.Thickness, 45 ), "OnDisplay" ) );
             stepsContainer.AddStep( new KeyBasedArtworkStep( "Artwork::ColorfulRelief::UnembossedCopy", null, "AlwaysInvisible" ) );
             stepsContainer.AddStep( new KeyBasedArtworkStep( "Artwork::ColorfulRelief::UnsharpMask", null, "AlwaysInvisible" ) );
 

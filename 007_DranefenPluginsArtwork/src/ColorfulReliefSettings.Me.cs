@@ -9,6 +9,11 @@ namespace Dranefen.Plugins.Artwork
 {
     public partial class ColorfulReliefSettings : PluginSettingsEditor
     {
+        public ColorfulReliefSettings()
+        {
+            InitializeComponent();
+        }
+
         public override PluginParameters Parameters
         {
             get

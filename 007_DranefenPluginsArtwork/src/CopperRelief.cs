@@ -76,6 +76,11 @@ namespace Dranefen.Plugins.Artwork
 	
 	public class CopperReliefSettings : PluginSettingsEditor
 	{
+		public CopperReliefSettings()
+		{
+			InitializeComponent();
+		}
+
 		private IContainer components;
 		private Label label_1;
 		private HorizontalTrackBar trackBar;

@@ -8,6 +8,11 @@ namespace Dranefen.Plugins.Artwork
 {
     public partial class GlowSettings : PluginSettingsEditor
     {
+        public GlowSettings()
+        {
+            InitializeComponent();
+        }
+
         public override PluginParameters Parameters
         {
             get

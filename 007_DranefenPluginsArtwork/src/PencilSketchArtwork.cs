@@ -88,33 +88,33 @@ namespace Dranefen.Plugins.Artwork
 
             // The first Sobel pass works directly on the current surface, and the following blocks
             // each start again from that result.
-            stepsContainer.AddStep(new KeyBasedArtworkStep("Artwork_PluginName_Sobel", SobelConvolutionParameters.StandardLeftRight, "Artwork_Sobel_Step1", false));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("CustomFastConvolution", SobelConvolutionParameters.StandardLeftRight, "Artwork_Sobel_Step1", false));
 
             // Top to bottom
             stepsContainer.BeginLayerBlock(InputSurface.CurrentSurface);
-            stepsContainer.AddStep(new KeyBasedArtworkStep("Artwork_PluginName_Sobel", SobelConvolutionParameters.StandardTopBottom, "Artwork_Sobel_Step2", false));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("CustomFastConvolution", SobelConvolutionParameters.StandardTopBottom, "Artwork_Sobel_Step2", false));
             // Maximum blending keeps the stronger edge response at each pixel, so every direction
             // adds edges without weakening earlier ones.
             stepsContainer.EndLayerBlock(new BlendingParameters(Blenders.Maximum));
 
             stepsContainer.BeginLayerBlock(InputSurface.CurrentSurface);
-            stepsContainer.AddStep(new KeyBasedArtworkStep("Artwork_PluginName_Sobel", SobelConvolutionParameters.StandardRightLeft, "Artwork_Sobel_Step3", false));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("CustomFastConvolution", SobelConvolutionParameters.StandardRightLeft, "Artwork_Sobel_Step3", false));
             stepsContainer.EndLayerBlock(new BlendingParameters(Blenders.Maximum));
 
             // Bottom to top
             stepsContainer.BeginLayerBlock(InputSurface.CurrentSurface);
-            stepsContainer.AddStep(new KeyBasedArtworkStep("Artwork_PluginName_Sobel", SobelConvolutionParameters.StandardBottomTop, "Artwork_Sobel_Step4", false));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("CustomFastConvolution", SobelConvolutionParameters.StandardBottomTop, "Artwork_Sobel_Step4", false));
             stepsContainer.EndLayerBlock(new BlendingParameters(Blenders.Maximum));
 
             // Inverting turns the bright edges on black into dark strokes on white, which is what
             // gives the pencil look.
-            stepsContainer.AddStep(new KeyBasedArtworkStep("PluginName_Invert", null, "PluginName_Invert", false));
-            stepsContainer.AddStep(new KeyBasedArtworkStep("PluginName_Grayscale", null, "Common_Grayscale", false));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("Invert", null, "PluginName_Invert", false));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("Grayscale", null, "Common_Grayscale", false));
 
             // A detail level of 0 adds no contrast step at all, rather than a contrast step with a
             // zero amount.
             if (param.DetailLevel > 0)
-                stepsContainer.AddStep(new KeyBasedArtworkStep("PluginName_Contrast", new ContrastParameters(param.DetailLevel), "PluginName_Contrast", false));
+                stepsContainer.AddStep(new KeyBasedArtworkStep("Contrast", new ContrastParameters(param.DetailLevel), "PluginName_Contrast", false));
         }
 
         public override PluginParameters DefaultParameters

@@ -7,6 +7,11 @@ namespace Dranefen.Plugins.Artwork
 {
     public partial class PencilSketchSettings : PluginSettingsEditor
     {
+        public PencilSketchSettings()
+        {
+            InitializeComponent();
+        }
+
         public override PluginParameters Parameters
         {
             get

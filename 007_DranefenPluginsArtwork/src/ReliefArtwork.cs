@@ -91,7 +91,7 @@ namespace Dranefen.Plugins.Artwork
             stepsContainer.BeginLayerBlock(InputSurface.SourceSurface);
             // Thickness is cast to int for the emboss; the other two emboss arguments are fixed
             // for every run.
-            stepsContainer.AddStep(new KeyBasedArtworkStep("PluginName_Emboss", new EmbossParameters((int)param.Thickness, 225, 0f), "PluginName_Emboss"));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("Emboss", new EmbossParameters((int)param.Thickness, 225, 0f), "PluginName_Emboss"));
             // The embossed layer is subtracted by intensity, and DepthFactor sets how strongly it
             // is blended back.
             stepsContainer.EndLayerBlock(new BlendingParameters(Blenders.SubstractIntensity, param.DepthFactor));

@@ -78,16 +78,16 @@ namespace Dranefen.Plugins.Artwork
       ReliefPaintingParameters GW_param =
         artworkParameters as ReliefPaintingParameters;
 
-      // The step key is "GraniteWarp" but it is handed OilPaintParameters. The brush size drives
+      // The oil paint step: the brush size drives
       // the first argument and the second is fixed at 51.
       stepsContainer.AddStep
-        (new KeyBasedArtworkStep ("GraniteWarp", new OilPaintParameters
+        (new KeyBasedArtworkStep ("OilPaint", new OilPaintParameters
                                  (GW_param.BrushSize, 51), "Textured Layer"));
 
       // The emboss reads an independent surface, so the oil-painted image is kept for the blend.
       stepsContainer.BeginLayerBlock (InputSurface.IndependentSurface);
 
-      stepsContainer.AddStep (new KeyBasedArtworkStep (Emboss.Key,
+      stepsContainer.AddStep (new KeyBasedArtworkStep ("Emboss",
         new EmbossParameters (GW_param.Depth, 225, 0.0f),
           "Highlights & Forms"));
 

@@ -102,7 +102,7 @@ namespace Dranefen.Plugins.Artwork
       // The depth comes from the "Effect" slider (hztralpha), not from the slider labelled
       // Engraving Depth. The 225 and 0.0 arguments are fixed for every run.
       stepsContainer.AddStep (
-        new KeyBasedArtworkStep (Emboss.Key, new EmbossParameters(
+        new KeyBasedArtworkStep ("Emboss", new EmbossParameters(
           GW_param.Depth, 225, 0.0f), "Highlights & Forms"));
 
       // Closes the layer block by subtracting the embossed layer's intensity from the sharpened
@@ -203,6 +203,11 @@ namespace Dranefen.Plugins.Artwork
 
   public class ReliefPainting2Settings : PluginSettingsEditor
   {
+    public ReliefPainting2Settings ()
+    {
+      InitializeComponent ();
+    }
+
     private IContainer components;
     private Dranefen.GUI.HorizontalTrackBar hztralpha;
     private Dranefen.GUI.HorizontalTrackBar hztrBrushSize;

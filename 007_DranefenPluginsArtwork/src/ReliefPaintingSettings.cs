@@ -9,6 +9,11 @@ namespace Dranefen.Plugins.Artwork
 {
     public partial class ReliefPaintingSettings : PluginSettingsEditor
     {
+        public ReliefPaintingSettings()
+        {
+            InitializeComponent();
+        }
+
         public override bool CanResetSettings
         {
             get { return true; }

@@ -12,6 +12,11 @@ namespace Dranefen.Plugins.Artwork
     //-----------------------------------------------------------------------------------
     public partial class ReliefSettings : PluginSettingsEditor
     {
+        public ReliefSettings()
+        {
+            InitializeComponent();
+        }
+
         public override PluginParameters Parameters
         {
             get 

@@ -72,7 +72,7 @@ namespace Dranefen.Plugins.Artwork
             // follows the scaled tile size.
             PixelateParameters pixelateParams = new PixelateParameters(param.CellSize, Color.Black).Scale(globalParams.ScalingFactor) as PixelateParameters;
 
-            stepsContainer.AddStep(new KeyBasedArtworkStep("pixelate", pixelateParams, "Colored tiles", false));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("Pixelate", pixelateParams, "Colored tiles", false));
 
             // Emboss runs on the original image in its own layer; EndLayerBlock blends that layer
             // back with SubstractIntensity after pixelation has already run.
@@ -82,7 +82,7 @@ namespace Dranefen.Plugins.Artwork
             // cell, then truncated. Cell 8, factor 10: 0.1 × 4 = 0.4, raised to 1. Cell 20, factor
             // 50: 5.
             byte depth = (byte)Math.Min(Math.Max((param.DepthFactor/100f) * cellSize, 1), cellSize);
-            stepsContainer.AddStep(new KeyBasedArtworkStep("emboss", new EmbossParameters(depth, 225, 0), "Plastic separation", false));
+            stepsContainer.AddStep(new KeyBasedArtworkStep("Emboss", new EmbossParameters(depth, 225, 0), "Plastic separation", false));
             stepsContainer.EndLayerBlock(new BlendingParameters(new BlendingHandler(Blenders.SubstractIntensity)));
         }
 

@@ -9,6 +9,11 @@ namespace Dranefen.Plugins.Artwork
 {
 	public class TilesSettings : PluginSettingsEditor
 	{
+		public TilesSettings()
+		{
+			InitializeComponent();
+		}
+
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Label label1;
 		private HorizontalTrackBar trackBar1;

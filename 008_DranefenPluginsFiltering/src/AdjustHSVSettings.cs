@@ -312,12 +312,13 @@ namespace Dranefen.Plugins.Filtering {
 		public override void LoadState(Dranefen.General.Controls.DialogState state) {
 			// Missing keys fall back to checked and zero, while malformed text makes bool.Parse or
 			// int.Parse throw. Keys must match those written by SaveState.
-			this.checkBoxHue.Checked = bool.Parse(state.GetControlState("checkBoxHue", bool.TrueString));
-			this.checkBoxBrightness.Checked = bool.Parse(state.GetControlState("checkBoxBrightness", bool.TrueString));
-			this.checkBoxSaturation.Checked = bool.Parse(state.GetControlState("checkBoxSaturation", bool.TrueString));
+			// The sliders come first: moving one checks its box, so the boxes are set after them.
 			this.trackBarHue.Value = int.Parse(state.GetControlState("trackBarHue", "0"));
 			this.trackBarBrightness.Value = int.Parse(state.GetControlState("trackBarBrightness", "0"));
 			this.trackBarSaturation.Value = int.Parse(state.GetControlState("trackBarSaturation", "0"));
+			this.checkBoxHue.Checked = bool.Parse(state.GetControlState("checkBoxHue", bool.TrueString));
+			this.checkBoxBrightness.Checked = bool.Parse(state.GetControlState("checkBoxBrightness", bool.TrueString));
+			this.checkBoxSaturation.Checked = bool.Parse(state.GetControlState("checkBoxSaturation", bool.TrueString));
 		}
 		public override Dranefen.General.Controls.DialogState SaveState() {
 			Dranefen.General.Controls.DialogState state = new Dranefen.General.Controls.DialogState();

@@ -292,11 +292,12 @@ namespace Dranefen.Plugins.Filtering
 			int.TryParse(state.GetControlState("trackBarBlue", "100"), out blue);
 			int.TryParse(state.GetControlState("trackBarGreen", "100"), out green);
 			int.TryParse(state.GetControlState("trackBarRed", "100"), out red);
-			// bool.Parse throws FormatException if the stored text is not True or False.
-			this.checkLock.Checked = bool.Parse(state.GetControlState("checkLock", bool.FalseString));
 			this.trackBarBlue.Value = blue;
 			this.trackBarGreen.Value = green;
 			this.trackBarRed.Value = red;
+			// bool.Parse throws FormatException if the stored text is not True or False. Set after
+			// the sliders, so a stored lock does not move them while they are restored.
+			this.checkLock.Checked = bool.Parse(state.GetControlState("checkLock", bool.FalseString));
 		}
 		/// <summary>
 		/// Stores editor state values to state object.

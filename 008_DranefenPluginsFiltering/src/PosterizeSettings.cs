@@ -141,13 +141,14 @@ namespace Dranefen.Plugins.Filtering {
 			int.TryParse( state.GetControlState( trackB.Name, String.Empty ), out percentB );
 			int.TryParse( state.GetControlState( trackG.Name, String.Empty ), out percentG );
 			int.TryParse( state.GetControlState( trackR.Name, String.Empty ), out percentR );
-			// bool.Parse throws FormatException on a stored value other than True or False. A
-			// missing entry reads as False.
-			checkStick.Checked = bool.Parse( state.GetControlState( checkStick.Name, bool.FalseString ) );
 
 			this.trackB.Value = percentB;
 			this.trackG.Value = percentG;
 			this.trackR.Value = percentR;
+			// bool.Parse throws FormatException on a stored value other than True or False. A
+			// missing entry reads as False. Set after the sliders, so a stored lock does not move
+			// them while they are restored.
+			checkStick.Checked = bool.Parse( state.GetControlState( checkStick.Name, bool.FalseString ) );
 		}
 
 		public override DialogState SaveState() {

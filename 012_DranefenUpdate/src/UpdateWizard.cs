@@ -12,6 +12,7 @@ using System.IO;
 using Dranefen.GUI;
 using Dranefen.Global.UsageStatistics;
 using System.ComponentModel;
+using Panel = System.Windows.Forms.Panel;
 
 namespace Dranefen.Update
 {

@@ -1061,7 +1061,7 @@ internal sealed partial class ExifEditorPanel : UserControl
             int added = 0;
             int notadded = 0;
 
-            ExifTag[] tagItems = propertyForm.GetSelectedTags();
+            ExifTag[] tagItems = propertyForm.GetCheckedTags();
             PropertyItem[] propItems = new PropertyItem[tagItems.Length];
 
             for (int i = 0; i < tagItems.Length; i++)

@@ -30,6 +30,47 @@ public sealed class ModeDescription : ImageOperation
             break;
         }
     }
+
+    /// <summary>
+    /// Converts the image to grey levels, to pure black and white (threshold at half intensity) or
+    /// to its negative; the warning modes leave it as it is.
+    /// </summary>
+    public override bool Apply(string hash, ref System.Drawing.Bitmap image)
+    {
+        if (this.batchStatus != DisplayMode.GrayScale && this.batchStatus != DisplayMode.BlackAndWhite && this.batchStatus != DisplayMode.Negative)
+        {
+            return true;
+        }
+
+        System.Drawing.Rectangle area = new System.Drawing.Rectangle(0, 0, image.Width, image.Height);
+        System.Drawing.Imaging.BitmapData data = image.LockBits(area, System.Drawing.Imaging.ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+        byte[] pixels = new byte[data.Stride * data.Height];
+        System.Runtime.InteropServices.Marshal.Copy(data.Scan0, pixels, 0, pixels.Length);
+
+        for (int y = 0; y < data.Height; y++)
+        {
+            for (int i = y * data.Stride; i < y * data.Stride + data.Width * 4; i += 4)
+            {
+                // The bytes of a pixel are blue, green, red, alpha.
+                if (this.batchStatus == DisplayMode.Negative)
+                {
+                    pixels[i] = (byte)(255 - pixels[i]);
+                    pixels[i + 1] = (byte)(255 - pixels[i + 1]);
+                    pixels[i + 2] = (byte)(255 - pixels[i + 2]);
+                }
+                else
+                {
+                    float intensity = Dranefen.Imaging.ImagingHelpers.GetPixelIntensity(pixels[i + 2], pixels[i + 1], pixels[i]);
+                    byte level = (this.batchStatus == DisplayMode.GrayScale) ? (byte)Math.Min(255f, intensity) : (intensity < 128f ? (byte)0 : (byte)255);
+                    pixels[i] = pixels[i + 1] = pixels[i + 2] = level;
+                }
+            }
+        }
+
+        System.Runtime.InteropServices.Marshal.Copy(pixels, 0, data.Scan0, pixels.Length);
+        image.UnlockBits(data);
+        return true;
+    }
 }
 /// <summary>
 /// Form dialog for executing heavy operations as a separate thread.
@@ -115,14 +156,14 @@ public sealed partial class FileProcessingForm : SkinnedForm
 
                     // An export step that is not ready is given this form as its owner, then
                     // checked again.
-                    if (!function.IsReady)
+                    if (!function.IsExportConfirmed)
                     {
-                        function.OwnerForm = this;
+                        function.ShowExportDialog(this);
                     }
 
                     // A step still not ready after that cancels the whole dialog at once, before
                     // the user is asked anything.
-                    if (!function.IsReady)
+                    if (!function.IsExportConfirmed)
                     {
                         this.Cancelled();
                         return;

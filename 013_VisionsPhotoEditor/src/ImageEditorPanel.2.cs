@@ -152,21 +152,21 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 		}
 
 		// show preview
-		if (rightHost.SelectedPanel == filterPanel && !fourthState.Configure(startTime))
+		if (rightHost.SelectedPanel == filterPanel && !fourthState.IsRefreshedAfter(startTime))
 		{
-			fourthState.Update(image);
+			fourthState.SetThumbnail(image);
 		}
-		else if (rightHost.SelectedPanel == rotatePanel && !thirdState.Configure(startTime))
+		else if (rightHost.SelectedPanel == rotatePanel && !thirdState.IsRefreshedAfter(startTime))
 		{
-			thirdState.Update(image);
+			thirdState.SetThumbnail(image);
 		}
-		else if (rightHost.SelectedPanel == resizePanel && !secondState.Configure(startTime))
+		else if (rightHost.SelectedPanel == resizePanel && !secondState.IsRefreshedAfter(startTime))
 		{
-			secondState.Update(image);
+			secondState.SetThumbnail(image);
 		}
-		else if (rightHost.SelectedPanel == firstHost && !firstState.Configure(startTime))
+		else if (rightHost.SelectedPanel == firstHost && !firstState.IsRefreshedAfter(startTime))
 		{
-			firstState.Update(image);
+			firstState.SetThumbnail(image);
 		}
 	}
 
@@ -204,7 +204,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 	/// </summary>
 	private void ResizeImage()
 	{
-		ResizeDialog resizeDialog = new ResizeDialog(currentBitmap.Size);
+		ResizeDialog resizeDialog = new ResizeDialog(currentBitmap.Size, false);
 		resizeDialog.HelpRequested += new HelpEventHandler(ShowImageHelp);
 		DialogResult dialogResult = resizeDialog.ShowDialog(this);
 
@@ -324,7 +324,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 			{
 				// With a renderer the item's own metadata is written into the bitmap; otherwise
 				// EXIF is copied over from originalImage.
-				GetCurrentItemImage().SaveMetadata(outputImage, true);
+				GetCurrentItemImage().CopyExifToImage(outputImage, true);
 			}
 			else
 			{
@@ -423,7 +423,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 			Bitmap[] images = new Bitmap[] { outputImage };
 
 			// get format before extension changing
-			SaveImageDialog saveImageDialog = new SaveImageDialog(images, new ImageFormat(originalImageCodec.FormatID));
+			SaveImageDialog saveImageDialog = new SaveImageDialog(images, new ImageFormat(originalImageCodec.FormatID), true);
 			saveImageDialog.ShowSaveAs = true;
 			saveImageDialog.SaveAs = outputFileName;
 			DialogResult dialogResult = saveImageDialog.ShowDialog(this);
@@ -452,7 +452,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 				// merge metadata with image
 				if (renderer != null)
 				{
-					GetCurrentItemImage().SaveMetadata(outputImage, true);
+					GetCurrentItemImage().CopyExifToImage(outputImage, true);
 				}
 				else
 				{
@@ -558,7 +558,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 	private Bitmap GetOriginalBitmap(Bitmap image, out bool hasExifThumbnail)
 	{
 		hasExifThumbnail = false;
-		return currentBitmap;
+		return image;
 	}
 
 	/// <summary>
@@ -580,7 +580,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 
 		if (renderer != null)
 		{
-			GetCurrentItemImage().Unload();
+			GetCurrentItemImage().ClearImage();
 		}
 
 		ResetHistory();
@@ -598,7 +598,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 
 		if (renderer != null)
 		{
-			GetCurrentItemImage().LoadItemImage(currentBitmap);
+			GetCurrentItemImage().LoadImage(currentBitmap);
 		}
 	}
 
@@ -1163,8 +1163,8 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 
 	private void ExportCurrentImage(object sender, ExifChangeEventArgs e)
 	{
-		Bitmap image = GetCurrentItemImage().GetImage();
-		currentFrame.ApplyChange(ref image);
+		Bitmap image = GetCurrentItemImage().GetCurrentBitmap();
+		currentFrame.Undo(ref image);
 	}
 
 	private void HandleEmptyExport(object sender, ExifChangeEventArgs e)
@@ -1175,14 +1175,14 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 	{
 		// The number of affected files is inserted into the message, and the list is refreshed so
 		// it shows the changed metadata.
-		currentFrame.ApplyChange(e.GetFileNames(), e.GetExifData(), ExifOperation.Update, string.Format(StringTable.GetString(-1715483652), e.GetFileNames().Length));
+		currentFrame.Push(e.GetExifTags(), e.GetPropertyItems(), ExifOperation.Update, string.Format(StringTable.GetString(-1715483652), e.GetExifTags().Length));
 		RefreshFileList();
 	}
 
 	private void ExportPreviewImage(object sender, ExifChangeEventArgs e)
 	{
-		Bitmap image = GetCurrentItemImage().GetImage();
-		currentFrame.ApplyChange(ref image);
+		Bitmap image = GetCurrentItemImage().GetCurrentBitmap();
+		currentFrame.Undo(ref image);
 	}
 
 	private void OnEmptyExportAlt(object sender, ExifChangeEventArgs e)
@@ -1191,7 +1191,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 
 	private void ExportFilesWithModeThree(object sender, ExifChangeEventArgs e)
 	{
-		currentFrame.ApplyChange(e.GetFileNames(), e.GetExifData(), ExifOperation.Remove, string.Format(StringTable.GetString(-1715483671), e.GetFileNames().Length));
+		currentFrame.Push(e.GetExifTags(), e.GetPropertyItems(), ExifOperation.Remove, string.Format(StringTable.GetString(-1715483671), e.GetExifTags().Length));
 		RefreshFileList();
 	}
 
@@ -1201,14 +1201,14 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 
 	private void ExportFilesWithModeTwo(object sender, ExifChangeEventArgs e)
 	{
-		currentFrame.ApplyChange(e.GetFileNames(), e.GetExifData(), ExifOperation.Merge, string.Format(StringTable.GetString(-1715483709), e.GetFileNames().Length));
+		currentFrame.Push(e.GetExifTags(), e.GetPropertyItems(), ExifOperation.Merge, string.Format(StringTable.GetString(-1715483709), e.GetExifTags().Length));
 		RefreshFileList();
 	}
 
 	private void ExportBitmapThird(object sender, ExifChangeEventArgs e)
 	{
-		Bitmap image = GetCurrentItemImage().GetImage();
-		currentFrame.ApplyChange(ref image);
+		Bitmap image = GetCurrentItemImage().GetCurrentBitmap();
+		currentFrame.Undo(ref image);
 	}
 
 	/// <summary>

@@ -4,12 +4,10 @@ using Dranefen.Global;
 using Dranefen.GUI;
 using Dranefen.General;
 using System.Windows.Forms;
-using Dranefen.Printing;
 using Dranefen.EditorGlobal;
 using System.IO;
 using Dranefen.Imaging;
 using System.Drawing;
-using Dranefen.Imaging.PhotoEditor;
 using Dranefen.GUI.Dialogs;
 using Dranefen.Global.Mail;
 using Dranefen.Global.Upload;
@@ -18,9 +16,6 @@ using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using System.Drawing.Drawing2D;
 using System.Diagnostics;
-using Dranefen.Global.Upload.FlickrIntegration;
-using Dranefen.Global.Upload.BoxNetIntegration;
-using Dranefen.Imaging.EditorCommands;
 
 public sealed partial class ImageEditorPanel : BaseApplicationPanel
 {
@@ -83,21 +78,21 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 		SelectionDialog dialog = new SelectionDialog();
 		try
 		{
-			dialog.SelectionType = Settings.SelectionType;
-			dialog.ImageSize = new Size(Settings.SelectionWidth, Settings.SelectionHeight);
-			dialog.SelectionSize = new Size(Settings.SelectionFixedWidth, Settings.SelectionFixedHeight);
+			dialog.SetSelectionType(Settings.SelectionType);
+			dialog.SetFirstSize(new Size(Settings.SelectionWidth, Settings.SelectionHeight));
+			dialog.SetSecondSize(new Size(Settings.SelectionFixedWidth, Settings.SelectionFixedHeight));
 			if (dialog.ShowDialog(this) == DialogResult.OK)
 			{
-				Settings.SelectionType = dialog.SelectionType;
-				Settings.SelectionWidth = dialog.ImageSize.Width;
-				Settings.SelectionHeight = dialog.ImageSize.Height;
-				Settings.SelectionFixedWidth = dialog.SelectionSize.Width;
-				Settings.SelectionFixedHeight = dialog.SelectionSize.Height;
-				selectionMode = imageBox.SelectionType = dialog.SelectionType;
+				Settings.SelectionType = dialog.GetSelectionType();
+				Settings.SelectionWidth = dialog.GetFirstSize().Width;
+				Settings.SelectionHeight = dialog.GetFirstSize().Height;
+				Settings.SelectionFixedWidth = dialog.GetSecondSize().Width;
+				Settings.SelectionFixedHeight = dialog.GetSecondSize().Height;
+				selectionMode = imageBox.SelectionType = dialog.GetSelectionType();
 				// The aspect ratio comes from the dialog's image size, e.g. 800x600 gives 1.333. A
 				// height of 0 would give infinity or NaN.
-				aspectRatio = imageBox.SelectionAspectRatio = (float)dialog.ImageSize.Width / (float)dialog.ImageSize.Height;
-				imageBox.SelectionFixedSize = dialog.SelectionSize;
+				aspectRatio = imageBox.SelectionAspectRatio = (float)dialog.GetFirstSize().Width / (float)dialog.GetFirstSize().Height;
+				imageBox.SelectionFixedSize = dialog.GetSecondSize();
 			}
 		}
 		finally
@@ -121,7 +116,9 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 	private void OnNextFrameClicked(object sender, EventArgs e)
 	{
 		// Advances one frame and wraps past the last frame back to 0, e.g. with 5 frames index 4
-		// becomes 0. A frameCount of zero here would throw DivideByZeroException.
+		// becomes 0. Without frames (no image) there is nothing to step through.
+		if (frameCount == 0)
+			return;
 		frameIndex = (frameIndex += 1) % frameCount;
 		ShowCurrentFrame();
 	}
@@ -186,9 +183,9 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 				// The undo stacks and bitmaps are allocated for every frame, but only frame 0 is
 				// decoded now. The rest are decoded lazily by DecodeFrame.
 				frames = new ImageUndoStack[frameCount];
-				currentFrame = frames[0];
 				frameBitmaps = new Bitmap[frameCount];
 				frameBitmaps[0] = DecodeFrame(image, 0);
+				currentFrame = frames[0];
 			}
 		}
 		if (isAnimated)

@@ -1,4 +1,6 @@
 using Dranefen.General;
+using Dranefen.PluginServices;
+using Dranefen.Global;
 using System.Drawing;
 using System.Windows.Forms;
 

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Dranefen.PluginServices;
+using VisionsPhotoEditor;
 
 #endregion
 
@@ -72,8 +73,7 @@ internal sealed class PluginPanel : UserControl
 	}
 
 	/// <summary>
-	/// Subscribers added here are raised from the items' mouse-enter events, not from their click
-	/// events.
+	/// Subscribers added here are raised from the items' click events.
 	/// </summary>
 	public void AddItemClicked( EventHandler<PluginEventArgs> handler )
 	{
@@ -86,7 +86,7 @@ internal sealed class PluginPanel : UserControl
 	}
 
 	/// <summary>
-	/// Subscribers added here are raised from the items' click events.
+	/// Subscribers added here are raised from the items' double-click events.
 	/// </summary>
 	public void AddItemDoubleClicked( EventHandler<PluginEventArgs> handler )
 	{
@@ -159,7 +159,7 @@ internal sealed class PluginPanel : UserControl
 		// throw.
 		foreach ( PluginItemControl view in controlsList.Controls )
 		{
-			view.AddRange( bitmap );
+			view.UpdatePreviews( bitmap );
 		}
 
 		lastShowed = DateTime.Now;
@@ -170,14 +170,14 @@ internal sealed class PluginPanel : UserControl
 	private void AddRange( CategorizedPluginControllers pluginControllers, Bitmap sourceBitmap, string interfaceType, string category, Size size, bool keepImages )
 	{
 		PluginItemControl flatControl = new PluginItemControl( );
-		flatControl.SetItemSize( size );
+		flatControl.SetImageSize( size );
 	
 		// Устанавливаем обработчики событий для первой и второй кнопок
-		flatControl.SetMouseEnterHandler( OnMouseEnter );
-		flatControl.SetMouseClickHandler( OnMouseClick );
+		flatControl.AddImageClicked( OnMouseEnter );
+		flatControl.AddImageDoubleClicked( OnMouseClick );
 
 		// Добавляем на панель
-		flatControl.AddRange( pluginControllers, interfaceType, category, sourceBitmap, keepImages );
+		flatControl.PopulatePreviews( pluginControllers, interfaceType, category, sourceBitmap, keepImages );
 
 		// Добавляем на стек
 		controlsList.Controls.Add( flatControl );

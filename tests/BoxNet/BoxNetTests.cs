@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Specialized;
 using System.Configuration;
+using System.Configuration.Internal;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -42,11 +43,9 @@ namespace Dranefen.Tests
 			for (int i = 0; i < 100 && !Listening(port); i++)
 				Thread.Sleep(100);
 
-			NameValueCollection settings = ConfigurationManager.AppSettings;
-			typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(settings, false);
-			settings["BoxNetApiUrl"] = Url + "api/1.0/";
-			settings["BoxNetUploadUrl"] = Url + "api/1.0/";
-			settings["BoxNetWebUrl"] = Url;
+			AppSettingsOverride.Set("BoxNetApiUrl", Url + "api/1.0/");
+			AppSettingsOverride.Set("BoxNetUploadUrl", Url + "api/1.0/");
+			AppSettingsOverride.Set("BoxNetWebUrl", Url);
 		}
 
 		private static bool Listening(int port)
@@ -79,6 +78,52 @@ namespace Dranefen.Tests
 			process.Kill();
 			process.WaitForExit(5000);
 			try { Directory.Delete(Store, true); } catch (IOException) { }
+		}
+	}
+
+	/// <summary>
+	/// Lays values over the process's appSettings (ConfigurationManager.AppSettings), by wrapping
+	/// the configuration system that ConfigurationManager reads through.
+	/// </summary>
+	public sealed class AppSettingsOverride : IInternalConfigSystem
+	{
+		private readonly IInternalConfigSystem inner;
+		private readonly NameValueCollection values = new NameValueCollection();
+
+		private AppSettingsOverride(IInternalConfigSystem inner)
+		{
+			this.inner = inner;
+		}
+
+		public static void Set(string key, string value)
+		{
+			ConfigurationManager.AppSettings.Get(key);	// the configuration system is set up on first use
+			FieldInfo field = typeof(ConfigurationManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic).First(f => f.FieldType == typeof(IInternalConfigSystem));
+			IInternalConfigSystem current = (IInternalConfigSystem)field.GetValue(null);
+			AppSettingsOverride settings = current as AppSettingsOverride ?? new AppSettingsOverride(current);
+			settings.values[key] = value;
+			field.SetValue(null, settings);
+		}
+
+		public object GetSection(string configKey)
+		{
+			object section = inner.GetSection(configKey);
+			if (configKey != "appSettings")
+				return section;
+			NameValueCollection all = new NameValueCollection((NameValueCollection)section);
+			foreach (string key in values)
+				all[key] = values[key];
+			return all;
+		}
+
+		public void RefreshConfig(string sectionName)
+		{
+			inner.RefreshConfig(sectionName);
+		}
+
+		public bool SupportsUserConfig
+		{
+			get { return inner.SupportsUserConfig; }
 		}
 	}
 

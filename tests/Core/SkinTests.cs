@@ -8,7 +8,7 @@ namespace Dranefen.Tests
         [Fact]
         public void SkinDataAndArtAreEmbedded()
         {
-            Assert.Contains("[General]", Dranefen.Skin.Skin.Skin_Data_Button);
+            Assert.Contains("<Skin>", Dranefen.Skin.Skin.Skin_Data_Button);
             Assert.NotNull(Dranefen.Skin.Skin.Skin_Graphics_Button);
             Assert.NotNull(Dranefen.Skin.Skin.VisionsIcon);
         }

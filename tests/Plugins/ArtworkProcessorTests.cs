@@ -70,6 +70,7 @@ namespace Dranefen.Tests
             }
             finally
             {
+                PluginsManager.LoadPlugins();
                 Directory.Delete(folder, true);
             }
         }

@@ -75,6 +75,7 @@ namespace Dranefen.Tests
             }
             finally
             {
+                PluginsManager.LoadPlugins();
                 Directory.Delete(folder, true);
             }
         }

@@ -27,42 +27,44 @@ namespace Dranefen.Tests
         private static readonly Color Inverted = Color.FromArgb(55, 155, 205);
 
         [Fact]
-        public void FiltersRegionsOnSeveralThreadsReportingProgress()
+        public void FiltersRegionsWithThePluginFolderInvert()
         {
+            PluginsManager.LoadPlugins();
+            FilteringPluginBase invert = (FilteringPluginBase)((BasePluginController)PluginsManager.FilteringPlugins["Invert"]).BaseInstance;
             Bitmap bitmap = PluginTestHelpers.Filled(64, 64, Orange);
-            TestInvertFilter filter = new TestInvertFilter { Delay = 300 };
             FilterProcessor processor = new FilterProcessor(bitmap) { TotalThreads = 3 };
             ManualResetEvent completed = new ManualResetEvent(false);
-            int progress = 0;
-            processor.FilterProgress += delegate { Interlocked.Increment(ref progress); };
             processor.FilterCompleted += delegate { completed.Set(); };
 
-            processor.Apply(filter, null, new Rectangle[] { new Rectangle(0, 0, 32, 64) }, false);
+            processor.Apply(invert, null, new Rectangle[] { new Rectangle(0, 0, 32, 64) }, false);
 
             Assert.True(completed.WaitOne(10000));
-            Assert.Equal(3, filter.Threads.Count);
-            Assert.True(progress > 0);
             Assert.Equal(Inverted, bitmap.GetPixel(10, 63));
             Assert.Equal(Orange, bitmap.GetPixel(40, 0));
 
-            FilterProcessor.Apply(bitmap, filter, null, new Rectangle(0, 0, 64, 64));
+            FilterProcessor.Apply(bitmap, invert, null, new Rectangle(0, 0, 64, 64));
             Assert.Equal(Orange, bitmap.GetPixel(10, 63));
             Assert.Equal(Inverted, bitmap.GetPixel(40, 0));
         }
 
         [Fact]
-        public void AbortStopsTheRun()
+        public void AbortStopsARunGoingOnSeveralThreadsWithProgress()
         {
             Bitmap bitmap = PluginTestHelpers.Filled(64, 64, Orange);
-            FilterProcessor processor = new FilterProcessor(bitmap);
-            int aborted = 0, completed = 0;
+            TestInvertFilter filter = new TestInvertFilter { Delay = 30000 };
+            FilterProcessor processor = new FilterProcessor(bitmap) { TotalThreads = 3 };
+            int aborted = 0, completed = 0, progress = 0;
+            processor.FilterProgress += delegate { Interlocked.Increment(ref progress); };
             processor.FilterAborted += delegate { aborted++; };
             processor.FilterCompleted += delegate { completed++; };
 
-            processor.Apply(new TestInvertFilter { Delay = 30000 }, null, null, false);
-            Thread.Sleep(200);
+            processor.Apply(filter, null, null, false);
+            for (int i = 0; i < 100 && (filter.Threads.Count < 3 || Volatile.Read(ref progress) == 0); i++)
+                Thread.Sleep(50);
             processor.Abort();
 
+            Assert.Equal(3, filter.Threads.Count);
+            Assert.True(progress > 0);
             Assert.Equal(1, aborted);
             Assert.Equal(0, completed);
             Assert.Equal(ProcessStates.Idle, processor.FilterState);

@@ -64,29 +64,23 @@ namespace Dranefen.Tests
             File.Copy(typeof(TestInvertFilter).Assembly.Location, Path.Combine(folder, "TestPlugins.dll"));
             return folder;
         }
-
-        public static void SetEnabled(string configurationName, bool enabled)
-        {
-            FilterConfiguration configuration = new FilterConfiguration(configurationName);
-            configuration.Enabled = enabled;
-            configuration.SaveConfiguration();
-        }
     }
 
     public class PluginsManagerTests
     {
+        // The build copies the real filtering plugins into the tests' plug-in folder.
         [Fact]
-        public void FindsPluginsByGuidAndKeyAndKeepsTheirEnabledState()
+        public void FindsThePluginFolderPluginsByGuidAndKeyAndKeepsTheirEnabledState()
         {
-            string folder = PluginTestHelpers.PluginFolder();
-            PluginTestHelpers.SetEnabled("TestInvert", true);
+            PluginsManager.LoadPlugins();
+            BasePluginController controller = (BasePluginController)PluginsManager.FilteringPlugins[new Guid("77aa2b3f-93da-4324-94b3-0782b90a7e2f")];
+            SetEnabled(controller, true);
             try
             {
-                PluginsManager.LoadPlugins(folder);
-                BasePluginController controller = PluginsManager.FilteringPlugins[typeof(TestInvertFilter).GUID] as BasePluginController;
-                Assert.IsType<TestInvertFilter>(controller.BaseInstance);
-                Assert.Same(controller, PluginsManager.FilteringPlugins["TestInvert"]);
-                Assert.Contains("Colors", PluginsManager.FilteringPlugins.GetCategories("Test"));
+                Assert.Same(controller, PluginsManager.FilteringPlugins["Invert"]);
+                Assert.Equal("Invert", controller.BaseInstance.Title);
+                ParameterizedPluginBase plugin = (ParameterizedPluginBase)controller.BaseInstance;
+                Assert.Contains(plugin.Category, PluginsManager.FilteringPlugins.GetCategories(plugin.Type));
 
                 PluginsConfiguration configuration = new PluginsConfiguration();
                 PluginsCollectionEditor editor = new PluginsCollectionEditor(PluginsManager.FilteringPlugins);
@@ -99,12 +93,13 @@ namespace Dranefen.Tests
                 editor.LoadConfiguration();
                 ItemOf(editor, controller).Checked = false;
                 configuration.SaveConfiguration();
-                Assert.False(new FilterConfiguration("TestInvert").Enabled);
+                PluginsManager.LoadPlugins();
+                controller = (BasePluginController)PluginsManager.FilteringPlugins["Invert"];
+                Assert.False(controller.Enabled);
             }
             finally
             {
-                PluginTestHelpers.SetEnabled("TestInvert", true);
-                Directory.Delete(folder, true);
+                SetEnabled(controller, true);
             }
         }
 
@@ -116,6 +111,12 @@ namespace Dranefen.Tests
             controllers.PluginAdded += (sender, e) => { if (e.PluginController.Type == typeof(TestInvertFilter)) added = e.PluginController; };
             controllers.LoadPlugins(typeof(TestInvertFilter).Assembly);
             Assert.Same(controllers[typeof(TestInvertFilter).GUID], added);
+        }
+
+        private static void SetEnabled(BasePluginController controller, bool enabled)
+        {
+            controller.BaseInstance.Configuration.Enabled = enabled;
+            controller.BaseInstance.Configuration.SaveConfiguration();
         }
 
         private static ListViewItem ItemOf(Control parent, BasePluginController controller)

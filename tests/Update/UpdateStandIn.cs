@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Specialized;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
@@ -40,9 +39,12 @@ namespace Dranefen.Tests
                 Thread.Sleep(100);
 
             BaseUrl = "http://127.0.0.1:" + port + "/app";
-            NameValueCollection settings = ConfigurationManager.AppSettings;
-            typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(settings, false);
-            settings["ServicesBaseUrl"] = BaseUrl;
+            // Mono's ConfigurationManager makes a new AppSettings collection on each read from its
+            // cached configuration, so the entry goes into that configuration.
+            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            System.Configuration.Configuration config = (System.Configuration.Configuration)system.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(system);
+            config.AppSettings.Settings.Remove("ServicesBaseUrl");
+            config.AppSettings.Settings.Add("ServicesBaseUrl", BaseUrl);
         }
 
         private static bool Listening(int port)

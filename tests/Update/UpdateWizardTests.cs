@@ -73,9 +73,11 @@ namespace Dranefen.Tests
             throw new MissingFieldException(name);
         }
 
-        static string Texts(Control control)
+        // The message of a message box (Dranefen.GUI.MsgBox shows it in a CustomMessageBox).
+        static string Message(Form form)
         {
-            return control.Text + " " + string.Join(" ", control.Controls.Cast<Control>().Select(Texts));
+            PropertyInfo message = form.GetType().GetProperty("Message");
+            return message == null ? form.Text : (string)message.GetValue(form);
         }
 
         ProductVersion Version(string version, ReleaseStage stage)
@@ -113,7 +115,7 @@ namespace Dranefen.Tests
                 Thread check = (Thread)typeof(UpdateUtils).GetField("_thread", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
                 Pump(() => !check.IsAlive);
                 Pump(() => dialogs.Count > 0, 100);
-                Assert.Empty(dialogs.Where(d => !(d is UpdateWizard)).Select(Texts));
+                Assert.Empty(dialogs.Where(d => !(d is UpdateWizard)).Select(Message));
                 return dialogs.OfType<UpdateWizard>().SingleOrDefault();
             }
         }
@@ -179,7 +181,7 @@ namespace Dranefen.Tests
             Pump(() => File.Exists(output));
 
             Assert.Equal(100, Field<Dranefen.GUI.ProgressBar>(wizard, "progressBar1").Value);
-            Assert.Contains(Strings.Get(ES.SERVER_FILE_IS_OK), Texts(dialogs.Single()));
+            Assert.Contains(Strings.Get(ES.SERVER_FILE_IS_OK), Message(dialogs.Single()));
             Assert.Equal(setup, File.ReadAllBytes(Path.Combine(MainApplication.Configuration.LocalConfigurationDirectory.FullName, "Update", "setup-3.0.exe")));
             Assert.Equal("/quiet|" + output, File.ReadAllText(output));
         }
@@ -197,7 +199,7 @@ namespace Dranefen.Tests
             UpdateWizard wizard = DownloadWith(target);
             Pump(() => wizard.IsDisposed, 100);
 
-            Assert.Contains(Strings.Get(ES.SERVER_INVALID_FILECHECK), Texts(dialogs.Single()));
+            Assert.Contains(Strings.Get(ES.SERVER_INVALID_FILECHECK), Message(dialogs.Single()));
             Assert.True(wizard.IsDisposed);
             Assert.False(File.Exists(output));
         }
@@ -205,12 +207,16 @@ namespace Dranefen.Tests
         [Fact]
         public void StandaloneSwitchRunsTheWizard()
         {
+            // The stage the installer records for the running version (read from the registry
+            // once and kept).
+            FieldInfo stage = typeof(MainApplication).GetField("appStage", BindingFlags.Static | BindingFlags.NonPublic);
+            stage.SetValue(null, "Beta");
             int i = 0;
             bool continueLoading = true;
             Assert.True(UpdateUtils.HandleCmdLineArgument(new[] { "/standalone" }, ref i, ref continueLoading));
             Assert.False(continueLoading);
             UpdateWizard wizard = dialogs.OfType<UpdateWizard>().Single();
-            Assert.Equal(" " + running + " " + UpdateUtils.StageFromString(MainApplication.ApplicationStage), Field<Label>(wizard, "label19").Text);
+            Assert.Equal(" " + running + " Beta", Field<Label>(wizard, "label19").Text);
         }
     }
 }

@@ -14,6 +14,14 @@ namespace Dranefen.GUI.Dialogs
 		#region Constructors and Destructor
 
 		/// <summary>
+		/// Creates the dialog with its pickers.
+		/// </summary>
+		public ColorDialog()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
 		/// Releases the unmanaged resources used by this instance and optionally releases the managed resources.
 		/// </summary>
 		/// <param name="disposing">True to release both managed and unmanaged resources; false to release only unmanaged resources.</param>

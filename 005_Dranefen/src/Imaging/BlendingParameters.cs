@@ -25,6 +25,15 @@ namespace Dranefen.Imaging
 		}
 
 		/// <summary>
+		/// Creates new instance of the class with the factor 1.
+		/// </summary>
+		/// <param name="blender">Blender which will be used during blending.</param>
+		public BlendingParameters(BlendingHandler blender)
+			: this(blender, 1)
+		{
+		}
+
+		/// <summary>
 		/// Blender which will be used during blending.
 		/// </summary>
 		public BlendingHandler Blender

@@ -9,8 +9,9 @@ using Dranefen.Imaging;
 namespace Dranefen.Thumbnails
 {
 	/// <summary>
-	/// The thumbnail cache: one JPEG file per source path, size and frame in ThumbnailsFolder,
-	/// made again when the source file is newer than its thumbnail.
+	/// The thumbnail cache: one PNG file per source path, size and frame in ThumbnailsFolder,
+	/// made again when the source file is newer than its thumbnail. PNG keeps the 96 DPI of the
+	/// thumbnail (Mono reads JPEGs it wrote back with 0 DPI, which ThumbnailCreator cannot scale).
 	/// </summary>
 	public static class ThumbnailsManager
 	{
@@ -68,7 +69,7 @@ namespace Dranefen.Thumbnails
 					{
 						return data;
 					}
-					thumbnail.Save(thumbnailPath, ImagingHelpers.GetCodecFromFormat(ImageFormat.Jpeg), null);
+					thumbnail.Save(thumbnailPath, ImagingHelpers.GetCodecFromFormat(ImageFormat.Png), null);
 				}
 				data.ProcessedNow = true;
 			}

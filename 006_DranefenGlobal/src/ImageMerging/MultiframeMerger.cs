@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -18,6 +19,10 @@ namespace Dranefen.Global.ImageMerging{
         private Bitmap finalImage;
         /// <summary>Indicates whether the file must be kept on cancel</summary>
         private bool canceled;
+        /// <summary>Copy of the first frame, for when the pages are written without GDI+</summary>
+        private Bitmap firstPage;
+        /// <summary>The pages, once GDI+ has refused to append one (null until then)</summary>
+        private List<Bitmap> pages;
         
 
         /// <summary>Ordinary saving EncoderParameters</summary>
@@ -79,6 +84,12 @@ namespace Dranefen.Global.ImageMerging{
         /// <summary>Saves the resulting file</summary>
         public void Save() {
             try {
+                // Pages GDI+ could not append are written as a whole instead.
+                if(this.pages != null) {
+                    this.stream.SetLength(0);
+                    TiffPagesWriter.Write(this.stream, this.pages);
+                    return;
+                }
                 // The Flush flag completes the file. It must follow the last AddImage and come
                 // before Close.
                 this.finalImage.SaveAdd(FinalImageParameters);
@@ -146,10 +157,19 @@ namespace Dranefen.Global.ImageMerging{
         private void SaveFrame(Bitmap img, bool isFirst) {
             // Save with the MultiFrame flag must precede any SaveAdd on finalImage. Later frames
             // are appended as pages.
-            if(isFirst)
+            if(isFirst) {
                 img.Save(this.stream, this.Codec, this.ImageParameters);
-            else
-                this.finalImage.SaveAdd(img, CommonParameters);
+                this.firstPage = new Bitmap(img);
+                this.pages = null;
+            } else if(this.pages == null) {
+                try {
+                    this.finalImage.SaveAdd(img, CommonParameters);
+                } catch(NotImplementedException) {
+                    // GDI+ without page appending (libgdiplus): the pages are kept for Save.
+                    this.pages = new List<Bitmap> { this.firstPage, new Bitmap(img) };
+                }
+            } else
+                this.pages.Add(new Bitmap(img));
         }
 
         /// <summary>Combines two sets of parameters (in case of two extra additions)</summary>

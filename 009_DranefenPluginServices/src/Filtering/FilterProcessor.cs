@@ -875,11 +875,14 @@ namespace Dranefen.PluginServices.Filtering
                     {
                         // Start the filter
                         if (wait) resetEvent.Reset();
+                        // A band that fails at once aborts the run and clears this.threads while
+                        // the rest are still being started; those return as soon as they start.
+                        Thread[] startingThreads = (Thread[])this.threads.Clone();
                         for (int i = 0; i < this.activeThreads; i++)
                         {
                             // Each thread receives its band limits together with the shared
                             // surfaces, parameters and arguments.
-                            threads[i].Start(new FilterProcessorDetails(this.processInfo[i], processorInfo, this.currentProcessState.Args));
+                            startingThreads[i].Start(new FilterProcessorDetails(this.processInfo[i], processorInfo, this.currentProcessState.Args));
                         }
 
                         // Stop execution if we're waiting

@@ -59,6 +59,35 @@ namespace Dranefen.General.Imaging
             }
         }
 
+        private static Dictionary<ImageFormat, string> supportedImageTitles;
+
+        /// <summary>
+        /// The title of each format of SupportedImageFormats, e.g. "PNG" for ImageFormat.Png.
+        /// </summary>
+        public static Dictionary<ImageFormat, string> SupportedImageTitles
+        {
+            get
+            {
+                if (supportedImageTitles == null)
+                {
+                    Dictionary<ImageFormat, string> titles = new Dictionary<ImageFormat, string>();
+                    foreach (KeyValuePair<string, ImageFormat> format in SupportedImageFormats)
+                        titles.Add(format.Value, format.Key);
+                    supportedImageTitles = titles;
+                }
+                return supportedImageTitles;
+            }
+        }
+
+        /// <summary>
+        /// The first extension the codec lists, lower case with its dot, e.g. ".jpg" for
+        /// "*.JPG;*.JPEG;*.JPE;*.JFIF".
+        /// </summary>
+        public static string GetDefaultExtension(this ImageCodecInfo codec)
+        {
+            return codec.FilenameExtension.Split(';')[0].TrimStart('*').ToLowerInvariant();
+        }
+
         /// <summary>
         /// The titles of the formats images can be saved in: JPEG, PNG, BMP, TIFF, GIF.
         /// </summary>

@@ -34,13 +34,13 @@ namespace Dranefen.General.Networking {
         }
       
         /// <summary>
-        /// Remaining bytes divided by speed: 1,500,000 left at 500,000 B/s gives 3. A speed of 0
-        /// gives a non-finite quotient before the cast.
+        /// Remaining bytes divided by speed: 1,500,000 left at 500,000 B/s gives 3. With no speed
+        /// measured yet (0) it is 0.
         /// </summary>
         public long SecondsLeft {
             get {
                 long downloadBytes = total - current;
-                long seconds = (long)(downloadBytes / speed);
+                long seconds = speed > 0 ? (long)(downloadBytes / speed) : 0;
 
                 return seconds;
             }
