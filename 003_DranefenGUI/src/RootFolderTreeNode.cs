@@ -32,6 +32,10 @@ namespace Dranefen.GUI
       FileSystemWatchers.FileSystemContentChanged -= contentChanged;
       if (refreshTimer != null) refreshTimer.Dispose();
       refreshTimer = null;
+      // The loaders of the children stop too: their events would reach a tree that is gone.
+      lock (this) if (ChildNodes != null)
+        foreach (ChildFolderTreeNode node in ChildNodes)
+          if (node != null) node.StopLoadingChildren();
     }
 
     #endregion

@@ -61,8 +61,8 @@ namespace Dranefen.GUI
 
                     // The flag stops the SelectedItem assignment below from re-entering the units
                     // handler.
-                    this.StartUpdating();
                     this.RecalculateValues();
+                    this.StartUpdating();
                     this.comboBoxUnits.SelectedItem = this.units.ToString();
                     this.OnUnitsChanged(this, EventArgs.Empty);
                     this.StopUpdating();
@@ -283,8 +283,6 @@ namespace Dranefen.GUI
                 this.numericUpDown.Value = Math.Max(value, this.numericUpDown.Minimum);
             else
                 this.numericUpDown.Value = this.numericUpDown.Maximum;
-            // This clears the flag even when a caller such as the Units setter set it first, so
-            // the caller's later steps run with the flag off.
             this.StopUpdating();
         }
 

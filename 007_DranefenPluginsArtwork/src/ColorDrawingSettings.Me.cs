@@ -80,7 +80,7 @@ namespace Dranefen.Plugins.Artwork
         /// </summary>
         public override void LoadState( Dranefen.General.Controls.DialogState state )
         {
-            this.speedTrackBar.Value = int.Parse( state.GetControlState( "speedTrackBar", "Medium" ) );
+            this.speedTrackBar.Value = int.Parse( state.GetControlState( "speedTrackBar", "2" ) );
             this.edgeWideningTrackBar.Value = int.Parse( state.GetControlState( "ColorEnhacer_EdgeWideling", "10" ) );
             this.colorBooster.Value = int.Parse( state.GetControlState( "colorBooster", "10" ) );
             

@@ -161,7 +161,7 @@ public static class AppLauncher
 					// An empty or missing list shows a message, but the editor is still created
 					// with that list.
 					if (list == null || list.Length == 0)
-						MsgBox.Show(SpecialTexts.ControlTitle_BatchMode, AppMessages.xMultifile_NoOpenedFiles, MessageBoxButtons.OK,
+						MsgBox.Show(AppMessages.xMultifile_NoOpenedFiles, SpecialTexts.ControlTitle_BatchMode, MessageBoxButtons.OK,
 							MessageBoxIcon.Asterisk);
 					mainEditor = new FileProcessingForm(list, cmdSpecial);
 					break;

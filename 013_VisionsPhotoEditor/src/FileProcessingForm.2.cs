@@ -80,14 +80,9 @@ public sealed partial class FileProcessingForm
     /// <returns>False when the user cancelled the format settings.</returns>
     private bool ProcessImage(string file, Dictionary<Guid, EncoderParameters> formatParameters)
     {
-        Bitmap image;
-
-        // A copy is made so the source file is not locked while it is overwritten.
-        using (FileStream stream = File.OpenRead(file))
-        using (Image loaded = Image.FromStream(stream))
-        {
-            image = new Bitmap(loaded);
-        }
+        // Read from memory, so the source file is not locked while it is overwritten. Indexed
+        // images are made 32-bit, as the steps draw on them.
+        Bitmap image = ImageEditor.ConvertIndexedToARGB(Image.FromStream(new MemoryStream(File.ReadAllBytes(file))) as Bitmap, true);
 
         try
         {

@@ -69,10 +69,10 @@ namespace Dranefen.Tests
 
 		/// <summary>
 		/// Runs show (a call that runs a message loop) while the steps run one by one on its UI
-		/// loop; a step returning false is tried again on the next tick. Open message boxes are
-		/// answered with the button named by answer first. A failing step closes every window.
+		/// loop; a step returning false is tried again on the next tick. Before each step, dialogs
+		/// answers the dialogs that are open (true when it did). A failing step closes every window.
 		/// </summary>
-		private void Run(Action show, Func<string> answer, params Func<bool>[] steps)
+		private void Run(Action show, Func<bool> dialogs, params Func<bool>[] steps)
 		{
 			int next = 0;
 			bool busy = false, seen = false;
@@ -80,22 +80,24 @@ namespace Dranefen.Tests
 			Gui.WhileModal(() => { show(); return 0; }, () =>
 			{
 				seen = seen || Application.OpenForms.Count > 0;
-				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "CustomMessageBox" && f.Visible);
-				if (box != null)
-				{
-					Control button = box.Controls.Find(answer(), true).FirstOrDefault(c => c.Visible) ?? box.Controls.Find("okButton", true)[0];
-					((Dranefen.GUI.Button)button).PerformClick();
-					return false;
-				}
-				if (busy)
-					return false;
-				busy = true;
 				try
 				{
 					if (DateTime.Now > deadline)
 						throw new TimeoutException("step " + next);
-					if (next < steps.Length && steps[next]())
-						next++;
+					// dialogs are answered also while a step waits in one (the tick runs nested)
+					if (!dialogs() && !busy && next < steps.Length)
+					{
+						busy = true;
+						try
+						{
+							if (steps[next]())
+								next++;
+						}
+						finally
+						{
+							busy = false;
+						}
+					}
 				}
 				catch (Exception ex)
 				{
@@ -104,19 +106,31 @@ namespace Dranefen.Tests
 					foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
 						form.Close();
 				}
-				finally
-				{
-					busy = false;
-				}
 				return next == steps.Length && seen && Application.OpenForms.Count == 0;
 			});
 			if (failure != null)
 				throw new Exception("A step failed", failure);
 		}
 
-		private void RunMain(string[] args, Func<string> answer, params Func<bool>[] steps)
+		private void RunMain(string[] args, Func<bool> dialogs, params Func<bool>[] steps)
 		{
-			Run(() => App.EntryPoint.Invoke(null, new object[] { args }), answer, steps);
+			Run(() => App.EntryPoint.Invoke(null, new object[] { args }), dialogs, steps);
+		}
+
+		/// <summary>Presses the named button (else OK) of an open message box.</summary>
+		private static bool Answer(string button)
+		{
+			Form box = Dialog("CustomMessageBox");
+			if (box == null)
+				return false;
+			Control pressed = box.Controls.Find(button, true).FirstOrDefault(c => c.Visible) ?? box.Controls.Find("okButton", true)[0];
+			((Dranefen.GUI.Button)pressed).PerformClick();
+			return true;
+		}
+
+		private static Form Dialog(string typeName)
+		{
+			return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible);
 		}
 
 		private static T Open<T>() where T : Form
@@ -152,7 +166,7 @@ namespace Dranefen.Tests
 			string file = Image("photo.png");
 			bool emptyAtStart = false;
 			Bitmap shown = null;
-			RunMain(new string[0], () => "okButton",
+			RunMain(new string[0], () => Answer("okButton"),
 				() => Editor() != null,
 				() =>
 				{
@@ -174,7 +188,7 @@ namespace Dranefen.Tests
 			string file = Image("photo.jpg");
 			string path = null;
 			Size size = Size.Empty;
-			RunMain(new string[] { "--drawmode", "--file", file }, () => "okButton",
+			RunMain(new string[] { "--drawmode", "--file", file }, () => Answer("okButton"),
 				() => Editor() != null,
 				() =>
 				{
@@ -215,10 +229,10 @@ namespace Dranefen.Tests
 				height = (int)(100 * scale);
 			}
 			// "No" lets the batch run; the convert command asks its format first
-			RunMain(new string[] { "--process", "--special", command, "--file", file }, () => "ynNoButton",
+			RunMain(new string[] { "--process", "--special", command, "--file", file }, () => Answer("ynNoButton"),
 				() =>
 				{
-					Form options = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "SaveOptionsDialog" && f.Visible);
+					Form options = Dialog("SaveOptionsDialog");
 					if (options == null)
 						return command != "convert";
 					options.Controls.Find("formatBox", true).OfType<ComboBox>().Single().SelectedItem = "BMP";
@@ -234,18 +248,79 @@ namespace Dranefen.Tests
 		public void BatchListDoesEveryFileAndAnEmptyListSaysSo()
 		{
 			string[] files = { Image("one.png"), Image("two.png") };
-			RunMain(new string[] { "--process", "--special", "negative", "--list", Dranefen.General.Files.SaveListToTemp(files) }, () => "ynNoButton");
+			RunMain(new string[] { "--process", "--special", "negative", "--list", Dranefen.General.Files.SaveListToTemp(files) }, () => Answer("ynNoButton"));
 			Assert.All(files, f => Assert.Equal(Color.Magenta.ToArgb(), Read(f, 10, 10).Item2.ToArgb()));
 
 			string message = null;
 			string empty = Dranefen.General.Files.SaveListToTemp(new string[0]);
 			RunMain(new string[] { "--process", "--special", "negative", "--list", empty }, () =>
 			{
-				Form box = Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == "CustomMessageBox");
-				message = (string)box.GetType().GetProperty("Message").GetValue(box, null);
-				return "okButton";
+				Form box = Dialog("CustomMessageBox");
+				if (box != null)
+					message = (string)box.GetType().GetProperty("Message").GetValue(box, null);
+				return Answer("okButton");
 			});
 			Assert.Equal(App.GetType("AppMessages").GetField("xMultifile_NoOpenedFiles").GetValue(null), message);
+		}
+
+		[Theory]
+		[InlineData("photo.png")]
+		[InlineData("photo.jpg")]
+		[InlineData("photo.tif")]
+		public void EditsAreUndoneRedoneAndSavedAndUnsavedOnesAskBeforeClosing(string name)
+		{
+			string file = Image(name);
+			MainApplication.Configuration.AskForJpegQuality = true;
+			bool qualityAsked = false, closePrompted = false;
+			Size[] sizes = new Size[5];
+			Func<string, ToolStripMenuItem> item = field => Field<ToolStripMenuItem>(Editor(), field);
+			Func<Size> size = () => Editor().GetPreviewBitmap().Size;
+			Func<bool> dialogs = () =>
+			{
+				Form dialog = Dialog("RotateFlipForm") ?? Dialog("ResizeDialog") ?? Dialog("JPEGQualityParamsDialog");
+				if (dialog == null)
+				{
+					closePrompted |= Dialog("CustomMessageBox") != null && Dialog("CustomMessageBox").Controls.Find("ycnNoButton", true)[0].Visible;
+					return Answer("ycnNoButton");
+				}
+				if (dialog.Name == "RotatePicker")
+					dialog.Controls.Find("angleSelector1", true).OfType<AngleSelector>().Single().Angle = 90;
+				foreach (NumericUpDown percent in dialog.Controls.Find("ntxWidth", true).Concat(dialog.Controls.Find("ntxHeight", true)))
+					percent.Value = 200;
+				qualityAsked |= dialog is JPEGQualityParamsDialog;
+				((Dranefen.GUI.Button)dialog.Controls.Find("okButton", true).Concat(dialog.Controls.Find("btnOK", true)).Concat(dialog.Controls.Find("bt_Ok", true)).First()).PerformClick();
+				return true;
+			};
+			Run(() => Application.Run(new ViewerWindow(file)), dialogs,
+				() => Editor() != null,
+				() =>
+				{
+					// crop the lime quarter
+					Field<AdvancedPictureBox>(Editor(), "imageBox").Selection = new Region(new Rectangle(0, 0, 100, 50));
+					item("openMenuItem").PerformClick();
+					sizes[0] = size();
+					Gui.Click(Field<Control>(Editor(), "undoButton"));
+					sizes[1] = size();
+					Gui.Click(Field<Control>(Editor(), "redoButton"));
+					sizes[2] = size();
+					item("printMenuItem").PerformClick();
+					sizes[3] = size();
+					item("exportMenuItem").PerformClick();
+					sizes[4] = size();
+					item("clearHistoryMenuItem").PerformClick();
+					return true;
+				},
+				() =>
+				{
+					item("printMenuItem").PerformClick();
+					return Close(Open<ViewerWindow>());
+				});
+			Assert.Equal(new[] { new Size(100, 50), new Size(200, 100), new Size(100, 50), new Size(50, 100), new Size(100, 200) }, sizes);
+			Tuple<Size, Color> saved = Read(file, 50, 100);
+			Assert.Equal(new Size(100, 200), saved.Item1);
+			Assert.True(Gui.Near(saved.Item2, Color.Lime), saved.Item2.ToString());
+			Assert.Equal(name.EndsWith(".jpg"), qualityAsked);
+			Assert.True(closePrompted);
 		}
 	}
 }

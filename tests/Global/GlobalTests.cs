@@ -234,10 +234,10 @@ namespace Dranefen.Tests
 
 		private static long ParameterValue(EncoderParameters parameters)
 		{
-			// EncoderParameter keeps its value in unmanaged memory.
+			// EncoderParameter keeps its value in unmanaged memory (a GDI+ LONG, 32 bits).
 			EncoderParameter parameter = parameters.Param[0];
 			IntPtr value = (IntPtr)typeof(EncoderParameter).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).First(f => f.FieldType == typeof(IntPtr)).GetValue(parameter);
-			return System.Runtime.InteropServices.Marshal.ReadInt64(value);
+			return System.Runtime.InteropServices.Marshal.ReadInt32(value);
 		}
 
 		[Fact]

@@ -58,6 +58,7 @@ namespace Dranefen.Tests
                 Raise(number, "OnKeyPress", tooBig);
                 Assert.True(tooBig.Handled);
                 number.Value = 42;
+                number.SmallChange = 1;
                 Raise(number, "OnKeyDown", new KeyEventArgs(Keys.Up));
                 Assert.Equal("43", number.Text);
 
@@ -94,15 +95,17 @@ namespace Dranefen.Tests
                 Dranefen.GUI.Components.ToolTip tip = new Dranefen.GUI.Components.ToolTip();
                 tip.SetToolTip(hinted, "Saves the picture");
                 Assert.Equal("Saves the picture", tip.GetToolTip(hinted));
+                Form window = Gui.Field<Form>(tip, "toolTipWindow");
+                bool tipShown = false;
+                window.VisibleChanged += delegate { tipShown |= window.Visible; };
                 Cursor.Position = hinted.PointToScreen(new Point(10, 10));
                 Raise(hinted, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 10, 10, 0));
-                Form window = Gui.Field<Form>(tip, "toolTipWindow");
-                for (int i = 0; i < 50 && !window.Visible; i++)
+                for (int i = 0; i < 50 && !tipShown; i++)
                 {
                     Application.DoEvents();
                     Thread.Sleep(50);
                 }
-                Assert.True(window.Visible);
+                Assert.True(tipShown);
                 Raise(hinted, "OnMouseLeave", EventArgs.Empty);
                 Assert.False(window.Visible);
                 tip.Dispose();

@@ -1,10 +1,8 @@
 using System;
-using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Security.Cryptography;
 using System.Threading;
 
@@ -39,12 +37,7 @@ namespace Dranefen.Tests
                 Thread.Sleep(100);
 
             BaseUrl = "http://127.0.0.1:" + port + "/app";
-            // Mono's ConfigurationManager makes a new AppSettings collection on each read from its
-            // cached configuration, so the entry goes into that configuration.
-            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            System.Configuration.Configuration config = (System.Configuration.Configuration)system.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(system);
-            config.AppSettings.Settings.Remove("ServicesBaseUrl");
-            config.AppSettings.Settings.Add("ServicesBaseUrl", BaseUrl);
+            AppSettingsOverride.Set("ServicesBaseUrl", BaseUrl);
         }
 
         private static bool Listening(int port)

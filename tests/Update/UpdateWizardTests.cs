@@ -93,9 +93,9 @@ namespace Dranefen.Tests
             StringBuilder latest = new StringBuilder("<LatestUpdates>");
             foreach (ProductVersion version in versions)
             {
-                StringWriter xml = new StringWriter();
+                MemoryStream xml = new MemoryStream();
                 new XmlSerializer(typeof(ProductVersion)).Serialize(xml, version);
-                standIn.Publish(Path.Combine(product, version.Version.ToString()), Encoding.UTF8.GetBytes(xml.ToString()));
+                standIn.Publish(Path.Combine(product, version.Version.ToString()), xml.ToArray());
                 latest.AppendFormat("<ReleaseDetails><VersionNumber>{0}</VersionNumber><Stage>{1}</Stage></ReleaseDetails>", version.Version, version.Stage);
             }
             standIn.Publish(Path.Combine(product, "LatestUpdates.xml"), Encoding.UTF8.GetBytes(latest.Append("</LatestUpdates>").ToString()));
@@ -205,18 +205,38 @@ namespace Dranefen.Tests
         }
 
         [Fact]
-        public void StandaloneSwitchRunsTheWizard()
+        public void StandaloneSwitchRunsTheWizardOnTheNewestVersion()
         {
             // The stage the installer records for the running version (read from the registry
             // once and kept).
-            FieldInfo stage = typeof(MainApplication).GetField("appStage", BindingFlags.Static | BindingFlags.NonPublic);
-            stage.SetValue(null, "Beta");
-            int i = 0;
-            bool continueLoading = true;
-            Assert.True(UpdateUtils.HandleCmdLineArgument(new[] { "/standalone" }, ref i, ref continueLoading));
-            Assert.False(continueLoading);
-            UpdateWizard wizard = dialogs.OfType<UpdateWizard>().Single();
-            Assert.Equal(" " + running + " Beta", Field<Label>(wizard, "label19").Text);
+            typeof(MainApplication).GetField("appStage", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, "Beta");
+            MainApplication.Configuration.CheckForNonFinalVersions = true;
+            Publish(Version(running, ReleaseStage.Final), Version("1.0.0.0", ReleaseStage.Final), Version("2.0.0.0", ReleaseStage.Beta));
+            // The user clicks Next on the intro page, which asks the server, and closes the wizard.
+            watcher.Stop();
+            UpdateWizard shown = null;
+            ProductVersion found = null;
+            using (System.Windows.Forms.Timer user = new System.Windows.Forms.Timer())
+            {
+                user.Interval = 100;
+                user.Tick += delegate
+                {
+                    shown = Application.OpenForms.OfType<UpdateWizard>().FirstOrDefault() ?? shown;
+                    if (shown == null || shown.IsDisposed)
+                        return;
+                    if ((found = Field<ProductVersion>(shown, "targetVersion")) == null)
+                        Field<Dranefen.GUI.Button>(shown, "buttonNextFinish").PerformClick();
+                    else
+                        shown.Close();
+                };
+                user.Start();
+                int i = 0;
+                bool continueLoading = true;
+                Assert.True(UpdateUtils.HandleCmdLineArgument(new[] { "/standalone" }, ref i, ref continueLoading));
+                Assert.False(continueLoading);
+            }
+            Assert.Equal(" " + running + " Beta", Field<Label>(shown, "label19").Text);
+            Assert.Equal("2.0.0.0", found.Version.ToString());
         }
     }
 }

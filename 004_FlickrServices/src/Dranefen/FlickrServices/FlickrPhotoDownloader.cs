@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Threading;
+using Dranefen.General;
 
 #endregion
 
@@ -33,9 +34,9 @@ namespace Dranefen.FlickrServices
 
         #region - Events -
 
-        public event TransferStartedHandler DownloadStarted;
-        public event TransferProgressHandler DownloadProgress;
-        public event TransferFinishedHandler DownloadFinished;
+        public event FlickrPhotoUploader.TransferStartedHandler DownloadStarted;
+        public event FlickrPhotoUploader.TransferProgressHandler DownloadProgress;
+        public event FlickrPhotoUploader.TransferFinishedHandler DownloadFinished;
 
         #endregion
 
@@ -123,8 +124,7 @@ namespace Dranefen.FlickrServices
             } 
             catch 
             {
-                // A retry calls this method again with the same async result, so it repeats
-                // EndGetResponse on it.
+                // A retry sends the request again (see Retry).
                 state.Tries++;
                 if (state.Tries > FlickrPhotoDownloader.MAX_ATTEMPTS)
                 {
@@ -135,7 +135,7 @@ namespace Dranefen.FlickrServices
                     SignalTransfersComplete();
                     return;                    
                 }
-                ResponseCallback(ar);
+                Retry(state);
             }
         }
         
@@ -201,10 +201,23 @@ namespace Dranefen.FlickrServices
                     SignalTransfersComplete();
                     return;                    
                 }
-                StreamCallback(ar);
+                Retry(state);
             }
         }
         
+        /// <summary>
+        /// Starts the transfer again with a new request, dropping what the failed one received.
+        /// </summary>
+        private void Retry(TransferState state)
+        {
+            if (state.Response != null)
+                state.Response.Close();
+            state.Response = null;
+            state.Photo = new MemoryStream();
+            state.Request = FlickrPhotoDownloader.GetPhotoFromUrl(this.connector, this.url);
+            state.Request.BeginGetResponse(new AsyncCallback(ResponseCallback), state);
+        }
+
         /// <summary>
         /// Reached when a read returns zero bytes, meaning the server closed the stream.
         /// </summary>
@@ -469,7 +482,7 @@ namespace Dranefen.FlickrServices
                 wr.UserAgent = connector.UserAgents;
                 if (connector.Proxy != null)
                     wr.Proxy = connector.Proxy;
-                wr.Timeout = connector.HttpTimeout;
+                wr.Timeout = connector.HttpTimeout * 1000;
                 // KeepAlive is off so each photo uses its own connection, which is closed after
                 // the response.
                 wr.KeepAlive = false;
