@@ -16,8 +16,8 @@ namespace Dranefen.GUI
         {
             InitializeComponent();
             string txt = string.Empty;
-            txt += info + "\n";
-            txt += "\n";
+            txt += info + Environment.NewLine;
+            txt += Environment.NewLine;
             txt += createExceptionString( string.Empty, exception );
             txbInformation.Text = txt;
             // Puts the caret at the start so the text opens scrolled to the top with nothing

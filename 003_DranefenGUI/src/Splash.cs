@@ -166,9 +166,9 @@ namespace Dranefen.GUI
 		public void Close()
 		{
 			close = true;
-			// Without a running thread, or if Show was never called, IsClosed never turns true and
-			// this call does not return.
-			WaitForClose();
+			// Without a splash thread (Show never called) there is no window to wait for.
+			if (thread != null)
+				WaitForClose();
 		}
 
 		/// <summary>

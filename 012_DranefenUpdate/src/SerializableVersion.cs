@@ -77,7 +77,8 @@ namespace Dranefen.Update
             if (obj is SerializableVersion)
             {
                 SerializableVersion compared = obj as SerializableVersion;
-                return new Version(this.Major, this.Minor, this.Build, this.Revision).CompareTo(new Version(compared.Major, compared.Minor, compared.Build, compared.Revision));
+                // Parts left out (-1) count as 0, so "1.2" equals "1.2.0.0".
+                return new Version(this.Major, this.Minor, Math.Max(this.Build, 0), Math.Max(this.Revision, 0)).CompareTo(new Version(compared.Major, compared.Minor, Math.Max(compared.Build, 0), Math.Max(compared.Revision, 0)));
             }
             else throw new ArgumentException("CompareTo: obj is not a SerializableVersion");
         }

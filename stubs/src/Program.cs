@@ -42,6 +42,7 @@ namespace Dranefen.Stubs
 				new UsageStatisticsService(Path.Combine(store, "usage")),
 				new SmtpProvidersService(),
 				new UpdateService(Path.Combine(store, "updates")),
+				new FlickrService(Path.Combine(store, "flickr")),
 			};
 
 			HttpListener listener = new HttpListener();

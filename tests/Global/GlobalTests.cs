@@ -86,18 +86,16 @@ namespace Dranefen.Tests
 			return timer;
 		}
 
-		/// <summary>Closes the first form that opens and gives it to the caller (null if none did).</summary>
+		/// <summary>Runs show, closing every form that opens, and gives the first one (null if none did).</summary>
 		private static Form FirstDialog(Action show)
 		{
 			Form seen = null;
 			using (Drive(() =>
 			{
 				seen = seen ?? Application.OpenForms.Cast<Form>().LastOrDefault();
-				if (seen == null)
-					return false;
 				foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
 					form.Close();
-				return Application.OpenForms.Count == 0;
+				return false;
 			}))
 				show();
 			return seen;

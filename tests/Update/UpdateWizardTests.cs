@@ -87,7 +87,8 @@ namespace Dranefen.Tests
             return details;
         }
 
-        // Puts the versions' details on the server and lists them, oldest first, as the releases.
+        // Puts the versions' details on the server, named by four-part version, and lists them,
+        // oldest first, as the releases.
         void Publish(params ProductVersion[] versions)
         {
             StringBuilder latest = new StringBuilder("<LatestUpdates>");
@@ -95,7 +96,9 @@ namespace Dranefen.Tests
             {
                 MemoryStream xml = new MemoryStream();
                 new XmlSerializer(typeof(ProductVersion)).Serialize(xml, version);
-                standIn.Publish(Path.Combine(product, version.Version.ToString()), xml.ToArray());
+                SerializableVersion v = version.Version;
+                string name = string.Join(".", v.Major, v.Minor, Math.Max(v.Build, 0), Math.Max(v.Revision, 0));
+                standIn.Publish(Path.Combine(product, name), xml.ToArray());
                 latest.AppendFormat("<ReleaseDetails><VersionNumber>{0}</VersionNumber><Stage>{1}</Stage></ReleaseDetails>", version.Version, version.Stage);
             }
             standIn.Publish(Path.Combine(product, "LatestUpdates.xml"), Encoding.UTF8.GetBytes(latest.Append("</LatestUpdates>").ToString()));
@@ -120,12 +123,13 @@ namespace Dranefen.Tests
             }
         }
 
+        // A release may be listed with fewer than four version parts.
         [Theory]
-        [InlineData(false, "1.0.0.0")]
+        [InlineData(false, "1.0")]
         [InlineData(true, "2.0.0.0")]
         public void CheckOpensTheWizardOnTheNewestVersionOfTheStage(bool nonFinal, string expected)
         {
-            Publish(Version(running, ReleaseStage.Final), Version("1.0.0.0", ReleaseStage.Final), Version("2.0.0.0", ReleaseStage.Beta));
+            Publish(Version(running, ReleaseStage.Final), Version("1.0", ReleaseStage.Final), Version("2.0.0.0", ReleaseStage.Beta));
             UpdateWizard wizard = Check(nonFinal);
             Assert.NotNull(wizard);
             Assert.Equal(expected, Field<ProductVersion>(wizard, "targetVersion").Version.ToString());

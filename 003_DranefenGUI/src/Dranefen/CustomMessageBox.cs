@@ -268,7 +268,7 @@ namespace Dranefen
 			this.ignoreButton.Size = new System.Drawing.Size(80, 22);
 			this.ignoreButton.SkinPath = "Buttons";
 			this.ignoreButton.TabIndex = 2;
-			this.ignoreButton.Text = "Cancel";
+			this.ignoreButton.Text = "Ignore";
 			this.ignoreButton.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			this.ignoreButton.Click += new EventHandler(delegate(object sender, EventArgs e)
 				{

@@ -221,7 +221,7 @@ namespace Dranefen.FlickrServices
                 if (responseMsg.Status == ResponseStatus.OK)
                     this.OnUploadFinished(this, new FlickrPhotoEventArgs(this.m_returnedPhotoID));
                 else
-                    this.OnUploadFailed(this, new FlickrPhotoTransferFailed(null, new FlickrException(responseMsg.Error)));
+                    this.OnUploadFailed(this, new FlickrPhotoTransferFailed(null, new FlickrException(responseMsg.Error.Code, responseMsg.Error.Message)));
 
                 // This signals the wait handle and clears the busy flag, so the same instance can
                 // start another upload.
@@ -298,6 +298,15 @@ namespace Dranefen.FlickrServices
         }
 
         /// <summary>
+        /// Constructs photo uploader for a new photo read from a file.
+        /// </summary>
+        public FlickrPhotoUploader(FlickrConnector connector, string filename, string title, string description, string tags,
+                                   int is_public, int is_friend, int is_family)
+            : this(connector, new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read), title, description, tags, is_public, is_friend, is_family)
+        {
+        }
+
+        /// <summary>
         /// Constructs a photo uploader to replace an existing photo.
         /// </summary>
         /// <param name="connector">Valid connector.</param>
@@ -308,6 +317,14 @@ namespace Dranefen.FlickrServices
             m_connector = connector;
             m_photoStream = photoStream;
             m_replacePhotoID = replacePhotoID;
+        }
+
+        /// <summary>
+        /// Constructs a photo uploader to replace an existing photo with a file.
+        /// </summary>
+        public FlickrPhotoUploader(FlickrConnector connector, string filename, string replacePhotoID)
+            : this(connector, new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read), replacePhotoID)
+        {
         }
 
         /// <summary>
@@ -367,6 +384,7 @@ namespace Dranefen.FlickrServices
                 httpRequestStream = webRequest.GetRequestStream();
 
                 progress = CreateProgressAsyncResult(webRequest, photoContentArray, httpRequestStream);
+                OnUploadStarted(this, new FlickrPhotoEventArgs(this.m_replacePhotoID));
                 StartUploadProcess(progress);
 
                 if (wait)
@@ -669,6 +687,7 @@ namespace Dranefen.FlickrServices
             // The whole body is written in one call, so there is no retry.
             Stream httpStream = webRequest.GetRequestStream();
             httpStream.Write(byteArray, 0, byteArray.Length);
+            httpStream.Close();
 
             SuccessfullUploadResponse responseMsg = ReadResponse(webRequest);
 
@@ -677,7 +696,7 @@ namespace Dranefen.FlickrServices
             if (responseMsg.Status == ResponseStatus.OK)
                 return responseMsg.UploadResult.PhotoID;
             else
-                throw new FlickrException(responseMsg.Error);
+                throw new FlickrException(responseMsg.Error.Code, responseMsg.Error.Message);
         }
 
         #endregion
@@ -727,13 +746,14 @@ namespace Dranefen.FlickrServices
 
             Stream httpStream = webRequest.GetRequestStream();
             httpStream.Write(byteArray, 0, byteArray.Length);
+            httpStream.Close();
 
             SuccessfullUploadResponse responseMsg = ReadResponse(webRequest);
 
             if (responseMsg.Status == ResponseStatus.OK)
                 return responseMsg.UploadResult.PhotoID;
             else
-                throw new FlickrException(responseMsg.Error);
+                throw new FlickrException(responseMsg.Error.Code, responseMsg.Error.Message);
         }
 
         #endregion
