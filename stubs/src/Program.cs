@@ -1,6 +1,6 @@
 // Stand-in for the outside web servers that the program calls (so far the Box.net REST, sign-in,
-// upload and download addresses, the usage-statistics report, the SMTP provider lookup and the
-// update files). It is not part of the product: runs and tests point the program's appSettings
+// upload and download addresses, the usage-statistics report, the SMTP provider lookup, the
+// update files and the exception reports). It is not part of the product: runs and tests point the program's appSettings
 // addresses at it. Each service lives in its own file and answers the requests under its path
 // prefix, doing the real work on a store folder.
 //
@@ -43,6 +43,7 @@ namespace Dranefen.Stubs
 				new SmtpProvidersService(),
 				new UpdateService(Path.Combine(store, "updates")),
 				new FlickrService(Path.Combine(store, "flickr")),
+				new ExceptionReportService(Path.Combine(store, "exceptions")),
 			};
 
 			HttpListener listener = new HttpListener();

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using Dranefen.General;
 using Dranefen.General.Web;
 using Dranefen.GUI;
-using Dranefen.GUI.Extensions;
 using Dranefen.Properties;
 
 namespace Dranefen.Global.Licensing

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Dranefen.General.Contracts;
+using Panel = System.Windows.Forms.Panel;
 using Dranefen.GUI;
 using Dranefen.GUI.Controls;
 using Dranefen.General.Mail;
