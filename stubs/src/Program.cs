@@ -1,8 +1,8 @@
 // Stand-in for the outside web servers that the program calls (so far the Box.net REST, sign-in,
 // upload and download addresses, the usage-statistics report, the SMTP provider lookup, the
-// update files and the exception reports). It is not part of the product: runs and tests point the program's appSettings
-// addresses at it. Each service lives in its own file and answers the requests under its path
-// prefix, doing the real work on a store folder.
+// update files and the exception reports). It is not part of the product: runs and tests point
+// the program's appSettings addresses at it. Each service lives in its own file and answers the
+// requests under its path prefix, doing the real work on a store folder.
 //
 // Start: mono stubs/bin/Debug/net48/Stubs.exe <port> <store folder>
 using System;

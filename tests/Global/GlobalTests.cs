@@ -20,6 +20,9 @@ using Xunit;
 
 namespace Dranefen.Tests
 {
+	// 004 has a namespace Dranefen.GlobalConfiguration, which would win over the using above.
+	using GlobalConfiguration = Dranefen.Global.GlobalConfiguration;
+
 	/// <summary>
 	/// The jobs of the Global part (006), driven through its own classes. The stand-in web server
 	/// (started by BoxNetStandIn) answers the services address; a local SMTP server takes the mail.
@@ -86,15 +89,17 @@ namespace Dranefen.Tests
 			return timer;
 		}
 
-		/// <summary>Runs show, closing every form that opens, and gives the first one (null if none did).</summary>
+		/// <summary>Runs show, closing the top form on each tick, and gives the bottom form first seen.</summary>
 		private static Form FirstDialog(Action show)
 		{
 			Form seen = null;
+			Form[] before = Application.OpenForms.Cast<Form>().ToArray();
 			using (Drive(() =>
 			{
-				seen = seen ?? Application.OpenForms.Cast<Form>().LastOrDefault();
-				foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
-					form.Close();
+				seen = seen ?? Application.OpenForms.Cast<Form>().FirstOrDefault(form => !before.Contains(form));
+				Form top = Application.OpenForms.Cast<Form>().LastOrDefault(form => !before.Contains(form));
+				if (top != null)
+					top.Close();
 				return false;
 			}))
 				show();

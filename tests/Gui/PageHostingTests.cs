@@ -25,7 +25,15 @@ namespace Dranefen.Tests
                 host.Controls.Add(first);
                 host.Controls.Add(second);
                 host.SelectedPanel = first;
+                Dranefen.GUI.Button ok = new Dranefen.GUI.Button();
+                ok.Bounds = new Rectangle(10, 10, 80, 24);
+                second.Controls.Add(ok);
                 form.Show();
+
+                // The window's base colour reaches the skinned controls on it.
+                form.SkinDesign.ApplyColorToAll(Color.Blue);
+                using (Bitmap drawn = Gui.Draw(ok))
+                    Assert.True(Gui.Near(drawn.GetPixel(40, 0), Color.Blue));
 
                 // The content sits inside the window's frame.
                 Assert.Equal(new Rectangle(5, 27, 300, 200), form.ContainerPanel.Bounds);

@@ -39,7 +39,11 @@ namespace Dranefen.Tests
                 form.Show();
 
                 using (Bitmap drawn = Gui.Draw(button))
-                    Assert.True(Gui.Near(drawn.GetPixel(40, 12), Color.Red));
+                {
+                    // The frame is in the base colour, the face in the skin's colour.
+                    Assert.True(Gui.Near(drawn.GetPixel(40, 0), Color.Red));
+                    Assert.True(Gui.Near(drawn.GetPixel(40, 12), Color.FromArgb(0xe0, 0xe0, 0xe0)));
+                }
                 button.PerformClick();
                 Assert.Equal(1, clicks);
 

@@ -54,16 +54,6 @@ namespace Dranefen.Tests
                 g.Clear(color);
             return bitmap;
         }
-
-        // A plug-in folder holding a copy of the tests' assembly, so the tests' own plugins load
-        // from it.
-        public static string PluginFolder()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "plugins-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            File.Copy(typeof(TestInvertFilter).Assembly.Location, Path.Combine(folder, "TestPlugins.dll"));
-            return folder;
-        }
     }
 
     public class PluginsManagerTests

@@ -30,6 +30,14 @@ namespace Dranefen.Global.Licensing
 
 		#endregion Privates
 
+		/// <summary>
+		/// A controller for the licence of the target product; the licence file is named after it.
+		/// </summary>
+		public LicensingController(ProductData targetProduct)
+		{
+			this.TargetProduct = targetProduct;
+		}
+
         #region Prpoerties
 		public SerialBasedLicense License { get { return FLicense; } private set { FLicense = value; } }
 
@@ -66,7 +74,7 @@ namespace Dranefen.Global.Licensing
                 // carries the controller's product.
                 license.ReInitializeFromProduct(this.TargetProduct); // just in case intiailize license with the same product
 
-                Stream licenseOutStream = license.GetEncryptedStream();
+                Stream licenseOutStream = license.ToStream();
 
                 Dranefen.General.Cryptography.EncryptStream(licenseOutStream, this.LicenseFile, FLicenseKey);
 
@@ -148,6 +156,8 @@ namespace Dranefen.Global.Licensing
 		#region Properties
 		public string Serial { get { return FSerial; } private set { FSerial = value; } }
 
+		public InvalidSerialException(string serial) { this.Serial = serial; }
+
 		/// <summary>
 		/// The message is a fixed resource string, so the serial never appears in it.
 		/// </summary>
@@ -166,6 +176,8 @@ namespace Dranefen.Global.Licensing
 
 		#region Properties
 		public string ActivationKey { get { return FActivationKey; } private set { FActivationKey = value; } }
+
+		public InvalidActivationKeyException(string activationKey) { this.ActivationKey = activationKey; }
 
 		public override string Message { get { return Resources.InvalidActivationKeyExceptionMessage; } }
 		#endregion Properties
@@ -189,6 +201,8 @@ namespace Dranefen.Global.Licensing
 
 		#region Properties
 		public string ExcpetedProduct { get { return FExpectedProduct; } private set { FExpectedProduct = value; } }
+
+		public InvalidProductExeption(string expectedProduct) { this.ExcpetedProduct = expectedProduct; }
 		public override string Message { get { return Resources.ProductDoesntMatchExceptionMessage; } }
 		#endregion Properties
 	}
@@ -218,6 +232,8 @@ namespace Dranefen.Global.Licensing
 
 		#region Proeprties
 		public string Reason { get { return FReason; } private set { FReason = value; } }
+
+		public LicenseRejectedException(string reason) { this.Reason = reason; }
 
 		public override string Message { get { return Resources.LicenseWasRevokedExceptionMessage; } }
 		#endregion Properties
@@ -324,6 +340,9 @@ namespace Dranefen.Global.Licensing
 		#endregion Members
 
 		#region Constructors
+		/// <summary>For XmlSerializer, which fills the fields when a licence is read back.</summary>
+		private ProductData() { }
+
 		public ProductData(string name, string version)
 		{
 			this.Name = name;
@@ -360,6 +379,9 @@ namespace Dranefen.Global.Licensing
 		#endregion Members
 
 		#region Constructors
+		/// <summary>For XmlSerializer, which fills the fields when a licence is read back.</summary>
+		private ClientData() { }
+
 		public ClientData(string firstName, string lastName, string email)
 		{
 			this.FirstName = firstName;

@@ -43,6 +43,18 @@ namespace Dranefen.Global.Licensing
 		public LicensingController Controller { get; private set; }
 
 		/// <summary>
+		/// A form that registers the product through the controller, showing the controller's
+		/// licence when there is one.
+		/// </summary>
+		public RegistrationForm(ProductData product, LicensingController controller)
+		{
+			this.Product = product;
+			this.Controller = controller;
+			InitializeComponent();
+			PreFillForm();
+		}
+
+		/// <summary>
 		/// Pre-fills the form with the data and license 
 		/// </summary>
 		private void PreFillForm()
@@ -231,7 +243,7 @@ namespace Dranefen.Global.Licensing
 								m_ClientEmailTextbox.Text), 
 							new HardwareLockData());
 					
-						Controller.ValidateAndWriteToRegistry(License, m_SerialKeyTextbox.Text);
+						Controller.ActivateLicense(License, m_SerialKeyTextbox.Text);
 						MsgBox.Show(String.Format("{0} is now registered.", Product.Name), "Registration succeed", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, this);
 						
 						base.DialogResult = DialogResult.OK;

@@ -69,6 +69,13 @@ namespace Dranefen.Global.Licensing
 		}
 
 		/// <summary>
+		/// For XmlSerializer, which fills the fields when a licence is read back from its file.
+		/// </summary>
+		private SerialBasedLicense()
+		{
+		}
+
+		/// <summary>
 		/// Returns if license is valid for current platform
 		/// </summary>
 		[XmlIgnore]
@@ -124,6 +131,40 @@ namespace Dranefen.Global.Licensing
 		internal string CalculateActivationKey(ClientData newClient, HardwareLockData newHardware, string newSerialKey)
 		{
 			return Cryptography.GetMD5HashFromString(String.Format("{0}-{1}-{2}", newClient, newSerialKey, newHardware));
+		}
+
+		/// <summary>
+		/// Activates the license with the serial key the user entered: the serial must be the one
+		/// of this client and product, and the license must pass the full validation, including
+		/// the online check at the activation server (which throws when it refuses).
+		/// </summary>
+		internal bool Activate(string serial)
+		{
+			if (!ValidateSerialKey(serial))
+				return false;
+
+			return Validate(Product);
+		}
+
+		/// <summary>
+		/// Binds the license to the product, without checking it
+		/// </summary>
+		internal void ReInitializeFromProduct(ProductData product)
+		{
+			ReInitializeFromProduct(product, false);
+		}
+
+		/// <summary>
+		/// Binds the license to the product. With validate set (a license read back from its file)
+		/// it is first validated in full for that product, including the online check; any failure
+		/// throws an InvalidLicenseException.
+		/// </summary>
+		internal void ReInitializeFromProduct(ProductData product, bool validate)
+		{
+			if (validate)
+				Validate(product);
+
+			Product = product;
 		}
 
 		/// <summary>

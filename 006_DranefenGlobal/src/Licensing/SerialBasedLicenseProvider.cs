@@ -24,7 +24,7 @@ namespace Dranefen.Global.Licensing
 			try
 			{
 				//Get the license, and if not found, fail
-				SerialBasedLicense License = Controller.GetLicenseFromRegistry(Controller.TargetProduct);
+				SerialBasedLicense License = Controller.LoadLicense(Controller.TargetProduct);
 				if (License == null) throw new LicenseException(type, instance);
 
 				//And then return it now

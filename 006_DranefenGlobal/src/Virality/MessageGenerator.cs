@@ -253,6 +253,12 @@ namespace Dranefen.Global.Virality
             }
          }
 
+         if (simpleMessageResponse == null)
+         {
+            OnMessageGenerationFailed(this, new MessageGenerationFailedEventArgs(999, "The message generator gave no readable answer."));
+            return;
+         }
+
          OnMessageGenerated(this, new MessageGeneratedEventArgs(simpleMessageResponse.Subject, simpleMessageResponse.Body));
       }
 

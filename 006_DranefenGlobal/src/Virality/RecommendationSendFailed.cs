@@ -7,6 +7,12 @@ namespace Dranefen.Global.Virality
 	/// </summary>
 	public class RecommendationSendFailed : EventArgs
 	{
+		public RecommendationSendFailed(int code, string error)
+		{
+			SetCode(code);
+			SetError(error);
+		}
+
 		#region code
 		/// <summary>
 		/// Network or api spcific extra information about failure

@@ -30,7 +30,7 @@ namespace Dranefen.Global.Virality
         private bool m_pending = false;
         private WebDataPoster m_poster = new WebDataPoster(m_url, 60000);
 
-        private static string m_url = string.Format(Mod_Server.m_url_pattern, MainApplication.ServicesBaseUrl,
+        private static string m_url = System.Configuration.ConfigurationManager.AppSettings["RecommendationHandlerUrl"] ?? string.Format(Mod_Server.m_url_pattern, MainApplication.ServicesBaseUrl,
                                                     FileNames.WeServices_RecommendationHandler_Name);
         private static SecureString m_password = Cryptography.StringToSecureString(Mod_Server.m_password);
         private static SecureString m_salt = Cryptography.StringToSecureString(Mod_Server.m_salt);
@@ -166,6 +166,8 @@ namespace Dranefen.Global.Virality
             string salt = ValueGenerator.GenerateRandomString(32);
             m_poster.AddParameter("mySalt", salt);
             m_poster.AddParameter("myHash", CalculateHash(salt, Cryptography.SecureStringToString(m_hashSalt)));
+            m_poster.Error -= m_poster_Error;
+            m_poster.GotResponse -= m_poster_GotResponse;
             m_poster.Error += new EventHandler<WebDataPoster.ExceptionEventArgs> (m_poster_Error);
             m_poster.GotResponse += new EventHandler<WebDataPoster.ResponseEventArgs>(m_poster_GotResponse);
             
@@ -206,7 +208,7 @@ namespace Dranefen.Global.Virality
             {
                 try
                 {
-                    XmlSerializer reader = new XmlSerializer(typeof(SimpleMessageResponse));
+                    XmlSerializer reader = new XmlSerializer(typeof(StatisticsResult));
                     TextReader stringReader = new StringReader(responseBody);
                     result = reader.Deserialize(stringReader) as StatisticsResult;
                     reader = null;

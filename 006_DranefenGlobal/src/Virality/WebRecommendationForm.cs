@@ -24,6 +24,11 @@ namespace Dranefen.Global.Virality
 
         }
 
+        public WebRecommendationForm()
+        {
+            InitializeComponent();
+        }
+
         
         private OnIdleCommand m_idleCmmand;
 
