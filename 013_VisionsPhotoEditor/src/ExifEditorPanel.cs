@@ -124,7 +124,7 @@ internal sealed partial class ExifEditorPanel : UserControl
                 editor.Dispose();
             // The editor works on a 1x1 placeholder bitmap holding a copy of each property, so
             // edits never touch the caller's image until CopyExifToImage runs.
-            editor = new ExifEditor(new Bitmap(1, 1, PixelFormat.Format24bppRgb));
+            editor = new ExifEditor(ExifPropertyHolder.Create());
             hostPanel.SelectedPanel = pageMetadataList;
             if ((image.PropertyItems != null) && (image.PropertyItems.Length > 0))
             {
@@ -242,7 +242,7 @@ internal sealed partial class ExifEditorPanel : UserControl
     private void LoadStandardMetadataTitles()
     {
         PropertyItem[] items = editor.GetAllProperties();
-        if (items == null && items.Length == 0) { return; }
+        if (items == null || items.Length == 0) { return; }
 
         lstMetadata.ShowGroups = true;
         lstMetadata.Items.Clear();
@@ -1105,7 +1105,7 @@ internal sealed partial class ExifEditorPanel : UserControl
             if (added == 0)
             {
                 picon = MessageBoxIcon.Error;
-                infoText = "Property added.";
+                infoText = "No property was added.";
                 titleText = "Error";
             }
             if (notadded > 0)

@@ -558,7 +558,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 	private Bitmap GetOriginalBitmap(Bitmap image, out bool hasExifThumbnail)
 	{
 		hasExifThumbnail = false;
-		return image;
+		return SavableCopy(image);
 	}
 
 	/// <summary>

@@ -69,7 +69,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 		if (!ConfirmAction(AppMessages.xEditorFile_ShareQuestion))
 			return;
 		// When no display name is set, the file name without its extension is used as the title.
-		OAuthCredentials destination = !String.IsNullOrEmpty(displayName) ? new OAuthCredentials(currentFilePath, displayName) : new OAuthCredentials(currentFilePath, Path.GetFileNameWithoutExtension(currentFilePath), null);
+		OAuthCredentials destination = !String.IsNullOrEmpty(displayName) ? new OAuthCredentials(currentFilePath, displayName) : new OAuthCredentials(currentFilePath, Path.GetFileNameWithoutExtension(currentFilePath));
 		OAuthCredentials[] destinations = new OAuthCredentials[] { destination };
 		ItemTransfer.Share(destinations, this);
 	}

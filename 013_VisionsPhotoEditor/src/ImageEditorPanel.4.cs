@@ -27,6 +27,8 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 	private void InitializeBase()
 	{
 		currentFrame = new ImageUndoStack(Settings.ImageUpdateDelay);
+		InitializePlugins();
+		InitializeExifForm();
 
 		imageBox.ShowImageTracker = recentMenuItem.Checked = Settings.ShowTracker;
 		imageBox.AllowSelectionTransform = pluginMenuItem.Checked = Settings.EditSelectionMode;
@@ -267,6 +269,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 
 		DisplayImage(currentBitmap);
 		ShowPreviewImage();
+		UpdatePreviewPanel(true);
 		UpdateImageInfo();
 		UpdateTitle();
 
@@ -368,6 +371,12 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 	/// </summary>
 	private void OnClearClicked(object sender, EventArgs e)
 	{
+		// An artwork runs again on the image in its progress form; cancelled, the preview stays.
+		if (resultImage != null && !ApplyArtwork())
+		{
+			return;
+		}
+
 		if (resultImage != null && resultImage != currentBitmap)
 		{
 			// The processor keeps its own bitmap, so the image takes a copy of it.
@@ -421,6 +430,20 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 	private ExifEditorPanel GetCurrentItemImage()
 	{
 		return renderer;
+	}
+
+	/// <summary>
+	/// A copy of the image decoded from PNG data (lossless): libgdiplus, the GDI+ of Windows Forms
+	/// under Mono, keeps property items only on decoded bitmaps, so only such a copy can take the
+	/// file's EXIF properties before it is saved.
+	/// </summary>
+	private static Bitmap SavableCopy(Bitmap image)
+	{
+		MemoryStream data = new MemoryStream();
+		image.Save(data, ImageFormat.Png);
+
+		// The bitmap reads from the stream for as long as it lives, so the stream stays open.
+		return new Bitmap(data);
 	}
 
 	private Bitmap CloneImage(Bitmap image)

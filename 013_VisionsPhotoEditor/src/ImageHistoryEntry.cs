@@ -60,7 +60,8 @@ internal struct ImageHistoryEntry
 	}
 
 	/// <summary>
-	/// Keeps the tags and the property items that restore them.
+	/// Keeps the tags and the property items that restore them (a tag being added has none yet:
+	/// its item is null).
 	/// </summary>
 	public static ImageHistoryEntry FromExif(ExifTag[] propertyIds, PropertyItem[] properties, ExifOperation action, string name)
 	{
@@ -69,13 +70,16 @@ internal struct ImageHistoryEntry
 		entry.ExifChangedAction = action;
 		entry.Name = name;
 		entry.PropertyIds = propertyIds;
-		entry.Source = new Bitmap(1, 1);
+		entry.Source = ExifPropertyHolder.Create();
 
 		if (properties != null)
 		{
 			foreach (PropertyItem property in properties)
 			{
-				entry.Source.SetPropertyItem(property);
+				if (property != null)
+				{
+					entry.Source.SetPropertyItem(property);
+				}
 			}
 		}
 

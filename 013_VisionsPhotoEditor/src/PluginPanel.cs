@@ -1,11 +1,13 @@
 #region Using directives
 
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
 using Dranefen.PluginServices;
+using Dranefen.PluginsInterface;
 using VisionsPhotoEditor;
 
 #endregion
@@ -148,6 +150,43 @@ internal sealed class PluginPanel : UserControl
 			lastShowed = DateTime.Now;
 		}
 		
+		Cursor = Cursors.Default;
+	}
+
+	/// <summary>
+	/// Lists the plugins of every type the enabled, browsable plugins carry, one type after the
+	/// other, each with its category rows.
+	/// </summary>
+	public void LoadPlugins( CategorizedPluginControllers pluginControllers, Bitmap bitmap, bool keepImages )
+	{
+		Cursor = Cursors.WaitCursor;
+		controlsList.Controls.Clear( );
+
+		List<string> types = new List<string>( );
+
+		foreach ( BasePluginController controller in pluginControllers )
+		{
+			ParameterizedPluginBase plugin = controller.BaseInstance as ParameterizedPluginBase;
+
+			if ( plugin != null && controller.Enabled && plugin.Browsable && !types.Contains( plugin.Type ) )
+			{
+				types.Add( plugin.Type );
+			}
+		}
+
+		foreach ( string type in types )
+		{
+			foreach ( string category in pluginControllers.GetCategories( type ) )
+			{
+				AddRange( pluginControllers, bitmap, type, category, new Size( 64, 64 ), keepImages );
+			}
+		}
+
+		if ( keepImages )
+		{
+			lastShowed = DateTime.Now;
+		}
+
 		Cursor = Cursors.Default;
 	}
 

@@ -5,10 +5,10 @@ using System.Windows.Forms;
 using Dranefen.Imaging;
 using Dranefen.GUI;
 using Dranefen.Global;
-using Dranefen.Languaging;
 using System.Drawing;
 using System.IO;
 using System.Drawing.Imaging;
+using Panel = System.Windows.Forms.Panel;
 
 /// <summary>
 /// Dialog that edits one picture's metadata through _area, records each change in _store for undo
@@ -375,7 +375,7 @@ public sealed class SaveImageForm : SkinnedForm
                 // A false result aborts the save through the catch block below.
                 if( !MainApplication.FillFormatParameters( codec, this, out parameters ) )
                 {
-                    throw new QualityNotSetException();
+                    throw new QualityMissingException();
                 }
 
                 _image.SaveImage( tmpFile, codec, false, parameters );

@@ -2,7 +2,8 @@
 // 004_FlickrServices calls. Under /flickr/ it serves
 //   services/upload/    the multipart upload of FlickrPhotoUploader (a new photo),
 //   services/replace/   its multipart replace of a photo (pro accounts only),
-//   services/rest/      the REST calls of FlickrConnector (flickr.people.getUploadStatus),
+//   services/rest/      the REST calls of FlickrConnector (flickr.people.getUploadStatus,
+//                       flickr.photos.getInfo),
 //   photos/{id}.jpg     a stored photo, as FlickrPhotoDownloader fetches it.
 // Each call is checked as the service does: a known api_key, the auth_token of one of its users,
 // and api_sig = md5(shared secret + every other parameter's name and value, sorted by name).
@@ -226,6 +227,14 @@ namespace Dranefen.Stubs
 				case "flickr.people.getUploadStatus":
 					Program.Reply(context, 200, "text/xml", new XElement("rsp", new XAttribute("stat", "ok"), UploadStatus(account)).ToString());
 					break;
+				case "flickr.photos.getInfo":
+					XElement details = LoadDetails(parameters["photo_id"] ?? "");
+					// A private photo is seen by its owner only.
+					if (details == null || ((string)details.Attribute("ispublic") != "1" && (string)details.Attribute("owner") != account.UserId))
+						Fail(context, Error(1, "Photo not found"));
+					else
+						Program.Reply(context, 200, "text/xml", new XElement("rsp", new XAttribute("stat", "ok"), PhotoInfo(details, context.Request.Url)).ToString());
+					break;
 				default:
 					Fail(context, Error(112, "Method \"" + method + "\" not found"));
 					break;
@@ -256,6 +265,32 @@ namespace Dranefen.Stubs
 					new XAttribute("unlimited", account.Pro ? 1 : 0)),
 				new XElement("filesize", new XAttribute("max", fileMax), new XAttribute("maxbytes", fileMax), new XAttribute("maxkb", fileMax / 1024)),
 				new XElement("sets", new XAttribute("created", 0), new XAttribute("remaining", account.Pro ? "lots" : "3")));
+		}
+
+		/// <summary>
+		/// A stored photo's details in the form of the service's photos.getInfo reply: the owner, the
+		/// title, description and tags as uploaded, who may see it, its dates, and as its page the
+		/// address the stand-in serves the photo at.
+		/// </summary>
+		private XElement PhotoInfo(XElement details, Uri requestUrl)
+		{
+			string owner = (string)details.Attribute("owner");
+			Account account = LoadAccounts().FirstOrDefault(a => a.UserId == owner);
+			string id = (string)details.Attribute("id");
+			XElement tags = details.Element("tags") ?? new XElement("tags");
+			return new XElement("photo",
+				new XAttribute("id", id),
+				new XAttribute("secret", (string)details.Attribute("secret")),
+				new XAttribute("originalsecret", (string)details.Attribute("originalsecret")),
+				new XAttribute("originalformat", "jpg"),
+				new XAttribute("dateuploaded", (string)details.Attribute("dateuploaded")),
+				new XElement("owner", new XAttribute("nsid", owner), new XAttribute("username", account == null ? "" : account.UserName)),
+				new XElement("title", (string)details.Element("title")),
+				new XElement("description", (string)details.Element("description")),
+				new XElement("visibility", details.Attributes().Where(a => a.Name.LocalName.StartsWith("is"))),
+				new XElement("dates", new XAttribute("posted", (string)details.Attribute("dateuploaded")), new XAttribute("lastupdate", (string)details.Attribute("lastupdate"))),
+				new XElement("tags", tags.Elements("tag").Select(t => new XElement("tag", new XAttribute("author", owner), t.Attribute("raw"), t.Value))),
+				new XElement("urls", new XElement("url", new XAttribute("type", "photopage"), new Uri(requestUrl, "/flickr/photos/" + id + ".jpg").ToString())));
 		}
 
 		#endregion

@@ -43,6 +43,8 @@ namespace Dranefen.Stubs
 				new SmtpProvidersService(),
 				new UpdateService(Path.Combine(store, "updates")),
 				new FlickrService(Path.Combine(store, "flickr")),
+				new LicenseService(Path.Combine(store, "license")),
+				new RecommendationService(Path.Combine(store, "recommendations")),
 				new ExceptionReportService(Path.Combine(store, "exceptions")),
 			};
 

@@ -68,36 +68,23 @@ namespace Dranefen.Tests
 		}
 
 		/// <summary>
-		/// Runs show (a call that runs a message loop) while the steps run one by one on its UI
-		/// loop; a step returning false is tried again on the next tick. Before each step, dialogs
-		/// answers the dialogs that are open (true when it did). A failing step closes every window.
+		/// Runs show (a call that runs a message loop) while the steps run one by one on a timer of
+		/// its UI loop; a step returning false is tried again on the next tick. On another timer,
+		/// dialogs answers the dialogs that are open, also those a step waits in. A failing step
+		/// closes every window.
 		/// </summary>
 		private void Run(Action show, Func<bool> dialogs, params Func<bool>[] steps)
 		{
 			int next = 0;
 			bool busy = false, seen = false;
 			DateTime deadline = DateTime.Now.AddSeconds(60);
-			Gui.WhileModal(() => { show(); return 0; }, () =>
+			Action<Action> guard = action =>
 			{
-				seen = seen || Application.OpenForms.Count > 0;
 				try
 				{
 					if (DateTime.Now > deadline)
 						throw new TimeoutException("step " + next);
-					// dialogs are answered also while a step waits in one (the tick runs nested)
-					if (!dialogs() && !busy && next < steps.Length)
-					{
-						busy = true;
-						try
-						{
-							if (steps[next]())
-								next++;
-						}
-						finally
-						{
-							busy = false;
-						}
-					}
+					action();
 				}
 				catch (Exception ex)
 				{
@@ -106,8 +93,25 @@ namespace Dranefen.Tests
 					foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
 						form.Close();
 				}
-				return next == steps.Length && seen && Application.OpenForms.Count == 0;
-			});
+			};
+			using (Timer stepper = new Timer { Interval = 100 })
+			{
+				stepper.Tick += delegate
+				{
+					if (busy || next == steps.Length)
+						return;
+					busy = true;
+					guard(() => { if (steps[next]()) next++; });
+					busy = false;
+				};
+				stepper.Start();
+				Gui.WhileModal(() => { show(); return 0; }, () =>
+				{
+					seen = seen || Application.OpenForms.Count > 0;
+					guard(() => dialogs());
+					return next == steps.Length && seen && Application.OpenForms.Count == 0;
+				});
+			}
 			if (failure != null)
 				throw new Exception("A step failed", failure);
 		}

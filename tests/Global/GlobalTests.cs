@@ -98,8 +98,9 @@ namespace Dranefen.Tests
 			{
 				seen = seen ?? Application.OpenForms.Cast<Form>().FirstOrDefault(form => !before.Contains(form));
 				Form top = Application.OpenForms.Cast<Form>().LastOrDefault(form => !before.Contains(form));
-				if (top != null)
-					top.Close();
+				// posted, so a question the closing form asks is closed on a later tick
+				if (top != null && top.IsHandleCreated)
+					top.BeginInvoke(new Action(top.Close));
 				return false;
 			}))
 				show();

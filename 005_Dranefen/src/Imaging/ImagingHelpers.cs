@@ -160,7 +160,9 @@ namespace Dranefen.Imaging
 		{
 			Rectangle area = new Rectangle(Point.Empty, source.Size);
 			Bitmap copy = new Bitmap(source.Width, source.Height, PixelFormat.Format32bppArgb);
-			copy.SetResolution(source.HorizontalResolution, source.VerticalResolution);
+			// A bitmap made in memory under Mono has no resolution (0), which SetResolution refuses.
+			if (source.HorizontalResolution > 0 && source.VerticalResolution > 0)
+				copy.SetResolution(source.HorizontalResolution, source.VerticalResolution);
 			BitmapData sourceData = source.LockBits(area, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
 			BitmapData copyData = copy.LockBits(area, ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
 			try

@@ -86,8 +86,10 @@ namespace Dranefen.Thumbnails
 			}
 			bitmap = new Bitmap(finalSize.Width, finalSize.Height);
 			// The source resolution is used while drawing. The result is then set to 96 DPI before
-			// it is returned.
-			bitmap.SetResolution(sourceImage.HorizontalResolution, sourceImage.VerticalResolution);
+			// it is returned. A bitmap made in memory under Mono has no resolution (0), which
+			// SetResolution refuses; the new one then keeps its own.
+			if (sourceImage.HorizontalResolution > 0 && sourceImage.VerticalResolution > 0)
+				bitmap.SetResolution(sourceImage.HorizontalResolution, sourceImage.VerticalResolution);
 
 			Graphics graphics = Graphics.FromImage(bitmap);
 			graphics.InterpolationMode = thumbnailAttributes.InterpolationMode;

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using Dranefen.General.Tween;
+using static Dranefen.General.Tween;
 using Dranefen.GUI;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Artwork;

@@ -187,6 +187,20 @@ namespace Dranefen.FlickrServices
 
         #endregion
 
+        #region Photos
+
+        /// <summary>
+        /// The details of a photo (flickr.photos.getInfo): owner, title, description, visibility,
+        /// dates, tags and page addresses.
+        /// </summary>
+        public FullPhotoDetails GetPhotoInfo(string photoId)
+        {
+            XmlNode photo = CallMethod("flickr.photos.getInfo", "photo_id", photoId).SelectSingleNode("photo");
+            return (FullPhotoDetails)new XmlSerializer(typeof(FullPhotoDetails), new XmlRootAttribute("photo")).Deserialize(new XmlNodeReader(photo));
+        }
+
+        #endregion
+
         #region Calls
 
         /// <summary>
@@ -204,12 +218,14 @@ namespace Dranefen.FlickrServices
         /// Calls a REST method with the key and token, signed the way uploads are: api_sig is the MD5
         /// of the shared secret followed by each parameter name and value in sorted name order.
         /// Returns the reply's rsp element; a failed reply throws a FlickrException with the
-        /// service's code and message.
+        /// service's code and message. The method's own arguments follow as name, value pairs.
         /// </summary>
-        private XmlElement CallMethod(string method)
+        private XmlElement CallMethod(string method, params string[] arguments)
         {
             SortedDictionary<string, string> parameters = new SortedDictionary<string, string>(StringComparer.Ordinal);
             parameters["method"] = method;
+            for (int i = 0; i + 1 < arguments.Length; i += 2)
+                parameters[arguments[i]] = arguments[i + 1];
             parameters["api_key"] = m_ApiKey;
             if (!string.IsNullOrEmpty(m_ApiToken))
                 parameters["auth_token"] = m_ApiToken;
