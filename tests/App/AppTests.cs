@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Dranefen.GUI;
 using Dranefen.Global;
+using Dranefen.Imaging;
 using Xunit;
 
 namespace Dranefen.Tests
@@ -325,6 +326,93 @@ namespace Dranefen.Tests
 			Assert.True(Gui.Near(saved.Item2, Color.Lime), saved.Item2.ToString());
 			Assert.Equal(name.EndsWith(".jpg"), qualityAsked);
 			Assert.True(closePrompted);
+		}
+
+		/// <summary>
+		/// A 200x100 TIFF of three frames: red, lime and blue (written by the merger's page writer,
+		/// as Mono's GDI+ cannot append pages).
+		/// </summary>
+		private string Frames(string name)
+		{
+			string path = Path.Combine(dir, name);
+			Bitmap[] frames = new Color[] { Color.Red, Color.Lime, Color.Blue }.Select(c =>
+			{
+				Bitmap frame = new Bitmap(200, 100);
+				using (Graphics g = Graphics.FromImage(frame))
+					g.Clear(c);
+				return frame;
+			}).ToArray();
+			using (FileStream stream = File.Create(path))
+				typeof(MainApplication).Assembly.GetType("Dranefen.Global.ImageMerging.TiffPagesWriter").GetMethod("Write").Invoke(null, new object[] { stream, frames });
+			return path;
+		}
+
+		[Fact]
+		public void ViewZoomsTracksShowsChannelsAndStepsThroughFrames()
+		{
+			string file = Frames("frames.tif");
+			Color first = Color.Empty;
+			float[] zooms = new float[3];
+			bool trackerShown = true;
+			ImageHistogram.Channels channels = ImageHistogram.Channels.None;
+			Run(() => Application.Run(new ViewerWindow(file)), () => Answer("okButton"),
+				() => Editor() != null,
+				() =>
+				{
+					first = Editor().GetPreviewBitmap().GetPixel(10, 10);
+					Field<NumericUpDown>(Editor(), "frameNumeric").Value = 2;
+					return true;
+				},
+				// the frame changes once the number stays unchanged for a moment
+				() => Editor().GetPreviewBitmap().GetPixel(10, 10).ToArgb() == Color.Lime.ToArgb(),
+				() =>
+				{
+					AdvancedPictureBox box = Field<AdvancedPictureBox>(Editor(), "imageBox");
+					Func<string, Control> zoom = name => Field<ZoomControlBox>(Editor(), "zoomBox").Controls.Find(name, true)[0];
+					Gui.Click(zoom("zoomInButton"));
+					zooms[0] = box.Zoom;
+					Gui.Click(zoom("zoomOutButton"));
+					zooms[1] = box.Zoom;
+					Gui.Click(zoom("zoomInButton"));
+					Gui.Click(zoom("iconButton1"));
+					zooms[2] = box.Zoom;
+					Field<ToolStripMenuItem>(Editor(), "recentMenuItem").PerformClick();
+					trackerShown = box.ShowImageTracker;
+					Field<Dranefen.GUI.CheckBox>(Editor(), "gridCheck").Checked = false;
+					channels = Field<ImageHistogramControl>(Editor(), "histogramControl").Channel;
+					return Close(Open<ViewerWindow>());
+				});
+			Assert.Equal(Color.Red.ToArgb(), first.ToArgb());
+			Assert.Equal(new[] { 1.25f, 1f, 1f }, zooms);
+			Assert.False(trackerShown);
+			Assert.Equal(ImageHistogram.Channels.None, channels & ImageHistogram.Channels.Red);
+			Assert.NotEqual(ImageHistogram.Channels.None, channels & ImageHistogram.Channels.Green);
+		}
+
+		[Theory]
+		[InlineData("--sendmail", "--file", "SmtpAccountSelectionWindow")]
+		[InlineData("--merge", "--list", "ImageMergingDialog")]
+		[InlineData("--backup", "--list", "BackupDialog")]
+		[InlineData("--print", "--file", "PrintPreviewDialog")]
+		public void ShellVerbsOpenTheirDialogsThroughMain(string verb, string source, string dialog)
+		{
+			string file = Image("photo.png");
+			string argument = source == "--list" ? Dranefen.General.Files.SaveListToTemp(new string[] { file }) : file;
+			MainApplication.Configuration.EmailSendMethod = Dranefen.Global.Mail.EmailSendMethod.SMTPServer;
+			MainApplication.Configuration.DefaultEmailAccount = null;
+			string opened = null;
+			RunMain(new string[] { verb, source, argument }, () =>
+			{
+				Form first = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible);
+				if (first == null)
+					return false;
+				opened = opened ?? first.GetType().Name;
+				foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
+					form.Close();
+				return true;
+			});
+			// without a printer the print verb says so instead of opening its preview
+			Assert.Contains(opened, new[] { dialog, verb == "--print" ? "CustomMessageBox" : dialog });
 		}
 	}
 }

@@ -43,9 +43,10 @@ namespace Dranefen.Tests
 		/// <summary>
 		/// Opens the image in the viewer window and runs the steps one by one on its UI loop (a
 		/// step returning false is tried again on the next tick); dialog acts on the open dialogs
-		/// on every tick, also while a step waits in one. Then the window is closed.
+		/// from a timer of its own (Mono doesn't raise a tick inside its own handler), also while
+		/// a step waits in one. Then the window is closed.
 		/// </summary>
-		private void Run(Func<bool> dialog, params Func<ImageEditorPanel, bool>[] steps)
+		private void Run(Action dialog, params Func<ImageEditorPanel, bool>[] steps)
 		{
 			Exception failure = null;
 			int next = 0;
@@ -53,15 +54,16 @@ namespace Dranefen.Tests
 			DateTime deadline = DateTime.Now.AddSeconds(120);
 			ViewerWindow window = new ViewerWindow(file);
 			ImageEditorPanel editor = window.ContainerPanel.Controls.OfType<ImageEditorPanel>().Single();
-			Timer timer = new Timer();
-			timer.Interval = 100;
+			Timer timer = new Timer(), dialogTimer = new Timer();
+			timer.Interval = dialogTimer.Interval = 100;
+			dialogTimer.Tick += delegate { dialog(); };
 			timer.Tick += delegate
 			{
 				try
 				{
 					if (DateTime.Now > deadline)
 						throw new TimeoutException("step " + next);
-					if (!dialog() && !busy && next < steps.Length)
+					if (!busy && next < steps.Length)
 					{
 						busy = true;
 						try
@@ -83,13 +85,16 @@ namespace Dranefen.Tests
 				if (next == steps.Length && !busy)
 				{
 					timer.Stop();
+					dialogTimer.Stop();
 					foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
 						form.Dispose();
 				}
 			};
 			timer.Start();
+			dialogTimer.Start();
 			Application.Run(window);
 			timer.Dispose();
+			dialogTimer.Dispose();
 			if (failure != null)
 				throw new Exception("A step failed", failure);
 		}
@@ -146,7 +151,7 @@ namespace Dranefen.Tests
 			bool hoverOpened = true, previewOnly = false;
 			Size thumbnail = Size.Empty;
 			Color applied = Color.Empty, outside = Color.Empty, undone = Color.Empty;
-			Run(() => false,
+			Run(() => { },
 				editor =>
 				{
 					Tuple<ImagesFlowPanel, GraphicImage> item = Item(editor, "fourthState", "BrightnessColorFilter");
@@ -187,7 +192,7 @@ namespace Dranefen.Tests
 			bool cancel = true, cancelledUnchanged = false, formShown = false;
 			Color before = Color.Empty, after = Color.Empty;
 			bool undoAfterCancel = true, undoAfterApply = false;
-			Func<bool> dialog = () =>
+			Action dialog = () =>
 			{
 				Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "ArtworkProgressForm" && f.Visible);
 				Control cancelButton = form == null ? null : Field<Control>(form, "_cancelButton");
@@ -197,9 +202,7 @@ namespace Dranefen.Tests
 				{
 					((Dranefen.GUI.Button)cancelButton).PerformClick();
 					cancel = false;
-					return true;
 				}
-				return false;
 			};
 			Run(dialog,
 				editor =>

@@ -12,6 +12,7 @@ namespace Dranefen.General
 	public static class FileSystemWatchers
 	{
 		private static readonly Dictionary<string, FileSystemWatcher> watchers = new Dictionary<string, FileSystemWatcher>();
+		private static readonly object raising = new object();
 
 		/// <summary>
 		/// Raised on a watcher thread for each change; Path is the folder as it was passed to Add.
@@ -59,9 +60,14 @@ namespace Dranefen.General
 
 		private static void OnContentChanged(string path, FileSystemEventArgs e)
 		{
-			EventHandler<ContentChangedEventArgs> handler = FileSystemContentChanged;
-			if (handler != null)
-				handler(null, new ContentChangedEventArgs(path, e));
+			// Mono raises the events of one change on several pool threads at once; they are handed
+			// on one at a time, as .NET raises them (a root's refresh timer swap is not thread-safe).
+			lock (raising)
+			{
+				EventHandler<ContentChangedEventArgs> handler = FileSystemContentChanged;
+				if (handler != null)
+					handler(null, new ContentChangedEventArgs(path, e));
+			}
 		}
 	}
 }
