@@ -397,18 +397,19 @@ namespace Dranefen.Tests
 		public void ShellVerbsOpenTheirDialogsThroughMain(string verb, string source, string dialog)
 		{
 			string file = Image("photo.png");
-			string argument = source == "--list" ? Dranefen.General.Files.SaveListToTemp(new string[] { file }) : file;
+			string argument = source == "--list" ? Dranefen.General.Files.SaveListToTemp(new string[] { file, Image("other.png") }) : file;
 			MainApplication.Configuration.EmailSendMethod = Dranefen.Global.Mail.EmailSendMethod.SMTPServer;
 			MainApplication.Configuration.DefaultEmailAccount = null;
 			string opened = null;
 			RunMain(new string[] { verb, source, argument }, () =>
 			{
-				Form first = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible);
-				if (first == null)
+				Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+				if (top == null)
 					return false;
-				opened = opened ?? first.GetType().Name;
-				foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
-					form.Close();
+				opened = opened ?? Application.OpenForms.Cast<Form>().First(f => f.Visible).GetType().Name;
+				// posted, so that what closing asks is answered on a later tick
+				if (!Answer("ynYesButton"))
+					top.BeginInvoke(new MethodInvoker(top.Close));
 				return true;
 			});
 			// without a printer the print verb says so instead of opening its preview

@@ -36,34 +36,46 @@ namespace Dranefen.Tests
 		/// <summary>
 		/// Opens the viewer window on the file and runs the steps, one a tick of the UI loop, until
 		/// the window is closed; a step returning false is tried again on the next tick. A step
-		/// may open a modal dialog: the steps after it then run inside the dialog's loop.
+		/// may open a modal dialog: the steps after it then run inside the dialog's loop (each step
+		/// runs from a timer of its own, as Mono fires no timer again while its tick runs).
 		/// </summary>
 		private static void Run(string file, params Func<bool>[] steps)
 		{
 			int next = 0;
+			bool pending = false;
 			Exception failure = null;
 			DateTime deadline = DateTime.Now.AddSeconds(60);
 			Gui.WhileModal(() => { Application.Run(new ViewerWindow(file)); return 0; }, () =>
 			{
-				try
+				if ((DateTime.Now > deadline || failure != null) && next <= steps.Length)
 				{
-					if (DateTime.Now > deadline)
-						throw new TimeoutException("step " + next);
-					if (next < steps.Length)
-					{
-						int step = next++;
-						if (!steps[step]())
-							next = step;
-					}
-				}
-				catch (Exception ex)
-				{
-					failure = failure ?? ex;
-					next = steps.Length;
+					failure = failure ?? new TimeoutException("step " + next);
+					next = steps.Length + 1;
 					foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
 						form.Close();
 				}
-				return next == steps.Length && Application.OpenForms.Count == 0;
+				if (next < steps.Length && !pending)
+				{
+					int step = next++;
+					pending = true;
+					Timer once = new Timer { Interval = 1 };
+					once.Tick += delegate
+					{
+						once.Dispose();
+						pending = false;
+						try
+						{
+							if (!steps[step]())
+								next = step;
+						}
+						catch (Exception ex)
+						{
+							failure = failure ?? ex;
+						}
+					};
+					once.Start();
+				}
+				return next >= steps.Length && !pending && Application.OpenForms.Count == 0;
 			});
 			if (failure != null)
 				throw new Exception("A step failed", failure);
@@ -124,6 +136,35 @@ namespace Dranefen.Tests
 			return path;
 		}
 
+		/// <summary>
+		/// A JPEG whose EXIF block holds the description (libgdiplus writes no EXIF into JPEGs).
+		/// </summary>
+		private string ExifJpeg(string name, string description)
+		{
+			byte[] jpeg = File.ReadAllBytes(Picture(name));
+			byte[] text = Encoding.ASCII.GetBytes(description + "\0");
+			MemoryStream exif = new MemoryStream();
+			BinaryWriter w = new BinaryWriter(exif);
+			w.Write(Encoding.ASCII.GetBytes("Exif\0\0II"));
+			w.Write((short)42);
+			w.Write(8);
+			w.Write((short)1);
+			w.Write((short)0x010E);
+			w.Write((short)2);
+			w.Write(text.Length);
+			w.Write(26);
+			w.Write(0);
+			w.Write(text);
+			using (FileStream file = File.Create(Path.Combine(dir, name)))
+			{
+				file.Write(jpeg, 0, 2);
+				file.Write(new byte[] { 0xFF, 0xE1, (byte)((exif.Length + 2) >> 8), (byte)(exif.Length + 2) }, 0, 4);
+				exif.WriteTo(file);
+				file.Write(jpeg, 2, jpeg.Length - 2);
+			}
+			return Path.Combine(dir, name);
+		}
+
 		private static PropertyItem Text(int id, string text)
 		{
 			byte[] value = Encoding.ASCII.GetBytes(text + "\0");
@@ -136,56 +177,86 @@ namespace Dranefen.Tests
 			return item == null ? null : Encoding.ASCII.GetString(item.Value).TrimEnd('\0');
 		}
 
-		private static void Select(ListView list, string title)
+		/// <summary>
+		/// Opens the picture-properties form from the editor's file menu and runs the steps in it.
+		/// </summary>
+		private static void ShowProperties(string file, params Func<bool>[] steps)
 		{
-			list.SelectedItems.Clear();
-			list.Items.Cast<ListViewItem>().First(i => i.Text == title).Selected = true;
-		}
-
-		[Fact]
-		public void ExifFormChangesAddsAndDeletesTagsAndSavesThemIntoTheFile()
-		{
-			// libgdiplus writes no EXIF into JPEG files, but keeps a TIFF's baseline tags.
-			string file = Path.Combine(dir, "tags.tif");
-			using (Bitmap plain = new Bitmap(Picture("plain.tif")))
+			Run(file, new Func<bool>[]
 			{
-				plain.SetPropertyItem(Text(0x010E, "Hello"));
-				plain.SetPropertyItem(Text(0x0131, "Painter"));
-				plain.Save(file, ImageFormat.Tiff);
-			}
-			List<string> shown = null;
-			ListView list = null;
-			Run(file,
 				() => Editor() != null,
 				() =>
 				{
 					MenuItem("historyMenu", "propertiesMenuItem").PerformClick();
 					return Close(Open<ViewerWindow>());
 				},
+				() => Open<SaveImageForm>() != null,
+			}.Concat(steps).ToArray());
+		}
+
+		private static ListView Tags()
+		{
+			return Find<ListView>(Open<SaveImageForm>(), "lstMetadata");
+		}
+
+		private static string[] Shown()
+		{
+			return Tags().Items.Cast<ListViewItem>().Select(i => i.Text + "=" + i.SubItems[1].Text).ToArray();
+		}
+
+		private static void Select(string title)
+		{
+			Tags().SelectedItems.Clear();
+			Tags().Items.Cast<ListViewItem>().First(i => i.Text == title).Selected = true;
+		}
+
+		private static void Use(string menuItem)
+		{
+			Gui.Field<ToolStripMenuItem>(Find<Control>(Open<SaveImageForm>(), "_area"), menuItem).PerformClick();
+		}
+
+		private static bool Press(string button)
+		{
+			Gui.Click(Find<Control>(Open<SaveImageForm>(), button));
+			return true;
+		}
+
+		[Fact]
+		public void ExifFormShowsChangesAddsDeletesAndUndoesTagsAndSavesThemIntoTheFile()
+		{
+			string description = ExifEditor.GetTagTitle(EXIFIDCodes.ImageDescription), artist = ExifEditor.GetTagTitle(EXIFIDCodes.Artist);
+			string[] jpegShown = null;
+			ShowProperties(ExifJpeg("photo.jpg", "Lake"), () => { jpegShown = Shown(); return Close(Open<SaveImageForm>()); });
+			Assert.Contains(description + "=Lake", jpegShown);
+
+			// libgdiplus writes no EXIF into JPEG files, but keeps a TIFF's baseline tags.
+			string file = Path.Combine(dir, "tags.tif");
+			using (Bitmap plain = new Bitmap(Picture("plain.tif")))
+			{
+				plain.SetPropertyItem(Text(0x010E, "Hello"));
+				plain.SetPropertyItem(Text(0x013B, "Painter"));
+				plain.Save(file, ImageFormat.Tiff);
+			}
+			bool undone = false;
+			ShowProperties(file,
 				() =>
 				{
-					Form form = Open<SaveImageForm>();
-					if (form == null)
-						return false;
-					list = Find<ListView>(form, "lstMetadata");
-					Find<Dranefen.GUI.CheckBox>(form, "chkShowAllTitles").Checked = true;
-					shown = list.Items.Cast<ListViewItem>().Select(i => i.Text + "=" + i.SubItems[1].Text).ToList();
-					// change the description
-					Select(list, ExifEditor.GetTagTitle(EXIFIDCodes.ImageDescription));
-					Gui.Field<ToolStripMenuItem>(Find<Control>(form, "_area"), "menuItemViewSelectedItem").PerformClick();
-					Find<TextBox>(form, "txtStringValue").Text = "Changed";
-					Find<Dranefen.GUI.Button>(form, "btnOK").PerformClick();
-					// delete the software
-					Select(list, ExifEditor.GetTagTitle(EXIFIDCodes.Software));
-					Gui.Field<ToolStripMenuItem>(Find<Control>(form, "_area"), "menuItemDeleteSelectedItem").PerformClick();
+					Find<Dranefen.GUI.CheckBox>(Open<SaveImageForm>(), "chkShowAllTitles").Checked = true;
+					Select(description);
+					Use("menuItemViewSelectedItem");
+					Find<TextBox>(Open<SaveImageForm>(), "txtStringValue").Text = "Changed";
+					Press("btnOK");
+					Select(artist);
+					Use("menuItemDeleteSelectedItem");
 					return true;
 				},
 				() => Answer("ynYesButton"),
 				() =>
 				{
-					// add the date and time
-					Find<Dranefen.GUI.Button>(Open<SaveImageForm>(), "btnClose").PerformClick();
-					return true;
+					Press("_undoButton");
+					undone = Shown().Contains(artist + "=Painter");
+					Press("_redoButton");
+					return Press("btnClose");
 				},
 				() =>
 				{
@@ -198,20 +269,16 @@ namespace Dranefen.Tests
 				},
 				() => Answer("ynYesButton"),
 				() => Answer("okButton"),
-				() =>
-				{
-					Find<Dranefen.GUI.Button>(Open<SaveImageForm>(), "_btnSave").PerformClick();
-					return true;
-				},
+				() => Press("_btnSave"),
 				() => Answer("ycnYesButton"),
 				() => Answer("okButton"));
 
-			Assert.Contains(ExifEditor.GetTagTitle(EXIFIDCodes.ImageDescription) + "=Hello", shown);
+			Assert.True(undone);
 			using (Bitmap saved = new Bitmap(file))
 			{
 				Assert.Equal("Changed", ReadText(saved, 0x010E));
-				Assert.Null(ReadText(saved, 0x0131));
-				Assert.Equal(DateTime.Now.Year.ToString(), ReadText(saved, 0x0132).Substring(0, 4));
+				Assert.Null(ReadText(saved, 0x013B));
+				Assert.StartsWith(DateTime.Now.ToString("yyyy:MM:dd"), ReadText(saved, 0x0132));
 			}
 		}
 	}

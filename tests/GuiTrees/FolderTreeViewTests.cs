@@ -34,6 +34,13 @@ namespace Dranefen.Tests
             return tree.Nodes.Count == 0 ? "" : string.Join(",", tree.Nodes[0].Nodes.Cast<GraphicTreeNode>().Select(n => n.Text));
         }
 
+        // The shown folders have loaded their subfolders: a loader still starting would marshal
+        // onto a window that closing the form has already destroyed.
+        private static bool Loaded(GraphicTreeNodeCollection nodes)
+        {
+            return nodes.Cast<FolderTreeNode>().All(n => (!n.IsVisible || n.LogicalNode.LoadingState == NodeLoadingState.Full) && Loaded(n.Nodes));
+        }
+
         [Fact]
         public void LoadsFoldersWithCollagesKeepsItsCacheAndFollowsTheDisk()
         {
@@ -57,6 +64,7 @@ namespace Dranefen.Tests
                     GraphicTreeNode beta = Child(ui, first, "Beta");
                     Assert.True(ui.WaitFor(() => beta.Nodes.Count == 1));
                     ui.Do(() => beta.Expand());
+                    Assert.True(ui.WaitFor(() => Loaded(first.Nodes)));
                     ui.Do(() => first.FlushCacheChanges());
                 }
                 // One cache file per folder read: root, Alpha, Beta, Gamma and Empty.
@@ -73,6 +81,7 @@ namespace Dranefen.Tests
                     Assert.True(ui.WaitFor(() => Children(second) == "Alpha,Beta,Delta"), Children(second));
                     Directory.Delete(Path.Combine(root, "Alpha"), true);
                     Assert.True(ui.WaitFor(() => Children(second) == "Beta,Delta"), Children(second));
+                    Assert.True(ui.WaitFor(() => Loaded(second.Nodes)));
                 }
             }
             finally
