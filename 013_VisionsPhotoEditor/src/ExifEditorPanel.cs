@@ -470,6 +470,11 @@ internal sealed partial class ExifEditorPanel : UserControl
 
     private void OnTextBoxValidatedInt(object sender, EventArgs e)
     {
+        // As in OnTextValidating, nothing is checked before a tag is opened for editing (Mono
+        // validates every box of the form when it closes).
+        if (_tag == null)
+            return;
+
         // Shows the resulting quotient with the tag's units. Example: numerator 1 and denominator
         // 250 show "0.00" followed by the units.
         long denominator = long.Parse(txtDenominator.Text);

@@ -7,7 +7,7 @@ using Dranefen.GUI;
 public sealed class SessionState
 {
 	/// <summary>Whether the selection can be moved and resized once drawn.</summary>
-	public bool EditSelectionMode;
+	public bool EditSelectionMode = true;
 
 	/// <summary>Whether an opened image is fitted into the view.</summary>
 	public bool FitImageOnOpen = true;

@@ -4,14 +4,26 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
+using Dranefen.BoxNetServices;
+using Dranefen.General.Mail;
 using Dranefen.Global;
+using Dranefen.Global.Mail;
 using Dranefen.Imaging;
+using netDumbster.smtp;
 using Xunit;
 
 namespace Dranefen.Tests
 {
+	// 004 has a namespace Dranefen.GlobalConfiguration, which would win over the using above.
+	using GlobalConfiguration = Dranefen.Global.GlobalConfiguration;
+	using Timer = System.Windows.Forms.Timer;
+
 	/// <summary>
 	/// The editor's EXIF form, printing, mail, upload and backup (013), each started from the
 	/// editor's own buttons and menus in the viewer window, on images the tests write.
@@ -279,6 +291,253 @@ namespace Dranefen.Tests
 				Assert.Equal("Changed", ReadText(saved, 0x010E));
 				Assert.Null(ReadText(saved, 0x013B));
 				Assert.StartsWith(DateTime.Now.ToString("yyyy:MM:dd"), ReadText(saved, 0x0132));
+			}
+		}
+
+		/// <summary>
+		/// An uncompressed TIFF of 40x30 pages, one colour each (libgdiplus writes no multi-page
+		/// TIFF).
+		/// </summary>
+		private string Pages(string name, params Color[] colours)
+		{
+			string path = Path.Combine(dir, name);
+			using (BinaryWriter w = new BinaryWriter(File.Create(path)))
+			{
+				w.Write(new byte[] { 0x49, 0x49, 42, 0, 8, 0, 0, 0 });
+				for (int page = 0; page < colours.Length; page++)
+				{
+					int data = (int)w.BaseStream.Position + 2 + 9 * 12 + 4;
+					int[][] tags = { new[] { 256, 40 }, new[] { 257, 30 }, new[] { 258, 8 }, new[] { 259, 1 }, new[] { 262, 2 }, new[] { 273, data }, new[] { 277, 3 }, new[] { 278, 30 }, new[] { 279, 3600 } };
+					w.Write((short)tags.Length);
+					foreach (int[] tag in tags)
+					{
+						w.Write((short)tag[0]);
+						w.Write((short)4);
+						w.Write(1);
+						w.Write(tag[1]);
+					}
+					w.Write(page + 1 < colours.Length ? data + 3600 : 0);
+					for (int i = 0; i < 1200; i++)
+						w.Write(new byte[] { colours[page].R, colours[page].G, colours[page].B });
+				}
+			}
+			return path;
+		}
+
+		[Theory]
+		[InlineData(1)]
+		[InlineData(3)]
+		public void PrintPreviewOpensWithTheImageOrEachOfItsFrames(int frames)
+		{
+			string file = Pages("pages.tif", new[] { Color.Red, Color.Lime, Color.Blue }.Take(frames).ToArray());
+			int items = 0;
+			using (new CupsStandIn())
+			{
+				Run(file,
+					() => Editor() != null,
+					() =>
+					{
+						Gui.Click(Gui.Field<Control>(Editor(), "resizeButton"));
+						return Close(Open<ViewerWindow>());
+					},
+					() =>
+					{
+						Dranefen.GUI.Dialogs.PrintPreviewDialog preview = Open<Dranefen.GUI.Dialogs.PrintPreviewDialog>();
+						if (preview == null)
+							return false;
+						items = Gui.Field<System.Collections.ICollection>(preview, "imgs").Count;
+						return Close(preview);
+					});
+			}
+			Assert.Equal(frames, items);
+		}
+
+		[Fact]
+		public void MailSendsTheImageThroughTheSmtpAccount()
+		{
+			string file = Picture("photo.jpg");
+			using (SimpleSmtpServer server = SimpleSmtpServer.Start())
+			{
+				GlobalConfiguration config = MainApplication.Configuration;
+				SmtpAccount account = new SmtpAccount("local", new SmtpEmail("me@example.org", "Me"), new SmtpServer("127.0.0.1", server.Configuration.Port, false), new SmtpCredentials("", "", ""));
+				config.EmailSettings.Accounts.Clear();
+				config.EmailSettings.Accounts.Add(account);
+				config.DefaultEmailAccount = account;
+				config.EmailSendMethod = EmailSendMethod.SMTPServer;
+				config.ResizeOnSendChoice = CustomSizes.Original;
+				Run(file,
+					() => Editor() != null,
+					() =>
+					{
+						Gui.Field<ToolStripMenuItem>(Editor(), "removeLayerMenuItem").PerformClick();
+						return Close(Open<ViewerWindow>());
+					},
+					() =>
+					{
+						EmailRecipientsEditDialog recipients = Open<EmailRecipientsEditDialog>();
+						if (recipients == null)
+							return false;
+						Find<TextBox>(recipients, "recipientAddress0").Text = "friend@example.org";
+						Find<Dranefen.GUI.Button>(recipients, "ok_btn").PerformClick();
+						return true;
+					});
+				SmtpMessage mail = server.ReceivedEmail.Single();
+				Assert.Equal("friend@example.org", mail.ToAddresses.Single().Address);
+				Assert.Contains("photo.jpg", mail.Data);
+			}
+		}
+
+		[Fact]
+		public void UploadSendsTheImageToFlickrAndPreviewsItsDetailsThere()
+		{
+			string file = Picture("lake.jpg");
+			string store = Path.Combine(standIn.Store, "flickr");
+			Directory.CreateDirectory(store);
+			File.WriteAllLines(Path.Combine(store, "accounts.txt"), new[] { "key\tsecret\tuser-token\tuploader\t0" });
+			string flickr = new Uri(new Uri(standIn.Url), "/flickr/services/").ToString();
+			AppSettingsOverride.Set("FlickrRestUrl", flickr + "rest/");
+			AppSettingsOverride.Set("FlickrUploadUrl", flickr + "upload/");
+			AppSettingsOverride.Set("FlickrApiKey", "key");
+			AppSettingsOverride.Set("FlickrSharedSecret", "secret");
+			AppSettingsOverride.Set("FlickrAuthToken", "user-token");
+			Dictionary<string, string> details = null;
+			Run(file,
+				() => Editor() != null,
+				() =>
+				{
+					Gui.Field<ToolStripMenuItem>(Editor(), "addLayerMenuItem").PerformClick();
+					return Close(Open<ViewerWindow>());
+				},
+				() =>
+				{
+					Form preview = Open("PhotoPreviewDialog");
+					if (preview == null)
+						return false;
+					details = new[] { "title", "owner", "visibility", "page" }.ToDictionary(n => n, n => Find<Label>(preview, n).Text);
+					Close(preview);
+					return Close(Application.OpenForms.Cast<Form>().Last(f => f.Text == "Upload to Flickr"));
+				});
+			Assert.Equal("lake", details["title"]);
+			Assert.Equal("uploader", details["owner"]);
+			Assert.Equal("Everyone", details["visibility"]);
+			string id = Path.GetFileNameWithoutExtension(new Uri(details["page"]).AbsolutePath);
+			Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(Path.Combine(store, "photos", id + ".jpg")));
+		}
+
+		[Fact]
+		public void BackupPutsTheImageInItsFolderAtBoxNet()
+		{
+			string file = Picture("photo.jpg");
+			string login = "editor@example.org";
+			BoxNetConfiguration.Instance.CurrentAuthKey = standIn.SignIn(login);
+			BoxNetConfiguration.Instance.VisionsBackupRoot = "Visions";
+			Run(file,
+				() => Editor() != null,
+				() =>
+				{
+					Gui.Click(Gui.Field<Control>(Editor(), "expandButton"));
+					return Close(Open<ViewerWindow>());
+				},
+				() =>
+				{
+					BackupDialog backup = Open<BackupDialog>();
+					if (backup == null || Find<Dranefen.GUI.Button>(backup, "cbt").Text != "OK")
+						return false;
+					Find<Dranefen.GUI.Button>(backup, "cbt").PerformClick();
+					return true;
+				});
+			string stored = Directory.GetFiles(Path.Combine(standIn.Store, "boxnet", login, "Visions"), "photo.jpg", SearchOption.AllDirectories).Single();
+			Assert.Equal(Path.GetFileName(dir), Path.GetFileName(Path.GetDirectoryName(stored)));
+			Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(stored));
+		}
+
+		/// <summary>
+		/// Stands in for the printing system: a CUPS server on this machine with one printer (the
+		/// tests' thread's CUPS calls go to it), answering the IPP requests that Mono's printing
+		/// makes; everything else, such as the printer's PPD, is not found.
+		/// </summary>
+		private sealed class CupsStandIn : IDisposable
+		{
+			[DllImport("libcups.so.2")]
+			private static extern void cupsSetServer(string server);
+
+			private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+
+			public CupsStandIn()
+			{
+				listener.Start();
+				int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+				new Thread(() => Serve(port)) { IsBackground = true }.Start();
+				cupsSetServer("127.0.0.1:" + port);
+			}
+
+			private void Serve(int port)
+			{
+				try
+				{
+					while (true)
+						using (TcpClient client = listener.AcceptTcpClient())
+							while (Answer(client.GetStream(), port)) { }
+				}
+				catch (SocketException) { }
+			}
+
+			private static bool Answer(NetworkStream stream, int port)
+			{
+				string head = "";
+				int b;
+				while (!head.EndsWith("\r\n\r\n") && (b = stream.ReadByte()) >= 0)
+					head += (char)b;
+				if (head.Length == 0)
+					return false;
+				string length = head.Split('\n').FirstOrDefault(l => l.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase));
+				byte[] body = new byte[length == null ? 0 : int.Parse(length.Substring(15).Trim())];
+				for (int read = 0; read < body.Length; )
+					read += stream.Read(body, read, body.Length - read);
+				MemoryStream reply = new MemoryStream();
+				if (head.StartsWith("POST"))
+				{
+					// CUPS-Get-Default, CUPS-Get-Printers and Get-Printer-Attributes give the printer.
+					int operation = body[2] << 8 | body[3];
+					bool known = operation == 0x4001 || operation == 0x4002 || operation == 0x000B;
+					reply.Write(new byte[] { 2, 0, 0, (byte)(known ? 0 : 0x06) }, 0, 4);
+					reply.Write(body, 4, 4);
+					reply.WriteByte(1);
+					Attribute(reply, 0x47, "attributes-charset", "utf-8");
+					Attribute(reply, 0x48, "attributes-natural-language", "en");
+					if (known)
+					{
+						reply.WriteByte(4);
+						Attribute(reply, 0x42, "printer-name", "Test");
+						Attribute(reply, 0x45, "printer-uri-supported", "ipp://127.0.0.1:" + port + "/printers/Test");
+						Attribute(reply, 0x23, "printer-state", "\0\0\0\x03");
+						Attribute(reply, 0x22, "printer-is-accepting-jobs", "\x01");
+					}
+					reply.WriteByte(3);
+				}
+				string status = head.StartsWith("POST") ? "200 OK\r\nContent-Type: application/ipp" : "404 Not Found";
+				byte[] header = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Length: " + reply.Length + "\r\n\r\n");
+				stream.Write(header, 0, header.Length);
+				reply.WriteTo(stream);
+				return true;
+			}
+
+			private static void Attribute(MemoryStream ipp, byte tag, string name, string value)
+			{
+				ipp.WriteByte(tag);
+				foreach (string text in new[] { name, value })
+				{
+					ipp.WriteByte((byte)(text.Length >> 8));
+					ipp.WriteByte((byte)text.Length);
+					byte[] bytes = Encoding.GetEncoding("ISO-8859-1").GetBytes(text);
+					ipp.Write(bytes, 0, bytes.Length);
+				}
+			}
+
+			public void Dispose()
+			{
+				cupsSetServer(null);
+				listener.Stop();
 			}
 		}
 	}
