@@ -82,6 +82,8 @@ namespace Dranefen.Tests
             Task run = Task.Run(() => processor.Apply(new TestFailingFilter(), null, null, true));
 
             Assert.True(run.Wait(10000));
+            // The abort is reported from the band's own thread, which may end after Apply returns.
+            System.Threading.SpinWait.SpinUntil(() => aborted > 0, 5000);
             Assert.Equal(1, aborted);
         }
     }

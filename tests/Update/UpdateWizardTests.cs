@@ -28,6 +28,8 @@ namespace Dranefen.Tests
         readonly List<Form> dialogs = new List<Form>();
         readonly System.Windows.Forms.Timer watcher = new System.Windows.Forms.Timer();
         Form keepOpen;
+        // Windows that other tests left open are not this test's.
+        readonly List<Form> earlier = Application.OpenForms.Cast<Form>().ToList();
 
         public UpdateWizardTests(UpdateStandIn standIn)
         {
@@ -38,7 +40,7 @@ namespace Dranefen.Tests
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                 {
-                    if (form != keepOpen && !dialogs.Contains(form))
+                    if (form != keepOpen && !dialogs.Contains(form) && !earlier.Contains(form))
                     {
                         dialogs.Add(form);
                         form.Close();
