@@ -40,13 +40,10 @@ namespace Dranefen.Tests
                     editor.SaveImage(target + ".tif", ImageFormat.Tiff, false, null);
                     using (Image tiff = Image.FromFile(target + ".tif"))
                         Assert.Equal(ImageFormat.Tiff.Guid, tiff.RawFormat.Guid);
-                    // libgdiplus has no Image.SaveAdd; elsewhere the extra frame becomes page 2.
-                    Exception saveAdd = Record.Exception(() => editor.SaveImage(target + ".tif", new Bitmap[] { new Bitmap(10, 10) }, ImageFormat.Tiff, false, null));
-                    if (Type.GetType("Mono.Runtime") != null)
-                        Assert.IsType<NotImplementedException>(saveAdd);
-                    else
-                        using (Image tiff = Image.FromFile(target + ".tif"))
-                            Assert.Equal(2, tiff.GetFrameCount(FrameDimension.Page));
+                    // The extra frame becomes page 2.
+                    editor.SaveImage(target + ".tif", new Bitmap[] { new Bitmap(10, 10) }, ImageFormat.Tiff, false, null);
+                    using (Image tiff = Image.FromFile(target + ".tif"))
+                        Assert.Equal(2, tiff.GetFrameCount(FrameDimension.Page));
                 }
                 using (Image jpeg = Image.FromFile(target + ".jpg"))
                     Assert.Equal(ImageFormat.Jpeg.Guid, jpeg.RawFormat.Guid);

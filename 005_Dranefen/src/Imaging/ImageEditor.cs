@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
@@ -291,6 +292,8 @@ namespace Dranefen.Imaging
 				EncoderParameters addParameters = new EncoderParameters(1);
 				addParameters.Param = (new EncoderParameter[] { new EncoderParameter(Encoder.SaveFlag, (long)EncoderValue.FrameDimensionPage) });
 
+				try
+				{
 				foreach (Bitmap additionalFrame in additionalFrames)
 					m_Bitmap.SaveAdd(additionalFrame, addParameters);
 
@@ -299,6 +302,11 @@ namespace Dranefen.Imaging
 				addParameters.Param[0] = new EncoderParameter(Encoder.SaveFlag, (long)EncoderValue.Flush);
 
 				m_Bitmap.SaveAdd(addParameters);
+				}
+				catch (NotImplementedException)
+				{
+					WritePages(stream, additionalFrames);
+				}
 			}
 		}
 
@@ -524,12 +532,19 @@ namespace Dranefen.Imaging
 					EncoderParameters addParameters = new EncoderParameters(1);
 					addParameters.Param = (new EncoderParameter[] { new EncoderParameter(Encoder.SaveFlag, (long)EncoderValue.FrameDimensionPage) });
 
+					try
+					{
 					foreach (Bitmap additionalFrame in additionalFrames)
 						m_Bitmap.SaveAdd(additionalFrame, addParameters);
 
 					addParameters.Param[0] = new EncoderParameter(Encoder.SaveFlag, (long)EncoderValue.Flush);
 
 					m_Bitmap.SaveAdd(addParameters);
+					}
+					catch (NotImplementedException)
+					{
+						WritePages(fileStream, additionalFrames);
+					}
 				}
 
 				// The stream is closed and cleared here so that the finally block closes it only
@@ -964,5 +979,16 @@ namespace Dranefen.Imaging
 		}
 
 		#endregion
+
+		// Where GDI+ has no SaveAdd (libgdiplus), the image and its extra frames are written again
+		// as the pages of one TIFF.
+		private void WritePages(Stream stream, Bitmap[] additionalFrames)
+		{
+			List<Bitmap> pages = new List<Bitmap>(additionalFrames);
+			pages.Insert(0, m_Bitmap);
+			stream.Position = 0;
+			stream.SetLength(0);
+			TiffPagesWriter.Write(stream, pages);
+		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Dranefen.Imaging;
 using System.Drawing;
 using System.Drawing.Imaging;
 

@@ -5,12 +5,12 @@ using System.IO;
 using System.Runtime.InteropServices;
 using BitMiracle.LibTiff.Classic;
 
-namespace Dranefen.Global.ImageMerging {
+namespace Dranefen.Imaging {
     /// <summary>
     /// Writes bitmaps as the pages of one TIFF file (32-bit RGBA, LZW compressed) with LibTiff.
-    /// MultiframeMerger uses it where GDI+ cannot append pages to a file.
+    /// ImageEditor and MultiframeMerger use it where GDI+ cannot append pages to a file.
     /// </summary>
-    internal static class TiffPagesWriter {
+    public static class TiffPagesWriter {
         public static void Write(Stream output, IList<Bitmap> pages) {
             // LibTiff reads back what it wrote while linking the pages, so it writes to memory.
             MemoryStream file = new MemoryStream();
