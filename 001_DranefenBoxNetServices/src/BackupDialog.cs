@@ -309,9 +309,9 @@ namespace Dranefen.BoxNetServices
 						_CleanUp();
 						this.DialogResult = DialogResult.Cancel;
 						break;
-					case DialogResultType.No:
+					default:
 						// Re-enables the button that cbt_Click disabled, since the close was
-						// refused.
+						// refused (a question closed unanswered refuses it too: the upload goes on).
 						cbt.Enabled = true;	// allow clicking this when thread is stil alive (it should stop soon)
 						e.Cancel = true;
 						break;

@@ -74,7 +74,7 @@ internal sealed class PhotoDetailsPanel : UserControl
 
 	private static string GetVisibility(PhotoVisibility visibility)
 	{
-		if (visibility == null || visibility.IsPublic == 1)
+		if (visibility.IsPublic == 1)
 		{
 			return "Everyone";
 		}

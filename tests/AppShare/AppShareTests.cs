@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -15,7 +16,6 @@ using Dranefen.General.Mail;
 using Dranefen.Global;
 using Dranefen.Global.Mail;
 using Dranefen.Imaging;
-using netDumbster.smtp;
 using Xunit;
 
 namespace Dranefen.Tests
@@ -355,11 +355,21 @@ namespace Dranefen.Tests
 		[Fact]
 		public void MailSendsTheImageThroughTheSmtpAccount()
 		{
+			// netDumbster drops the connection on a MIME part without a Content-ID, as the mailer's
+			// attachments are; Debian's aiosmtpd keeps each message as a file of a maildir.
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			string box = Path.Combine(dir, "mailbox");
 			string file = Picture("photo.jpg");
-			using (SimpleSmtpServer server = SimpleSmtpServer.Start())
+			using (Process smtp = Process.Start(new ProcessStartInfo("/usr/bin/python3", string.Format("-m aiosmtpd -n -l 127.0.0.1:{0} -c aiosmtpd.handlers.Mailbox \"{1}\"", port, box)) { UseShellExecute = false }))
 			{
+				for (int i = 0; i < 100 && !Directory.Exists(Path.Combine(box, "new")); i++)
+					Thread.Sleep(100);
+				Thread.Sleep(500);
 				GlobalConfiguration config = MainApplication.Configuration;
-				SmtpAccount account = new SmtpAccount("local", new SmtpEmail("me@example.org", "Me"), new SmtpServer("127.0.0.1", server.Configuration.Port, false), new SmtpCredentials("", "", ""));
+				SmtpAccount account = new SmtpAccount("local", new SmtpEmail("me@example.org", "Me"), new SmtpServer("127.0.0.1", port, false), new SmtpCredentials("", "", ""));
 				config.EmailSettings.Accounts.Clear();
 				config.EmailSettings.Accounts.Add(account);
 				config.DefaultEmailAccount = account;
@@ -381,9 +391,16 @@ namespace Dranefen.Tests
 						Find<Dranefen.GUI.Button>(recipients, "ok_btn").PerformClick();
 						return true;
 					});
-				SmtpMessage mail = server.ReceivedEmail.Single();
-				Assert.Equal("friend@example.org", mail.ToAddresses.Single().Address);
-				Assert.Contains("photo.jpg", mail.Data);
+				smtp.Kill();
+			}
+			MimeKit.MimeMessage mail = MimeKit.MimeMessage.Load(Directory.GetFiles(Path.Combine(box, "new")).Single());
+			Assert.Equal("friend@example.org", mail.To.Mailboxes.Single().Address);
+			MimeKit.MimePart attachment = mail.Attachments.OfType<MimeKit.MimePart>().Single();
+			Assert.Equal("photo.jpg", attachment.FileName);
+			using (MemoryStream content = new MemoryStream())
+			{
+				attachment.Content.DecodeTo(content);
+				Assert.Equal(File.ReadAllBytes(file), content.ToArray());
 			}
 		}
 
@@ -425,7 +442,7 @@ namespace Dranefen.Tests
 		}
 
 		[Fact]
-		public void BackupPutsTheImageInItsFolderAtBoxNet()
+		public void BackupPutsTheImageIntoTheBackupOfTheDayAtBoxNet()
 		{
 			string file = Picture("photo.jpg");
 			string login = "editor@example.org";
@@ -446,8 +463,8 @@ namespace Dranefen.Tests
 					Find<Dranefen.GUI.Button>(backup, "cbt").PerformClick();
 					return true;
 				});
-			string stored = Directory.GetFiles(Path.Combine(standIn.Store, "boxnet", login, "Visions"), "photo.jpg", SearchOption.AllDirectories).Single();
-			Assert.Equal(Path.GetFileName(dir), Path.GetFileName(Path.GetDirectoryName(stored)));
+			// the image's folder is the backup's root: its files go into the folder of the day
+			string stored = Path.Combine(standIn.Store, "boxnet", login, "Visions", BoxNetConfiguration.Instance.FormatName(DateTime.Now), "photo.jpg");
 			Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(stored));
 		}
 
@@ -479,7 +496,7 @@ namespace Dranefen.Tests
 						using (TcpClient client = listener.AcceptTcpClient())
 							while (Answer(client.GetStream(), port)) { }
 				}
-				catch (SocketException) { }
+				catch (Exception) { }	// stopped
 			}
 
 			private static bool Answer(NetworkStream stream, int port)
