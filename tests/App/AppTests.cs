@@ -343,7 +343,7 @@ namespace Dranefen.Tests
 				return frame;
 			}).ToArray();
 			using (FileStream stream = File.Create(path))
-				typeof(MainApplication).Assembly.GetType("Dranefen.Global.ImageMerging.TiffPagesWriter").GetMethod("Write").Invoke(null, new object[] { stream, frames });
+				Dranefen.Imaging.TiffPagesWriter.Write(stream, frames);
 			return path;
 		}
 
