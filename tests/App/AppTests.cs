@@ -117,13 +117,13 @@ namespace Dranefen.Tests
 				throw new Exception("A step failed", failure);
 		}
 
-		private void RunMain(string[] args, Func<bool> dialogs, params Func<bool>[] steps)
+		internal void RunMain(string[] args, Func<bool> dialogs, params Func<bool>[] steps)
 		{
 			Run(() => App.EntryPoint.Invoke(null, new object[] { args }), dialogs, steps);
 		}
 
 		/// <summary>Presses the named button (else OK) of an open message box.</summary>
-		private static bool Answer(string button)
+		internal static bool Answer(string button)
 		{
 			Form box = Dialog("CustomMessageBox");
 			if (box == null)
@@ -398,10 +398,22 @@ namespace Dranefen.Tests
 		{
 			string file = Image("photo.png");
 			string argument = source == "--list" ? Dranefen.General.Files.SaveListToTemp(new string[] { file, Image("other.png") }) : file;
+			string opened = FirstWindow(new string[] { verb, source, argument });
+			// without a printer the print verb says so instead of opening its preview
+			Assert.Contains(opened, new[] { dialog, verb == "--print" ? "CustomMessageBox" : dialog });
+		}
+
+		/// <summary>
+		/// Starts Main on args (mail set to go through an SMTP account, none chosen yet) and returns
+		/// the type name of the first window it opens; every window is then closed, "Yes" answering
+		/// what closing asks.
+		/// </summary>
+		internal string FirstWindow(string[] args)
+		{
 			MainApplication.Configuration.EmailSendMethod = Dranefen.Global.Mail.EmailSendMethod.SMTPServer;
 			MainApplication.Configuration.DefaultEmailAccount = null;
 			string opened = null;
-			RunMain(new string[] { verb, source, argument }, () =>
+			RunMain(args, () =>
 			{
 				Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
 				if (top == null)
@@ -412,8 +424,7 @@ namespace Dranefen.Tests
 					top.BeginInvoke(new MethodInvoker(top.Close));
 				return true;
 			});
-			// without a printer the print verb says so instead of opening its preview
-			Assert.Contains(opened, new[] { dialog, verb == "--print" ? "CustomMessageBox" : dialog });
+			return opened;
 		}
 	}
 }

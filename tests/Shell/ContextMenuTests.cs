@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -70,7 +72,8 @@ namespace Dranefen.Tests
         {
             string path = Path.Combine(dir, relative);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllBytes(path, new byte[] { 1 });
+            using (Bitmap bitmap = new Bitmap(200, 100))
+                bitmap.Save(path, ImageFormat.Png);
             return path;
         }
 
@@ -90,6 +93,19 @@ namespace Dranefen.Tests
         // file argument is replaced by the paths it lists.
         List<string> Invoke()
         {
+            List<string> args = Started();
+            int list = args.IndexOf("--list");
+            if (list >= 0)
+            {
+                args.AddRange(Files.LoadListFromTemp(args[list + 1]));
+                File.Delete(args[list + 1]);
+            }
+            return args;
+        }
+
+        // Invokes menu offset 1 and returns the arguments the program was started with.
+        List<string> Started()
+        {
             INVOKECOMMANDINFO info = new INVOKECOMMANDINFO();
             info.cbSize = (uint)Marshal.SizeOf(typeof(INVOKECOMMANDINFO));
             info.verb = 1;
@@ -100,14 +116,7 @@ namespace Dranefen.Tests
 
             for (int i = 0; i < 100 && !File.Exists(argsFile); i++)
                 Thread.Sleep(50);
-            List<string> args = new List<string>(File.ReadAllLines(argsFile));
-            int list = args.IndexOf("--list");
-            if (list >= 0)
-            {
-                args.AddRange(Files.LoadListFromTemp(args[list + 1]));
-                File.Delete(args[list + 1]);
-            }
-            return args;
+            return new List<string>(File.ReadAllLines(argsFile));
         }
 
         [Fact]
@@ -174,6 +183,43 @@ namespace Dranefen.Tests
             List<string> args = Invoke();
             Assert.Equal(new[] { "--process", "--special", "rotate90", "--list" }, args.GetRange(0, 4));
             Assert.Equal(new[] { a, b }, args.GetRange(5, args.Count - 5));
+        }
+
+        // The command line each kind of command builds, given to the program's Main, opens the
+        // window of its job.
+        [Theory]
+        [InlineData("OneFile", "Edit", "ViewerWindow")]
+        [InlineData("SomeFiles", "Print", "PrintPreviewDialog")]
+        [InlineData("OneFolder", "Backup", "BackupDialog")]
+        [InlineData("FilesAndFolders", "Merge", "ImageMergingDialog")]
+        [InlineData("OneFile", "Send", "SmtpAccountSelectionWindow")]
+        public void CommandLineOpensItsJobInTheProgram(string kind, string command, string window)
+        {
+            string a = Image(@"photos/a.png"), b = Image("b.png");
+            string[] files = kind == "SomeFiles" ? new[] { a, b } : kind == "OneFolder" ? new string[0] : new[] { b };
+            string[] folders = kind.Contains("Folder") ? new[] { Path.GetDirectoryName(a) } : new string[0];
+            Select(kind, command, files, folders);
+            string[] args = Started().ToArray();
+            using (AppTests app = new AppTests())
+            {
+                string opened = app.FirstWindow(args);
+                // without a printer the print command says so instead of opening its preview
+                Assert.Contains(opened, new[] { window, command == "Print" ? "CustomMessageBox" : window });
+            }
+        }
+
+        [Fact]
+        public void RotateOnTwoFilesRotatesBothInTheProgram()
+        {
+            string a = Image("a.png"), b = Image("b.png");
+            Select("SomeFiles", "RotateClockwise", new[] { a, b }, new string[0]);
+            string[] args = Started().ToArray();
+            // "No" lets the batch run
+            using (AppTests app = new AppTests())
+                app.RunMain(args, () => AppTests.Answer("ynNoButton"));
+            foreach (string file in new[] { a, b })
+                using (Bitmap bitmap = new Bitmap(file))
+                    Assert.Equal(new Size(100, 200), bitmap.Size);
         }
 
         // GCS_HELPTEXTA (1) asks for ANSI text and GCS_HELPTEXTW (5) for Unicode text.
