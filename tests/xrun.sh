@@ -6,7 +6,7 @@
 conf="$(cd "$(dirname "$0")" && pwd)/null-sound.conf"
 cd "$(dirname "$0")/bin/Debug/net48" || exit 1
 runner=$(find "$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')" -path '*xunit.runner.console/2.9.3/tools/net48/xunit.console.exe' | head -1)
-run() { ALSA_CONFIG_PATH="$conf" MONO_IOMAP=all timeout -k 10 45m xvfb-run -a mono "$runner" Dranefen.Tests.dll -noshadow -parallel none "$@"; }
+run() { ALSA_CONFIG_PATH="$conf" MONO_IOMAP=all timeout -k 10 15m xvfb-run -a mono "$runner" Dranefen.Tests.dll -noshadow -parallel none "$@"; }
 if [ $# -gt 0 ]; then run "$@"; exit; fi
 own="-class Dranefen.Tests.AppPluginsTests -class Dranefen.Tests.AppShareTests"
 run ${own//-class/-noclass} && run $own

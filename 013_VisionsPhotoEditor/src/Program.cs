@@ -11,7 +11,7 @@ namespace VisionsPhotoEditor
 	internal static class Program
 	{
 		/// <summary>
-		/// Hands each switch to the command-line handlers of the program, its globals and its
+		/// Hooks the global error handling, then hands each switch to the command-line handlers of the program, its globals and its
 		/// updater; a handler that takes over runs its window and clears <c>main</c>. When none
 		/// does, the viewer window opens empty.
 		/// </summary>
@@ -21,7 +21,9 @@ namespace VisionsPhotoEditor
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 
+			// errors no code catches go to the program's exception dialog
 			CommonApplicationHandler handler = new CommonApplicationHandler();
+			handler.Initialize();
 			bool main = true;
 
 			for (int i = 0; i < args.Length && main; i++)

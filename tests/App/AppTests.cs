@@ -188,6 +188,33 @@ namespace Dranefen.Tests
 		}
 
 		[Fact]
+		public void AnErrorNoCodeCatchesOpensTheExceptionDialog()
+		{
+			bool shown = false;
+			RunMain(new string[0], () =>
+				{
+					Form dialog = Dialog("ExceptionDialog");
+					shown |= dialog != null;
+					if (dialog != null)
+						dialog.Close();
+					return Answer("okButton");
+				},
+				() => Editor() != null,
+				() =>
+				{
+					// the editor's next paint, from the message loop, throws once
+					Control editor = Editor();
+					PaintEventHandler fail = null;
+					fail = delegate { editor.Paint -= fail; throw new InvalidOperationException("uncaught"); };
+					editor.Paint += fail;
+					editor.Invalidate();
+					return true;
+				},
+				() => shown && Close(Open<ViewerWindow>()));
+			Assert.True(shown);
+		}
+
+		[Fact]
 		public void DrawModeOpensTheFileInTheEditor()
 		{
 			string file = Image("photo.jpg");
