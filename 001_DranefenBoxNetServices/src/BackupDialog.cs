@@ -356,6 +356,11 @@ namespace Dranefen.BoxNetServices
 				}
 			}
 
+			// running from the start, so that a close before the worker gets going asks to stop it
+			lock(this)
+			{
+				_running = true;
+			}
 			_thread = new Thread(new ThreadStart(BackupWithReport));
 			_thread.Start();
 		}
@@ -481,15 +486,17 @@ namespace Dranefen.BoxNetServices
 				}
 
 				// Abort and FatalException come from a user decision, so they get no error box and
-				// the uploaded folder is kept; other errors delete it.
-				if (!(ex is ThreadAbortException) && !(ex is FatalException))
+				// the uploaded folder is kept; other errors delete it. An abort that breaks off a
+				// web call can arrive as that call's error.
+				bool aborted = ex is ThreadAbortException || (Thread.CurrentThread.ThreadState & ThreadState.AbortRequested) != 0;
+				if (!aborted && !(ex is FatalException))
 				{
 					MsgBox.Show(string.Format("Error uploading files:\n\n{0}", ex.Message), "BoxNetServices Error", MessageBoxButtons.OK, MessageBoxIcon.Error, this);
 					_CleanUp();
 				}
 
 				// if abort, hide all, it will be closed (aborted) shortly
-                if (!(ex is ThreadAbortException))
+                if (!aborted)
 				    _OnClose(DialogResult.Cancel);
 			}
 			finally
