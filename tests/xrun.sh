@@ -1,7 +1,10 @@
 #!/bin/bash
 # Runs the already built tests with xunit's net48 console under Mono/Xvfb; arguments go to the console.
 # With no arguments, the tests that drive the whole editor's plugin and sharing windows run in a process
-# of their own, after the others, so that windows and settings other tests leave behind don't meet them.
+# of their own, after the others, so that windows and settings other tests leave behind don't meet them;
+# so do the tests that run forms on threads of their own: Mono sends every post of
+# WindowsFormsSynchronizationContext (SmtpClient's send completions) to the thread that built the
+# process's first control, and X11 queues on several threads meet badly.
 # ALSA_CONFIG_PATH gives the system sounds a null device (null-sound.conf).
 conf="$(cd "$(dirname "$0")" && pwd)/null-sound.conf"
 cd "$(dirname "$0")/bin/Debug/net48" || exit 1
@@ -9,4 +12,8 @@ runner=$(find "$(dotnet nuget locals global-packages -l | sed 's/^global-package
 run() { ALSA_CONFIG_PATH="$conf" MONO_IOMAP=all timeout -k 10 15m xvfb-run -a mono "$runner" Dranefen.Tests.dll -noshadow -parallel none "$@"; }
 if [ $# -gt 0 ]; then run "$@"; exit; fi
 own="-class Dranefen.Tests.AppPluginsTests -class Dranefen.Tests.AppShareTests"
-run ${own//-class/-noclass} && run $own
+threads=""
+for c in FolderTreeView ImageFoldersTreeView PathChooser PrintPreview ImagesFlowPanel FolderSuggest InvokeManager; do
+  threads="$threads -class Dranefen.Tests.${c}Tests"
+done
+run ${own//-class/-noclass} ${threads//-class/-noclass} && run $own && run $threads
