@@ -357,17 +357,11 @@ namespace Dranefen.Tests
 		{
 			// netDumbster drops the connection on a MIME part without a Content-ID, as the mailer's
 			// attachments are; Debian's aiosmtpd keeps each message as a file of a maildir.
-			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-			free.Start();
-			int port = ((IPEndPoint)free.LocalEndpoint).Port;
-			free.Stop();
 			string box = Path.Combine(dir, "mailbox");
 			string file = Picture("photo.jpg");
-			using (Process smtp = Process.Start(new ProcessStartInfo("/usr/bin/python3", string.Format("-m aiosmtpd -n -l 127.0.0.1:{0} -c aiosmtpd.handlers.Mailbox \"{1}\"", port, box)) { UseShellExecute = false }))
+			int port;
+			using (Process smtp = LocalSmtpServer.Start(box, out port))
 			{
-				for (int i = 0; i < 100 && !Directory.Exists(Path.Combine(box, "new")); i++)
-					Thread.Sleep(100);
-				Thread.Sleep(500);
 				GlobalConfiguration config = MainApplication.Configuration;
 				SmtpAccount account = new SmtpAccount("local", new SmtpEmail("me@example.org", "Me"), new SmtpServer("127.0.0.1", port, false), new SmtpCredentials("", "", ""));
 				config.EmailSettings.Accounts.Clear();

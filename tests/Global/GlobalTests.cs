@@ -305,17 +305,10 @@ namespace Dranefen.Tests
 		[Fact]
 		public void PicturesAreResizedWatermarkedAndMailedThroughTheChosenAccount()
 		{
-			// A local SMTP server (Debian's python3-aiosmtpd) keeps each message as a file of a maildir.
-			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-			free.Start();
-			int port = ((IPEndPoint)free.LocalEndpoint).Port;
-			free.Stop();
 			string box = Path.Combine(dir, "mailbox");
-			using (Process smtp = Process.Start(new ProcessStartInfo("/usr/bin/python3", string.Format("-m aiosmtpd -n -l 127.0.0.1:{0} -c aiosmtpd.handlers.Mailbox \"{1}\"", port, box)) { UseShellExecute = false }))
+			int port;
+			using (Process smtp = LocalSmtpServer.Start(box, out port))
 			{
-				for (int i = 0; i < 100 && !Directory.Exists(Path.Combine(box, "new")); i++)
-					System.Threading.Thread.Sleep(100);
-				System.Threading.Thread.Sleep(500);
 				GlobalConfiguration config = MainApplication.Configuration;
 				config.EmailSettings.Accounts.Clear();
 				config.EmailSettings.Accounts.Add(new SmtpAccount("local", new SmtpEmail("me@example.org", "Me"), new Dranefen.General.Mail.SmtpServer("127.0.0.1", port, false), new SmtpCredentials("", "", "")));
@@ -412,6 +405,23 @@ namespace Dranefen.Tests
 			Assert.Equal(string.Empty, config.UsageInformationEvents);
 			string[] stored = File.ReadAllLines(Path.Combine(standIn.Store, "usage", config.UniqueID + ".log"));
 			Assert.EndsWith(",0,0,11,LaunchesCount=7", stored.Last());
+		}
+	}
+
+	/// <summary>A local SMTP server (Debian's python3-aiosmtpd) that keeps each message as a file of the maildir box.</summary>
+	internal static class LocalSmtpServer
+	{
+		public static Process Start(string box, out int port)
+		{
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			Process smtp = Process.Start(new ProcessStartInfo("/usr/bin/python3", string.Format("-m aiosmtpd -n -l 127.0.0.1:{0} -c aiosmtpd.handlers.Mailbox \"{1}\"", port, box)) { UseShellExecute = false });
+			for (int i = 0; i < 100 && !Directory.Exists(Path.Combine(box, "new")); i++)
+				System.Threading.Thread.Sleep(100);
+			System.Threading.Thread.Sleep(500);
+			return smtp;
 		}
 	}
 }
