@@ -162,8 +162,8 @@ internal sealed class AddPropertyDialog : SkinnedForm
 				if(tag.EditMode != ExifEditModes.None)
 				{
 					ListViewItem item = new ListViewItem(tag.Title);
-					item.SubItems.Add(tag.Description);
 					item.SubItems.Add(tag.ID.ToString());
+					item.SubItems.Add(tag.Description);
 					item.Tag = tag;
 					listViewTags.Items.Add(item);
 				}

@@ -250,6 +250,7 @@ namespace Dranefen.Tests
 				plain.Save(file, ImageFormat.Tiff);
 			}
 			bool undone = false;
+			string dateColumns = null;
 			ShowProperties(file,
 				() =>
 				{
@@ -275,7 +276,9 @@ namespace Dranefen.Tests
 					Form add = Open("AddPropertyDialog");
 					if (add == null)
 						return false;
-					Find<ListView>(add, "listViewTags").Items.Cast<ListViewItem>().First(i => ((ExifTag)i.Tag).ID == 0x0132).Checked = true;
+					ListViewItem date = Find<ListView>(add, "listViewTags").Items.Cast<ListViewItem>().First(i => ((ExifTag)i.Tag).ID == 0x0132);
+					dateColumns = date.SubItems[1].Text + "|" + date.SubItems[2].Text;
+					date.Checked = true;
 					Find<Dranefen.GUI.Button>(add, "buttonOK").PerformClick();
 					return true;
 				},
@@ -286,6 +289,7 @@ namespace Dranefen.Tests
 				() => Answer("okButton"));
 
 			Assert.True(undone);
+			Assert.Equal("306|" + ExifEditor.AvailableTags.Find(t => t.ID == 0x0132).Description, dateColumns);
 			using (Bitmap saved = new Bitmap(file))
 			{
 				Assert.Equal("Changed", ReadText(saved, 0x010E));
