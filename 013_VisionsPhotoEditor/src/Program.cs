@@ -11,9 +11,9 @@ namespace VisionsPhotoEditor
 	internal static class Program
 	{
 		/// <summary>
-		/// Hooks the global error handling, then hands each switch to the command-line handlers of the program, its globals and its
-		/// updater; a handler that takes over runs its window and clears <c>main</c>. When none
-		/// does, the viewer window opens empty.
+		/// Hooks the global error handling, then hands each switch to the command-line handlers of
+		/// the program, its globals and its updater; a handler that takes over runs its window and
+		/// clears <c>main</c>. When none does, the viewer window opens empty.
 		/// </summary>
 		[STAThread]
 		private static void Main(string[] args)
