@@ -1067,17 +1067,18 @@ internal sealed partial class ExifEditorPanel : UserControl
             int notadded = 0;
 
             ExifTag[] tagItems = propertyForm.GetCheckedTags();
-            PropertyItem[] propItems = new PropertyItem[tagItems.Length];
-
-            for (int i = 0; i < tagItems.Length; i++)
-            {
-                // The current property of each chosen tag is looked up first; a non-null result
-                // means it already exists and is skipped below.
-                propItems[i] = editor.GetPropertyByID(tagItems[i].ID);
-            }
 
             if (tagItems != null)
             {
+                PropertyItem[] propItems = new PropertyItem[tagItems.Length];
+
+                for (int i = 0; i < tagItems.Length; i++)
+                {
+                    // The current property of each chosen tag is looked up first; a non-null
+                    // result means it already exists and is skipped below.
+                    propItems[i] = editor.GetPropertyByID(tagItems[i].ID);
+                }
+
                 try
                 {
                     OnAdding(this, new ExifChangeEventArgs(propItems, tagItems));

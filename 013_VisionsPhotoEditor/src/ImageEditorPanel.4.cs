@@ -297,15 +297,14 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 	}
 
 	/// <summary>
-	/// Shows the name of the image, marked with '*' while it has unsaved changes, in the panel
-	/// and in its window's title.
+	/// Shows the name of the image in the panel and in its window's title.
 	/// </summary>
 	internal void UpdateTitle()
 	{
 		string name = String.IsNullOrEmpty(currentFilePath) ? string.Empty : Path.GetFileName(currentFilePath);
 
 		printTitle = name;
-		footerLabel.Text = (name.Length > 0 && IsModified()) ? name + " *" : name;
+		footerLabel.Text = name;
 
 		Form form = FindForm();
 

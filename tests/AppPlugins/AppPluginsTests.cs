@@ -191,7 +191,8 @@ namespace Dranefen.Tests
 			WriteImage(1600, 1200);
 			bool cancel = true, cancelledUnchanged = false, formShown = false;
 			Color before = Color.Empty, after = Color.Empty;
-			bool undoAfterCancel = true, undoAfterApply = false;
+			bool undoAfterCancel = true, undoAfterApply = false, modified = false;
+			Color tiles = Color.White;
 			Action dialog = () =>
 			{
 				Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "ArtworkProgressForm" && f.Visible);
@@ -208,6 +209,10 @@ namespace Dranefen.Tests
 				editor =>
 				{
 					before = Pixel(editor.GetPreviewBitmap(), 1200, 600);
+					// the tab's thumbnails are drawn, also those after an effect that can't play
+					Gui.Click(Field<Control>(editor, "exitButton"));
+					Image thumbnail = Item(editor, "thirdState", "TilesArtwork").Item2.Image;
+					tiles = Pixel(thumbnail, thumbnail.Width / 2, thumbnail.Height / 2);
 					Mouse(Item(editor, "thirdState", "PencilSketchArtwork"), "OnMouseDown", "OnMouseUp");
 					return true;
 				},
@@ -221,6 +226,7 @@ namespace Dranefen.Tests
 					Gui.Click(Field<Control>(editor, "clearButton"));
 					after = Pixel(editor.GetPreviewBitmap(), 1200, 600);
 					undoAfterApply = Field<Control>(editor, "undoButton").Enabled;
+					modified = editor.IsModified();
 					return true;
 				});
 			Assert.True(formShown);
@@ -228,6 +234,8 @@ namespace Dranefen.Tests
 			Assert.False(undoAfterCancel);
 			Assert.NotEqual(before, after);
 			Assert.True(undoAfterApply);
+			Assert.True(modified);
+			Assert.NotEqual(Color.White.ToArgb(), tiles.ToArgb());
 		}
 	}
 }

@@ -271,6 +271,18 @@ namespace Dranefen.Tests
 					Press("_redoButton");
 					return Press("btnClose");
 				},
+				// OK with no tag checked adds nothing and says so
+				() =>
+				{
+					Form add = Open("AddPropertyDialog");
+					if (add == null)
+						return false;
+					Find<Dranefen.GUI.Button>(add, "buttonOK").PerformClick();
+					return true;
+				},
+				() => Answer("ynYesButton"),
+				() => Answer("okButton"),
+				() => Press("btnClose"),
 				() =>
 				{
 					Form add = Open("AddPropertyDialog");

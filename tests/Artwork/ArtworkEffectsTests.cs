@@ -152,18 +152,22 @@ namespace Dranefen.Tests
 
 		// These build their steps from the editor's parameters, but a step names a filter that the
 		// first commit blanked (CopperRelief, DreamGlow, SunnyGlow, X-Ray) or that no part has
-		// (ColorfulRelief's "Artwork::ColorfulRelief::*" helpers); the run stops there.
+		// (ColorfulRelief's "Artwork::ColorfulRelief::*" helpers); the run stops there and, as the
+		// editor's thumbnails need, leaves the image as it was.
 		[Theory]
 		[InlineData("ColorfulRelief")]
 		[InlineData("CopperRelief")]
 		[InlineData("DreamGlow")]
 		[InlineData("SunnyGlow")]
 		[InlineData("X-Ray")]
-		public void EffectsWithAnUnknownStepKeyStopAtIt(string key)
+		public void EffectsWithAnUnknownStepKeyStopAtItLeavingTheImage(string key)
 		{
 			ArtworkPluginBase effect = Effect(key);
 			Bitmap bitmap = Image();
-			Assert.Throws<MissingPluginException>(() => ArtworkProcessor.Apply(bitmap, effect, effect.CreateSettingsDialog().Parameters, new Rectangle(0, 0, Size, Size), 1f));
+			ArtworkProcessor.Apply(bitmap, effect, effect.CreateSettingsDialog().Parameters, new Rectangle(0, 0, Size, Size), 1f);
+			for (int x = 0; x < Size; x++)
+				for (int y = 0; y < Size; y++)
+					Assert.Equal(Picture(x, y), bitmap.GetPixel(x, y));
 		}
 
 		[Theory]

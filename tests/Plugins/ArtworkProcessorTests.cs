@@ -11,29 +11,6 @@ using Xunit;
 
 namespace Dranefen.Tests
 {
-    // An artwork of the tests' own whose one step names a filter by key.
-    public class TestArtwork : CommonArtworkPlugin
-    {
-        public string FilterKey;
-
-        public TestArtwork() : base(new ArtworkConfiguration("TestArtwork")) { }
-        public override string Title { get { return "Test artwork"; } }
-        public override string Description { get { return "One filter"; } }
-        public override string Author { get { return "Tests"; } }
-        public override Version Version { get { return new Version(1, 0); } }
-        public override DateTime ReleaseDate { get { return new DateTime(2020, 1, 2); } }
-        public override string WebSite { get { return null; } }
-        public override string Category { get { return "Test"; } }
-        public override PluginParameters PreviewParameters { get { return null; } }
-        public override PreviewImageTypes PreviewImageType { get { return PreviewImageTypes.Image; } }
-        public override PluginSettingsEditor CreateSettingsDialog() { return new EmptyFilterSettings(); }
-
-        public override void GenerateArtworkSteps(ArtworkStepsContainer steps, PluginParameters parameters, GlobalArtworkParams globalParams)
-        {
-            steps.AddStep(new KeyBasedArtworkStep(FilterKey, null, "Filter"));
-        }
-    }
-
     public class ArtworkProcessorTests
     {
         // The build copies the real artwork and filtering plugins into the tests' plug-in folder:
@@ -68,11 +45,27 @@ namespace Dranefen.Tests
             Assert.Equal(100f, progress);
         }
 
+        // The progress form's cancel can come after the last step has run: the run is aborted
+        // and the image left as it was, so no cancelled result is handed on.
         [Fact]
-        public void AStepWithoutItsFilterThrowsMissingPlugin()
+        public void AnAbortAfterTheLastStepAbortsTheRun()
         {
             PluginsManager.LoadPlugins();
-            Assert.Throws<MissingPluginException>(() => ArtworkProcessor.Apply(PluginTestHelpers.Filled(8, 8, Color.Red), new TestArtwork { FilterKey = "NoSuchFilter" }, null, new Rectangle(0, 0, 8, 8), 1f));
+            ArtworkPluginBase artwork = (ArtworkPluginBase)((BasePluginController)PluginsManager.ArtworkPlugins["ArtisticInvert"]).BaseInstance;
+            Color orange = Color.FromArgb(200, 100, 50);
+            Bitmap bitmap = PluginTestHelpers.Filled(50, 50, orange);
+            ArtworkProcessor processor = new ArtworkProcessor(bitmap);
+            ManualResetEvent done = new ManualResetEvent(false);
+            bool aborted = false;
+            processor.ArtworkProgress += (sender, e) => { if (e.ProgressPercents == 100f) processor.Abort(); };
+            processor.ArtworkFinished += delegate { done.Set(); };
+            processor.ArtworkAborted += delegate { aborted = true; done.Set(); };
+
+            processor.Apply(artwork, null, null, 1);
+
+            Assert.True(done.WaitOne(20000));
+            Assert.True(aborted);
+            Assert.Equal(orange.ToArgb(), bitmap.GetPixel(5, 5).ToArgb());
         }
     }
 }

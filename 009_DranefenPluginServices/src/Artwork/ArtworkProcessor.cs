@@ -103,21 +103,25 @@ namespace Dranefen.PluginServices.Artwork {
 		}
 
 		/// <summary>
-		/// Applies the artwork and returns when it is done; a step whose filter is absent throws
-		/// MissingPluginException.
+		/// Applies the artwork to one region and returns when it is done.
 		/// </summary>
 		public static void Apply(Bitmap bitmap, ArtworkPluginBase plugin, PluginParameters parameters, Rectangle bounds, float scale) {
 			Apply(bitmap, plugin, parameters, new Rectangle[] { bounds }, scale);
 		}
 
 		/// <summary>
-		/// Applies the artwork and returns when it is done; a step whose filter is absent throws
-		/// MissingPluginException.
+		/// Applies the artwork and returns when it is done; like an aborted run, a step whose
+		/// filter is absent leaves the image as it was.
 		/// </summary>
 		public static void Apply(Bitmap bitmap, ArtworkPluginBase plugin, PluginParameters parameters, Rectangle[] bounds, float scale) {
 			ArtworkProcessor processor = new ArtworkProcessor(bitmap);
 			using (Bitmap original = Copy(bitmap)) {
-				processor.Play(plugin, parameters, bounds, scale, original, true);
+				try {
+					processor.Play(plugin, parameters, bounds, scale, original, true);
+				}
+				catch (MissingPluginException) {
+					Blend(original, bitmap, FixBounds(bitmap, bounds), null);
+				}
 			}
 		}
 
@@ -127,7 +131,8 @@ namespace Dranefen.PluginServices.Artwork {
 			try {
 				OnArtworkStarted();
 				original = Copy(bitmap);
-				completed = Play(plugin, parameters, bounds, scale, original, false);
+				// An abort that comes after the last step still aborts the run.
+				completed = Play(plugin, parameters, bounds, scale, original, false) && state == ProcessStates.Running;
 			}
 			catch (Exception) {
 				completed = false;
