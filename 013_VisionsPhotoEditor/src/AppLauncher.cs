@@ -40,7 +40,7 @@ public static class AppLauncher
 		ViewerWindow form = null;
 		// With no arguments a blank viewer opens. With arguments, a viewer opens only if the
 		// switch at index is the open-file switch, and that switch must be followed by a path.
-		if (args.Length > 0)
+		if (args.Length > index)
 		{
 			if (args[index].Trim() == AppConstants.CmdOpenFile)
 				form = new ViewerWindow(args[index += 1]);

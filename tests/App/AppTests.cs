@@ -232,6 +232,20 @@ namespace Dranefen.Tests
 			Assert.Equal(new Size(200, 100), size);
 		}
 
+		[Fact]
+		public void DrawModeAloneOpensTheBlankViewer()
+		{
+			bool blank = false;
+			RunMain(new string[] { "--drawmode" }, () => Answer("okButton"),
+				() => Editor() != null,
+				() =>
+				{
+					blank = !Editor().HasImage();
+					return Close(Open<ViewerWindow>());
+				});
+			Assert.True(blank);
+		}
+
 		[Theory]
 		[InlineData("rotate90", "photo.png", 100, 200, 90, 10, 0xFF00FF00)]
 		[InlineData("rotate270", "photo.png", 100, 200, 10, 190, 0xFF00FF00)]
