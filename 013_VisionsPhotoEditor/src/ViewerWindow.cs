@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Dranefen.GUI;
 using Dranefen.Global;
+using Dranefen.Update;
 
 /// <summary>
 /// The program's window: the image editor, empty or with an image, on a host that does nothing
@@ -36,6 +37,16 @@ public sealed class ViewerWindow : SkinnedForm
 		this.ContainerPanel.Controls.Add(this.editor);
 		this.editor.UpdateTitle();
 		this.ResumeLayout(false);
+	}
+
+	/// <summary>
+	/// The program's start: counts the launch (which may show the sharer) and checks for updates.
+	/// </summary>
+	protected override void OnShown(EventArgs e)
+	{
+		base.OnShown(e);
+		MainApplication.NotifyLaunch(this);
+		UpdateUtils.CheckForUpdates(this);
 	}
 
 	/// <summary>

@@ -27,6 +27,9 @@ namespace Dranefen.Tests
 			Directory.CreateDirectory(dir);
 			MainApplication.Configuration.AskForJpegQuality = false;
 			MainApplication.Configuration.RememberJPEGQualityForThisSession = false;
+			// the window's start: no modal sharer (3rd launch) and no update check on the real server
+			MainApplication.Configuration.TotalApplicationLaunches = 3;
+			MainApplication.Configuration.CheckForUpdates = false;
 		}
 
 		public void Dispose()
@@ -244,6 +247,32 @@ namespace Dranefen.Tests
 					return Close(Open<ViewerWindow>());
 				});
 			Assert.True(blank);
+		}
+
+		/// <summary>
+		/// The window's start counts the launch, showing the sharer on the 3rd, then checks for
+		/// updates: the stand-in has none of this product, so the check says it failed.
+		/// </summary>
+		[Fact]
+		public void ShowingTheWindowCountsTheLaunchAndChecksForUpdates()
+		{
+			bool shared = false, checkedUpdates = false;
+			using (new UpdateStandIn())
+			{
+				MainApplication.Configuration.TotalApplicationLaunches = 2;
+				MainApplication.Configuration.CheckForUpdates = true;
+				MainApplication.Configuration.LastUpdateCheck = DateTime.MinValue;
+				RunMain(new string[0], () =>
+					{
+						Form sharer = Dialog("VisionsSharerForm");
+						shared |= sharer != null && Close(sharer);
+						checkedUpdates |= shared && Answer("okButton");
+						return true;
+					},
+					() => checkedUpdates && Close(Open<ViewerWindow>()));
+			}
+			Assert.Equal(3, MainApplication.Configuration.TotalApplicationLaunches);
+			Assert.NotEqual(DateTime.MinValue, MainApplication.Configuration.LastUpdateCheck);
 		}
 
 		[Theory]

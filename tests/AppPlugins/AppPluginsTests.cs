@@ -21,6 +21,13 @@ namespace Dranefen.Tests
 	{
 		private readonly string file = Path.Combine(Path.GetTempPath(), "plugins-" + Guid.NewGuid().ToString("N") + ".png");
 
+		public AppPluginsTests()
+		{
+			// the window's start: no modal sharer (3rd launch) and no update check on the real server
+			Dranefen.Global.MainApplication.Configuration.TotalApplicationLaunches = 3;
+			Dranefen.Global.MainApplication.Configuration.CheckForUpdates = false;
+		}
+
 		public void Dispose()
 		{
 			File.Delete(file);

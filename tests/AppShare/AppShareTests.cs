@@ -38,6 +38,9 @@ namespace Dranefen.Tests
 			this.standIn = standIn;
 			Directory.CreateDirectory(dir);
 			MainApplication.Configuration.AskForJpegQuality = false;
+			// the window's start: no modal sharer (3rd launch) and no update check on the real server
+			MainApplication.Configuration.TotalApplicationLaunches = 3;
+			MainApplication.Configuration.CheckForUpdates = false;
 		}
 
 		public void Dispose()
