@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Dranefen.GUI;
+using Dranefen.Global;
 using Dranefen.PluginServices;
 using Dranefen.PluginsInterface;
 using Xunit;
@@ -24,8 +25,8 @@ namespace Dranefen.Tests
 		public AppPluginsTests()
 		{
 			// the window's start: no modal sharer (3rd launch) and no update check on the real server
-			Dranefen.Global.MainApplication.Configuration.TotalApplicationLaunches = 3;
-			Dranefen.Global.MainApplication.Configuration.CheckForUpdates = false;
+			MainApplication.Configuration.TotalApplicationLaunches = 3;
+			MainApplication.Configuration.CheckForUpdates = false;
 		}
 
 		public void Dispose()

@@ -1,12 +1,9 @@
-using System;
 using System.Drawing;
 using System.Threading;
 using Dranefen.Imaging;
 using Dranefen.PluginServices;
 using Dranefen.PluginServices.Artwork;
-using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Artwork;
-using Dranefen.PluginsInterface.Filtering;
 using Xunit;
 
 namespace Dranefen.Tests
