@@ -171,7 +171,10 @@ namespace Dranefen.GUI
             {
                 // Stopped before switching so the offline fallback cannot replace a page that has
                 // already loaded.
-                removeOfflineCmd.Stop();
+                if (removeOfflineCmd != null)
+                {
+                    removeOfflineCmd.Stop();
+                }
                 panelsHostAd.SelectedPanel = hostedPanelOnline;
             }
         }
