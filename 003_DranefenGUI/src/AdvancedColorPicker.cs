@@ -194,6 +194,7 @@ namespace Dranefen.GUI
                 (float)Saturation.Value / 100.0f,
                 (float)BrightnessN.Value / 100.0f));
             SetColorInternal(C);
+            hsvHue = (double)NumDegrees.Value;
             UpdatePickers();
             UpdateRgbFields();
             UpdateHexField();
@@ -230,6 +231,7 @@ namespace Dranefen.GUI
             float hueValue = HuePicker.PickedLocation.X / 256f * 360f;
             SetColorInternal(Color.FromArgb((int)Opacity.Value,
                 ImagingHelpers.SetHue(currentColor, hueValue)));
+            hsvHue = hueValue;
             updating = true;
             NumDegrees.Value = (decimal)(int)Math.Round((double)hueValue);
             updating = false;

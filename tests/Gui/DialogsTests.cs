@@ -98,5 +98,18 @@ namespace Dranefen.Tests
                 Assert.True(fontChanges >= 2);
             }
         }
+
+        [Fact]
+        public void AdvancedColorPickerDrawsThePaletteInTheHueChosenForAGrey()
+        {
+            using (AdvancedColorPicker picker = new AdvancedColorPicker())
+            {
+                picker.Color = Color.Gray;
+                Gui.Field<ColorPicker>(picker, "HuePicker").PickColor(new Point(128, 0));
+                Assert.True(Gui.Near(Gui.Field<Bitmap>(picker, "paletteBitmap").GetPixel(254, 0), Color.Cyan));
+                Gui.Field<NumericUpDown>(picker, "NumDegrees").Value = 120;
+                Assert.True(Gui.Near(Gui.Field<Bitmap>(picker, "paletteBitmap").GetPixel(254, 0), Color.Lime));
+            }
+        }
     }
 }
