@@ -2427,6 +2427,8 @@ namespace Dranefen.GUI
 							_originalSelectionRegion = _selection.Clone();
 							SelectionBoundingBox = (SelectionBoundingBoxes)(selectionBoundingBox + 1);
 							IsSelectionTransforming = true;
+							_scaleFactor = new SizeF(1, 1);
+							_offsetFactor = PointF.Empty;
 						}
 						else
 						{
@@ -2693,8 +2695,7 @@ namespace Dranefen.GUI
                 // image column 0, the offset is pulled back.
                 if ((float)_lastSelectionRegionBounds.Left + SelectionOffset.X / Zoom < 0)
                 {
-                    PointF x = ImageToScreen(_lastSelectionRegionBounds.Location);
-                    SelectionOffset.X = -(int)(x.X / Zoom);
+                    SelectionOffset.X = -(int)Math.Round(_lastSelectionRegionBounds.Left * Zoom);
                 }
             }/*Hasta Aqui no permite Sacar la Selección fuera de la ventana*/
 
@@ -3466,29 +3467,31 @@ namespace Dranefen.GUI
             // with each path scaled by the ratios.
             foreach (var v in _history)
             {
-                v.GetPath().Transform(m);
+                GraphicsPath path = (GraphicsPath)v.GetPath().Clone();
+                path.Transform(m);
                 switch (v.GetCombineMode())
                 {
                     case CombineMode.Complement:
-                        selection.Complement(v.GetPath());
+                        selection.Complement(path);
                         break;
 
                     case CombineMode.Exclude:
-                        selection.Exclude(v.GetPath());
+                        selection.Exclude(path);
                         break;
 
                     case CombineMode.Intersect:
-                        selection.Intersect(v.GetPath());
+                        selection.Intersect(path);
                         break;
 
                     case CombineMode.Union:
-                        selection.Union(v.GetPath());
+                        selection.Union(path);
                         break;
 
                     case CombineMode.Xor:
-                        selection.Xor(v.GetPath());
+                        selection.Xor(path);
                         break;
                 }
+                path.Dispose();
             }
 
             return selection;

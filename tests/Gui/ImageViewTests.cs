@@ -94,6 +94,40 @@ namespace Dranefen.Tests
         }
 
         [Fact]
+        public void SelectionScalesRepeatablyAndIsHeldAtTheLeftImageEdge()
+        {
+            using (Form form = new Form())
+            using (Bitmap image = Filled(100, 80, Color.Red))
+            using (Graphics g = Graphics.FromImage(image))
+            {
+                AdvancedPictureBox box = new AdvancedPictureBox();
+                box.Bounds = new Rectangle(0, 0, 200, 150);
+                box.ShowPageMargins = false;
+                box.AllowScrollBars = false;
+                form.Controls.Add(box);
+                form.Show();
+                box.Image = image;
+                box.Fit(AdvancedPictureBox.FitTypes.Actual);
+                box.ShowImageTracker = false;
+                box.AllowSelection = true;
+                box.LimitSelectionToBounds = true;
+                // The image is centred, so image column 0 is not client column 0.
+                Point origin = box.ScrollOffset;
+                Drag(box, new Point(origin.X + 20, origin.Y + 20), new Point(origin.X + 60, origin.Y + 50));
+                Rectangle bounds = box.SelectionBounds;
+
+                // Scaling for output leaves the selection's own shapes as they were.
+                RectangleF scaled = box.GetScaledSelection(2, 2).GetBounds(g);
+                Assert.Equal(scaled, box.GetScaledSelection(2, 2).GetBounds(g));
+                Assert.Equal(bounds.Width * 2, scaled.Width, 0);
+
+                // Dragged far left, the selection stops at image column 0.
+                Drag(box, new Point(origin.X + 30, origin.Y + 30), new Point(origin.X - 50, origin.Y + 30));
+                Assert.Equal(new Rectangle(0, bounds.Y, bounds.Width, bounds.Height), box.SelectionBounds);
+            }
+        }
+
+        [Fact]
         public void HistogramShowsTheChosenChannels()
         {
             using (Bitmap image = Filled(10, 10, Color.FromArgb(200, 40, 0)))
