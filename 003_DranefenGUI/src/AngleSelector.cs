@@ -163,7 +163,7 @@ namespace Dranefen.GUI
                 a = 360 - a;
             }
             // Rounds to the nearest step, e.g. 47 with steps of 15 gives (47 + 7) / 15 * 15 = 45.
-            this.Angle = ((a + (angleSteps / 2)) / angleSteps) * angleSteps;
+            this.Angle = (((a + (angleSteps / 2)) / angleSteps) * angleSteps) % 360;
         }
 
 

@@ -88,6 +88,11 @@ namespace Dranefen.Tests
                 Mouse(angle, "OnMouseUp", 63, 32, 1);
                 Assert.InRange(angle.Angle, 88, 92);
                 Assert.True(turned > 0);
+                // With steps of 15, a drag just left of the top snaps to 0.
+                angle.AngleSteps = 15;
+                Mouse(angle, "OnMouseDown", 31, 0, 1);
+                Mouse(angle, "OnMouseUp", 31, 0, 1);
+                Assert.Equal(0, angle.Angle);
 
                 int fontChanges = 0;
                 font.SelectedFontChanged += delegate { fontChanges++; };
