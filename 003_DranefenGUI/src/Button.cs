@@ -86,7 +86,8 @@ namespace Dranefen.GUI
                         }
                         else
                         {
-                            index += 2;
+                            displayText = displayText.Remove(index, 1);
+                            ++index;
                         }
                         index = displayText.IndexOf("&", index);
                     }
