@@ -638,8 +638,8 @@ namespace Dranefen.GUI
 			// resize and palette change.
 			Memory.DisposeObject( bufferBitmap );
 			Memory.DisposeObject( bufferBitmapDisabled );
-			if ( PaletteBitmap != null ) {
-				// Throws if the client area has zero width or height, because a Bitmap needs
+			if ( PaletteBitmap != null && ClientRectangle.Width > 0 && ClientRectangle.Height > 0 ) {
+				// Skipped if the client area has zero width or height, because a Bitmap needs
 				// positive dimensions.
 				bufferBitmap = new Bitmap( ClientRectangle.Width, ClientRectangle.Height );
 				using ( Graphics g = Graphics.FromImage( bufferBitmap ) ) {
@@ -753,10 +753,14 @@ namespace Dranefen.GUI
 		/// </summary>
 		public void EndInit()
 		{
-			// Samples the colour once all properties are set, while initializing is still true, so
-			// no change events are raised during EndInit.
-			PickColor( pickedLocation );
+			// Samples the colour once all properties are set, after initializing is cleared so
+			// that PickColor is not skipped; the colour handlers are held back meanwhile, so no
+			// colour change event is raised during EndInit.
+			EventHandler handlers = pickedColorChanged;
+			pickedColorChanged = null;
 			initializing = false;
+			PickColor( pickedLocation );
+			pickedColorChanged = handlers;
 		}
 
 		#endregion

@@ -116,5 +116,29 @@ namespace Dranefen.Tests
                 Assert.True(Gui.Near(Gui.Field<Bitmap>(picker, "paletteBitmap").GetPixel(254, 0), Color.Lime));
             }
         }
+
+        [Fact]
+        public void ColorPickerSamplesAtEndInitAndOutlivesAZeroSize()
+        {
+            using (ColorPicker palette = new ColorPicker())
+            {
+                // Built as designer code builds it: the colour is sampled at EndInit, with no change event.
+                int picked = 0;
+                palette.BeginInit();
+                palette.SetColorBrightnessPalette(0, 1);
+                palette.Palette = ColorPicker.PaletteTypes.ColorBrightness;
+                palette.Size = new Size(100, 20);
+                palette.PickedColorChanged += delegate { picked++; };
+                palette.EndInit();
+                Assert.True(Gui.Near(palette.PickedColor, Color.Black));
+                Assert.Equal(0, picked);
+
+                // A zero width leaves no buffer to pick from; a later width builds it again.
+                palette.Width = 0;
+                Assert.Equal(Color.Empty, palette.PickColor(new Point(0, 10)));
+                palette.Width = 100;
+                Assert.True(Gui.Near(palette.PickColor(new Point(99, 10)), Color.Red));
+            }
+        }
     }
 }
