@@ -165,16 +165,16 @@ namespace Dranefen.GUI.Components
 						// hotspot, so that the cursor does not cover it.
 						p.Offset( 0, Cursor.Current.Size.Height - Cursor.Current.HotSpot.Y );
 						Rectangle bounds = Screen.GetWorkingArea( p );
-						if ( p.X < 0 ) {
-							p.X = 0;
+						if ( p.X < bounds.X ) {
+							p.X = bounds.X;
 						}
 						if ( p.X + toolTipWindow.Width > bounds.Width + bounds.X ) {
 							p.X = bounds.Width + bounds.X - toolTipWindow.Width;
 						}
 						// If it would extend past the bottom of the working area, it is moved up
-						// by twice the same offset so that it sits above the cursor.
+						// by the cursor height and its own height so that it sits above the cursor.
 						if ( p.Y + toolTipWindow.Height > bounds.Height + bounds.Y ) {
-							p.Offset( 0, -( Cursor.Current.Size.Height - Cursor.Current.HotSpot.Y ) * 2 );
+							p.Offset( 0, -Cursor.Current.Size.Height - toolTipWindow.Height );
 						}
 
 						toolTipWindow.Location = p;
