@@ -105,6 +105,32 @@ namespace Dranefen.Tests
         }
 
         [Fact]
+        public void ColorDialogAddsAndRemovesTheSelectedCustomColor()
+        {
+            using (Dranefen.GUI.Dialogs.ColorDialog dialog = new Dranefen.GUI.Dialogs.ColorDialog())
+            {
+                dialog.CustomColors = new System.Collections.Generic.List<Color> { Color.Red, Color.Blue };
+                dialog.Color = Color.Lime;
+                Dranefen.GUI.Button add = Gui.Field<Dranefen.GUI.Button>(dialog, "btnAdd");
+                Assert.True(add.Enabled);
+                Gui.Click(add);
+                Assert.Equal(new[] { Color.Red, Color.Blue, Color.Lime }, dialog.CustomColors);
+
+                // Once confirmed, only the selected colour goes.
+                dialog.Color = Color.Red;
+                Gui.WhileModal(() => { Gui.Click(Gui.Field<Dranefen.GUI.Button>(dialog, "btnRemove")); return 0; }, () =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "CustomMessageBox" && f.Visible);
+                    if (box == null)
+                        return false;
+                    ((Dranefen.GUI.Button)box.Controls.Find("ynYesButton", true)[0]).PerformClick();
+                    return true;
+                });
+                Assert.Equal(new[] { Color.Blue, Color.Lime }, dialog.CustomColors);
+            }
+        }
+
+        [Fact]
         public void AdvancedColorPickerDrawsThePaletteInTheHueChosenForAGrey()
         {
             using (AdvancedColorPicker picker = new AdvancedColorPicker())

@@ -156,9 +156,9 @@ namespace Dranefen.GUI.Dialogs
 			this.btnAdd.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
 			this.toolTip1.SetToolTip(this.btnAdd, "Add the selected color to custom colors");
 			this.btnAdd.Click += delegate (object sender, System.EventArgs e) {
-				if (predefColorPicker3.CustomColors.Contains(predefColorPicker3.Color))
+				if (!predefColorPicker3.CustomColors.Contains(predefColorPicker3.Color))
 				{
-					predefColorPicker3.CustomColors.Remove(predefColorPicker3.Color);
+					predefColorPicker3.CustomColors.Add(predefColorPicker3.Color);
 					predefColorPicker3.UpdateColorsList();
 					UpdateButtons();
 				}
@@ -461,7 +461,7 @@ namespace Dranefen.GUI.Dialogs
 			}
 			bool isInList = predefColorPicker3.CustomColors.Contains(Color);
 			btnNew.Enabled = !isInList;
-			btnAdd.Enabled = isInList;
+			btnAdd.Enabled = !isInList;
 		}
 
 		private void tabsHost_SelectedPanelChanged(object sender, PanelsHost.HostedPanelEventArgs e)
@@ -500,7 +500,7 @@ namespace Dranefen.GUI.Dialogs
 			{
 				return;
 			}
-			predefColorPicker3.CustomColors.Clear();
+			predefColorPicker3.CustomColors.Remove(predefColorPicker3.Color);
 			predefColorPicker3.UpdateColorsList();
 			UpdateButtons();
 		}
