@@ -44,13 +44,13 @@ namespace Dranefen.Tests
         /// <summary>
         /// Prints the images through a new dialog, accepting its print dialog (all pages) with OK.
         /// </summary>
-        private static List<Bitmap> Print(UiHost ui, List<string> images, bool useMargins)
+        private static List<Bitmap> Print(UiHost ui, List<string> images, bool useMargins, PrintPreviewDialog.ImageRequestHandler handler = null)
         {
             PageRenderer renderer = new PageRenderer();
             ui.Do(delegate
             {
                 PrintPreviewDialog dialog = new PrintPreviewDialog();
-                dialog.SetImage(images);
+                dialog.SetImage(images, handler);
                 dialog.ApplySettings(useMargins);
                 PrintDocument document = (PrintDocument)typeof(PrintPreviewDialog).GetField("prevDoc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
                 document.PrintController = renderer;
@@ -103,6 +103,35 @@ namespace Dranefen.Tests
             }
             finally
             {
+                TreeFiles.Delete(root);
+            }
+        }
+
+        [Fact]
+        public void LeavesAnImageTheHandlerKeepsUndisposed()
+        {
+            string root = TreeFiles.Make();
+            List<string> images = new List<string> { Path.Combine(root, "Beta", "b1.png"), Path.Combine(root, "Alpha", "a1.png") };
+            Bitmap kept = new Bitmap(20, 20);
+            using (Graphics g = Graphics.FromImage(kept))
+                g.Clear(Color.Lime);
+            try
+            {
+                using (UiHost ui = new UiHost(() => new Form()))
+                {
+                    List<Bitmap> pages = Print(ui, images, true, delegate(object sender, PrintPreviewDialog.ImageRequestEventArgs e)
+                    {
+                        e.Image = kept;
+                        e.DisposeOnFinish = false;
+                    });
+                    Assert.Equal(2, pages.Count);
+                    Assert.True(TreeFiles.IsColor(pages[1].GetPixel(425, 550), Color.Lime));
+                    Assert.True(TreeFiles.IsColor(kept.GetPixel(0, 0), Color.Lime));
+                }
+            }
+            finally
+            {
+                kept.Dispose();
                 TreeFiles.Delete(root);
             }
         }

@@ -1436,6 +1436,9 @@ namespace Dranefen.GUI.Dialogs
             if (this.usingThumbPaths)
             {
                 Dranefen.General.Memory.DisposeObject(src);
+            }
+            if (arg == null || !object.ReferenceEquals(mem, arg.Image))
+            {
                 Dranefen.General.Memory.DisposeObject(mem);
             }
             if (this.imageRequest != null)
