@@ -38,6 +38,21 @@ namespace Dranefen.Tests
                 height.Value = 100;
                 Assert.Equal(new Size(200, 100), dialog.NewSize);
                 Assert.True(dialog.OriginalSizeChanged);
+
+                // Ticking proportions again returns to the original size the spinners show.
+                Gui.Field<Dranefen.GUI.CheckBox>(dialog, "chbKeepProportions").Checked = true;
+                Assert.Equal(800, width.Value);
+                Assert.Equal(new Size(800, 600), dialog.NewSize);
+                Assert.False(dialog.OriginalSizeChanged);
+                // A tiny width keeps the derived height at one pixel.
+                width.Value = 1;
+                Assert.Equal(1, height.Value);
+                Assert.Equal(new Size(1, 1), dialog.NewSize);
+            }
+            using (ResizeDialog tall = new ResizeDialog(new Size(600, 800), true))
+            {
+                Gui.Field<NumericUpDown>(tall, "ntxHeight").Value = 1;
+                Assert.Equal(new Size(1, 1), tall.NewSize);
             }
         }
 

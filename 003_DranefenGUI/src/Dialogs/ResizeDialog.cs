@@ -204,6 +204,7 @@ namespace Dranefen.GUI.Dialogs
                 if( chbKeepProportions.Checked )
                 {
                     providingSizeValue = true;
+                    sizeChanged = initialSize;
                     if( relatesToPercents )
                     {
                         ntxWidth.Value = 100;
@@ -216,6 +217,7 @@ namespace Dranefen.GUI.Dialogs
                     }
                     picProportions.Visible = true;
                     providingSizeValue = false;
+                    sizeHasChanged();
                 }
                 else
                 {
@@ -321,7 +323,7 @@ namespace Dranefen.GUI.Dialogs
                     {
                         // Truncates. For 800x600 (proportions 1.333), a width of 400 gives a
                         // height of 300.
-                        sizeChanged.Height = (int)( sizeChanged.Width / proportions );
+                        sizeChanged.Height = Math.Max( 1, (int)( sizeChanged.Width / proportions ) );
                         ntxHeight.Value = sizeChanged.Height;
                     }
                 }
@@ -354,7 +356,7 @@ namespace Dranefen.GUI.Dialogs
                     {
                         // Truncates as well, e.g. a height of 300 at 1.333 gives a width of 399 or
                         // 400, depending on float rounding.
-                        sizeChanged.Width = (int)( sizeChanged.Height * proportions );
+                        sizeChanged.Width = Math.Max( 1, (int)( sizeChanged.Height * proportions ) );
                         ntxWidth.Value = sizeChanged.Width;
                     }
                 }
