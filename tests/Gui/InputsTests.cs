@@ -61,6 +61,16 @@ namespace Dranefen.Tests
                 number.SmallChange = 1;
                 Raise(number, "OnKeyDown", new KeyEventArgs(Keys.Up));
                 Assert.Equal("43", number.Text);
+                // A whole-number box steps by whole numbers with the default small change, and
+                // takes the first digit of a number when its minimum has two digits.
+                NumericTextBox whole = new NumericTextBox(false, 10, 100);
+                whole.Value = 10;
+                Raise(whole, "OnKeyDown", new KeyEventArgs(Keys.Up));
+                Assert.Equal("11", whole.Text);
+                whole.Text = "";
+                KeyPressEventArgs first = new KeyPressEventArgs('5');
+                Raise(whole, "OnKeyPress", first);
+                Assert.False(first.Handled);
 
                 // Lengths are kept in inches and shown in the chosen unit.
                 int unitChanges = 0;

@@ -167,12 +167,12 @@ namespace Dranefen.Automation {
 		protected override void OnKeyDown(KeyEventArgs e) {
 			switch (e.KeyCode) {
 				case Keys.Up:
-					// Steps by SmallChange even when floating point is off; with the default 0.1
-					// an integer box gets a fraction that only shows up in the text.
-					Value+=mSmallChange;
+					// When floating point is off the SmallChange step is rounded up to a whole
+					// number, so the default 0.1 steps an integer box by 1.
+					Value+=mAllowFloatingPoint?mSmallChange:Math.Ceiling(mSmallChange);
 					break;
 				case Keys.Down:
-					Value-=mSmallChange;
+					Value-=mAllowFloatingPoint?mSmallChange:Math.Ceiling(mSmallChange);
 					break;
 				case Keys.Right:
 					break;
@@ -256,7 +256,7 @@ namespace Dranefen.Automation {
 						mValue=val;
 						return true;
 					}
-					return false;
+					return !mLockText && val>=0 && val<mMinimum && val<=mMaximum;
 				} else {
 					// Integer mode parses as long, so a decimal separator or exponent fails the
 					// parse and is rejected by the catch below.
@@ -265,7 +265,7 @@ namespace Dranefen.Automation {
 						mValue=val;
 						return true;
 					}
-					return false;
+					return !mLockText && val>=0 && val<mMinimum && val<=mMaximum;
 				}
 			} catch (Exception) {
 				return false;
