@@ -43,6 +43,8 @@ namespace Dranefen.GUI.Editors
 
                 // Blocks until the user picks a name or closes the drop-down.
                 ed.DropDownControl( list );
+                if( list.SelectedItem == null )
+                    return value;
                 // The chosen name is turned into a cursor by FromName, the current selection being
                 // passed as a string.
                 return CustomCursors.FromName( (string)list.SelectedItem );
