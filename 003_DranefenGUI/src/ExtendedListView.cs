@@ -109,9 +109,9 @@ namespace Dranefen.GUI
 				object m = ex.Value;
 				if (m != null)
 				{
-					if (m is Control)
+					if (m is EmbeddedControl)
 					{
-						ctl = m as Control;
+						ctl = ((EmbeddedControl)m).Instance;
 
 						ctl.Dispose();
 						ctl = null;
@@ -270,6 +270,10 @@ namespace Dranefen.GUI
 		private void update_item_value(Control control, string value)
 		{	
 			ListViewItem.ListViewSubItem itemSubItem = control_to_item(control);
+			if (itemSubItem == null)
+			{
+				return;
+			}
 			bool modified = false;
 
 			// Events fire only when the cell text actually changes, so the several handlers a

@@ -89,6 +89,10 @@ namespace Dranefen.Tests
                 editor.Text = "25";
                 Assert.Equal("25", list.Items[0].SubItems[1].Text);
                 Assert.Equal(1, edits);
+                // A detached control no longer edits the cell.
+                list.DetachControlFromItem(editor);
+                editor.Text = "30";
+                Assert.Equal("25", list.Items[0].SubItems[1].Text);
 
                 // Messages rotate on clicks.
                 Label shown = Gui.Field<Label>(messages, "messageLabel");
