@@ -238,8 +238,8 @@ namespace Dranefen.GUI
 
 		private void tvDirectories_NodeMouseHover(object sender, TreeNodeMouseHoverEventArgs e)
 		{
-			// The hovered node is the one handed to DoDragDrop. A drag therefore carries the node
-			// last reported by NodeMouseHover, not necessarily the node under the press point.
+			// The hovered node is replaced on MouseDown by the node under the press point, so a
+			// drag carries the node that was pressed.
 			m_HoveredNode = e.Node as DirectoryNode;
 			OnNodeMouseHover(this, new DirectoryNodeEventArgs(e.Node as DirectoryNode));
 		}
@@ -265,9 +265,15 @@ namespace Dranefen.GUI
 			// If node don't contain sub nodes
 			if (e.Node.Nodes.Count == 0)
             {
-				// An exception from GetDirectories, for example for a folder that cannot be read,
-				// is not caught here.
-				DirectoryInfo[] subDirs = node.Info.GetDirectories();
+				// A folder that cannot be read, for example, is left without subfolders.
+				DirectoryInfo[] subDirs;
+				try
+				{
+					subDirs = node.Info.GetDirectories();
+				}
+				catch (UnauthorizedAccessException) { return; }
+				catch (IOException) { return; }
+				catch (System.Security.SecurityException) { return; }
 
 				for (int i = 0; i < subDirs.Length; ++i)
 				{
@@ -347,6 +353,7 @@ namespace Dranefen.GUI
 			tvDirectories.MouseDown += new MouseEventHandler((object sender, MouseEventArgs e) =>
 			{
 				m_DragStartPoint = e.Location;
+				m_HoveredNode = tvDirectories.GetNodeAt(e.Location) as DirectoryNode;
 				if (m_AllowDragItem)
 				{
 					m_DragPending = true;
