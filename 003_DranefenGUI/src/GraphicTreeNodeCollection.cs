@@ -25,7 +25,17 @@ namespace Dranefen.GUI
 		public GraphicTreeNode this[int index]
 		{
 			get { return list[index]; }
-			set { list[index] = value; }
+			set {
+				GraphicTreeNode old = list[index];
+				old.Deselect(true);
+				value.parent = Owner;
+				value.treeView = Owner.TreeView;
+				list[index] = value;
+				old.parent = null;
+				old.treeView = null;
+				if(value.parent != null)
+					if(value.parent.IsExpanded) Changed();
+			}
 		}
 		
 		public GraphicTreeNode Add(string text)
