@@ -439,9 +439,9 @@ namespace Dranefen.GUI
                 {
                     this.__stringFormat.Dispose ();
                 }
-                if (this.__captionFont != null)
+                if (this.__sharedCaptionFont != null)
                 {
-                    this.__captionFont.Dispose ();
+                    this.__sharedCaptionFont.Dispose ();
                 }
                 if (this.__borderPen != null)
                 {

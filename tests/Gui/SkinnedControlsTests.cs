@@ -127,6 +127,7 @@ namespace Dranefen.Tests
         [Fact]
         public void MenuOpensItsItemsAndHeaderAndGroupBoxDraw()
         {
+            Font shared;
             using (Form form = new Form())
             {
                 Dranefen.GUI.Menu menu = Add(form, new Dranefen.GUI.Menu(), 0, 0, 200, 24);
@@ -158,7 +159,11 @@ namespace Dranefen.Tests
                 Gui.Draw(menu).Dispose();
                 Gui.Draw(header).Dispose();
                 Gui.Draw(group).Dispose();
+                shared = new Font(FontFamily.GenericSansSerif, 9f);
+                group.CaptionFont = shared;
             }
+            // Disposing the group box leaves the caption font usable.
+            Assert.True(shared.GetHeight() > 0);
         }
     }
 }
