@@ -300,10 +300,10 @@ namespace Dranefen.GUI {
             if (this.CurrentHeader.UseBaseColor) {
                 // The text is drawn with the base color first and then again with the control's
                 // ForeColor. This is the control's own ForeColor, not the format's.
-                TextRenderer.DrawText(e.Graphics, this.Text, this.CurrentHeader.Font, rect, this.BaseColor, this.TextFormatFlags);
+                e.Graphics.DrawString(this.Text, this.CurrentHeader.Font, new SolidBrush(this.BaseColor), rect, this.TextFormat);
             }
 
-            TextRenderer.DrawText(e.Graphics, this.Text, this.CurrentHeader.Font, rect, this.ForeColor, this.TextFormatFlags);
+            e.Graphics.DrawString(this.Text, this.CurrentHeader.Font, new SolidBrush(this.ForeColor), rect, this.TextFormat);
         }
         /// <summary>
         /// Updates the skin of the control.
@@ -459,7 +459,7 @@ namespace Dranefen.GUI {
             }
 
             public void Dispose() {
-                if (this.Font != null) {
+                if (this.Font != null && !object.ReferenceEquals(this.Font, Control.DefaultFont)) {
                     this.Font.Dispose();
                 }
             }

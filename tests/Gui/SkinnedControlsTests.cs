@@ -161,9 +161,11 @@ namespace Dranefen.Tests
                 Gui.Draw(group).Dispose();
                 shared = new Font(FontFamily.GenericSansSerif, 9f);
                 group.CaptionFont = shared;
+                header.Headers["Plain"] = new Header.HeaderFormat("Plain");
             }
-            // Disposing the group box leaves the caption font usable.
+            // Disposing the controls leaves the caption font and the default font usable.
             Assert.True(shared.GetHeight() > 0);
+            Assert.True(Control.DefaultFont.GetHeight() > 0);
         }
     }
 }
