@@ -535,18 +535,22 @@ namespace Dranefen.GUI
 			{
 				// Moves past the wrapper onto SearchPatterns so its Length attribute can be read.
 				reader.Read();
+				reader.MoveToContent();
 				// Length sets how many pattern elements follow. If it does not match the real
 				// count, reading gets out of step with the rest of the document.
 				int spsl = Int32.Parse(reader.GetAttribute("Length"));
 				this._searchPatterns = new string[spsl];
+				bool spse = reader.IsEmptyElement;
+				reader.ReadStartElement("SearchPatterns");
 				int i;
 				for(i = 0; i < spsl; i++)
 					this._searchPatterns[i] = reader.ReadElementString();
 
-				reader.ReadEndElement();
+				if(!spse)
+					reader.ReadEndElement();
 				reader.ReadStartElement("Data");
 				XmlSerializer xrs = new XmlSerializer(typeof(CachedFolderData));
-				while(reader.NodeType != System.Xml.XmlNodeType.EndElement)
+				while(reader.MoveToContent() != System.Xml.XmlNodeType.EndElement)
 				{
 					var fd = xrs.Deserialize(reader) as CachedFolderData;
 					// Patterns are not stored per entry, so every loaded entry shares the

@@ -82,5 +82,26 @@ namespace Dranefen.Tests
                 File.Delete(copy);
             }
         }
+
+        [Fact]
+        public void CachedFoldersWithoutSearchPatternsLoadBack()
+        {
+            string root = TreeFiles.Make();
+            string state = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                ImageFoldersTreeView.CachedFolders cache = new ImageFoldersTreeView.CachedFolders();
+                cache.GetFolderData(Path.Combine(root, "Alpha"));
+                cache.SaveState(state);
+                string saved = File.ReadAllText(state);
+                ImageFoldersTreeView.CachedFolders.LoadState(state).SaveState(state);
+                Assert.Equal(saved, File.ReadAllText(state));
+            }
+            finally
+            {
+                TreeFiles.Delete(root);
+                File.Delete(state);
+            }
+        }
     }
 }
