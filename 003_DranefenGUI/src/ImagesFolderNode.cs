@@ -306,17 +306,20 @@ namespace Dranefen.GUI
 								if(pictUsed == 0)
 								{
 									drawPoint = new Point((nodeHeight - pictureSize) / 2, (int)(nodeHeight * 0.4));
-									ImagesFolderNode._drawPreviewImage(pvg, new Bitmap(ThumbnailsManager.GetThumbnail(filePaths[max], new Size(128, 128)).ThumbnailPath), drawPoint, new Size(pictureSize, pictureSize), 0, nodeHeight);
+									using(var bmp = new Bitmap(ThumbnailsManager.GetThumbnail(filePaths[max], new Size(128, 128)).ThumbnailPath))
+										ImagesFolderNode._drawPreviewImage(pvg, bmp, drawPoint, new Size(pictureSize, pictureSize), 0, nodeHeight);
 								}
 								else if(pictUsed == 1)
 								{
 									drawPoint = new Point((int)(nodeHeight * 0.4), (int)(nodeHeight * 0.25));
-									ImagesFolderNode._drawPreviewImage(pvg, new Bitmap(ThumbnailsManager.GetThumbnail(filePaths[max], new Size(128, 128)).ThumbnailPath), drawPoint, new Size(pictureSize, pictureSize), 0, nodeHeight);
+									using(var bmp = new Bitmap(ThumbnailsManager.GetThumbnail(filePaths[max], new Size(128, 128)).ThumbnailPath))
+										ImagesFolderNode._drawPreviewImage(pvg, bmp, drawPoint, new Size(pictureSize, pictureSize), 0, nodeHeight);
 								}
 								else if(pictUsed == 2)
 								{
 									drawPoint = new Point((int)(nodeHeight * 0.1), (int)(nodeHeight * 0.1));
-									ImagesFolderNode._drawPreviewImage(pvg, new Bitmap(ThumbnailsManager.GetThumbnail(filePaths[max], new Size(128, 128)).ThumbnailPath), drawPoint, new Size(pictureSize, pictureSize), 0, nodeHeight);
+									using(var bmp = new Bitmap(ThumbnailsManager.GetThumbnail(filePaths[max], new Size(128, 128)).ThumbnailPath))
+										ImagesFolderNode._drawPreviewImage(pvg, bmp, drawPoint, new Size(pictureSize, pictureSize), 0, nodeHeight);
 								}
 							}
 							catch
@@ -366,7 +369,8 @@ namespace Dranefen.GUI
 							drawSize.Height + (adjustY * 2)));
 
 				folderImageGraphics.InterpolationMode = InterpolationMode.Bilinear;
-				folderImageGraphics.DrawImage(ThumbnailCreator.FromImage(image, new ThumbnailAttributes(drawSize, ThumbnailFitTypes.ZoomAndCut)), new Rectangle(drawPoint, drawSize));
+				using(var thumb = ThumbnailCreator.FromImage(image, new ThumbnailAttributes(drawSize, ThumbnailFitTypes.ZoomAndCut)))
+					folderImageGraphics.DrawImage(thumb, new Rectangle(drawPoint, drawSize));
 				// Resets any rotation so later drawing on the same Graphics is not turned.
 				folderImageGraphics.ResetTransform();
 			}
@@ -400,8 +404,8 @@ namespace Dranefen.GUI
 						var newFolder = new ImagesFolderNode(this.Host, node);
 						if(this.Host.ShowAllFolders)
 						{
-							node.AddFolder(newFolder);
 							newFolder.Info = di;
+							this._addFolderOnUi(node, newFolder);
 							continue;
 						}
 
@@ -410,7 +414,7 @@ namespace Dranefen.GUI
 						// Nodes made for empty folders were never added to any list, so they are
 						// just dropped.
 						if(newFolder._folderData.__filesCount > 0)
-							node.AddFolder(newFolder);
+							this._addFolderOnUi(node, newFolder);
 						else
 						{
 							newFolder.__preFetchSubfolders(di, node);
@@ -423,6 +427,18 @@ namespace Dranefen.GUI
 				this._isSubFoldersBuilded = true;
 				this.Host._performAutoAdjust();
 				this.Host.Invalidate();
+			}
+
+			/// <summary>
+			/// The scan runs on a worker thread too, so the list the UI reads is changed on the UI
+			/// thread only.
+			/// </summary>
+			private void _addFolderOnUi(ImagesFolderNode node, ImagesFolderNode newFolder)
+			{
+				if(this.Host.InvokeRequired)
+					this.Host.Invoke((MethodInvoker)delegate { node.AddFolder(newFolder); });
+				else
+					node.AddFolder(newFolder);
 			}
 
 			/// <summary>
