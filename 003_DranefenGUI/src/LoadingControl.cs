@@ -88,5 +88,12 @@ namespace Dranefen.GUI {
 				timer.Start();
 			}
 		}
+		protected override void Dispose(bool disposing) {
+			if(disposing) {
+				timer.Stop();
+				timer.Dispose();
+			}
+			base.Dispose(disposing);
+		}
 	}
 }
