@@ -28,6 +28,10 @@ namespace Dranefen.GUI
             {
                 messageList.Add(msg);
             }
+            if (messageList.Count > 0)
+            {
+                ForceShow();
+            }
         }
 
         #region Private declarations

@@ -96,6 +96,7 @@ namespace Dranefen.Tests
 
                 // Messages rotate on clicks.
                 Label shown = Gui.Field<Label>(messages, "messageLabel");
+                Assert.Equal("first", shown.Text);
                 messages.ForceShow();
                 Assert.Equal("first", shown.Text);
                 Raise(shown, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
