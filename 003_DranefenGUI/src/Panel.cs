@@ -177,7 +177,7 @@ namespace Dranefen.GUI
 		{
 			// LParam packs the cursor position in screen coordinates, so both rectangles below are
 			// moved to screen space before testing.
-			Point screenMouse = new Point((int)m.LParam);
+			Point screenMouse = new Point(unchecked((int)m.LParam.ToInt64()));
 			Rectangle rect = new Rectangle( new Point(CurrentStructure.Normal.Left.Width, Height -SystemInformation.HorizontalScrollBarHeight - CurrentStructure.Normal.Bottom.Height ) , new Size(Width - CurrentStructure.Normal.Left.Width - CurrentStructure.Normal.Right.Width , SystemInformation.HorizontalScrollBarHeight ));
 			rect.Location = PointToScreen(rect.Location);
 			// Shifting by the top-left corner size lines the client-based rectangle up with the

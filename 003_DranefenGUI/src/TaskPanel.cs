@@ -487,7 +487,7 @@ namespace Dranefen.GUI
 		{
             // LParam carries the cursor in screen coordinates, packed as x in the low word and y
             // in the high word.
-            Point point = new Point(((IntPtr)m.LParam).ToInt32());
+            Point point = new Point(unchecked((int)m.LParam.ToInt64()));
 			
 			// Check if hit on bottom corners of panel if resizing is enabled.
 			if (this.EnableResize)
@@ -840,7 +840,7 @@ namespace Dranefen.GUI
 		/// </summary>
 		private bool HitTestStateButton(IntPtr lParam, ButtonEventType eventType)
 		{
-            Point point = new Point(lParam.ToInt32());
+            Point point = new Point(unchecked((int)lParam.ToInt64()));
 			
 			// Check if state button was hit.
 			if (this.EnableStateChange)
@@ -886,7 +886,7 @@ namespace Dranefen.GUI
 			// Check if close button was hit if it exists.
 			if (this.EnableClose)
 			{
-                Point point = new Point(lParam.ToInt32());
+                Point point = new Point(unchecked((int)lParam.ToInt64()));
 				Rectangle closeButtonRect = new Rectangle(new Point(this.Width
 					- this.CloseButtonLocation.X, this.CloseButtonLocation.Y),
 					this.closeButton.Normal.Size);
