@@ -110,11 +110,15 @@ namespace Dranefen.GUI
 
 		protected override void OnControlRemoved(ControlEventArgs e)
 		{
-			// When the selected panel is removed, selection moves to whichever control is first in
+			// When the selected panel is removed, selection moves to the first HostedPanel left in
 			// the collection.
 			if(SelectedPanel == e.Control)
-				if(Controls.Count > 0)
-				SelectedPanel = (HostedPanel)Controls[0];
+				foreach(Control c in Controls)
+					if(c is HostedPanel)
+				{
+					SelectedPanel = (HostedPanel)c;
+					break;
+				}
 			base.OnControlRemoved (e);
 		}
 
@@ -141,11 +145,11 @@ namespace Dranefen.GUI
 		#region Public Methods
 		public void SelectPanel(string name)
 		{	
-			// The loop casts each child to HostedPanel, so a child of any other type throws here.
-			foreach(HostedPanel panel in Controls)
-				if(panel.Name == name)
+			// Children that are not HostedPanels are skipped.
+			foreach(Control panel in Controls)
+				if(panel is HostedPanel && panel.Name == name)
 			{
-				SelectedPanel = panel;
+				SelectedPanel = (HostedPanel)panel;
 				return;
 			}
 		}

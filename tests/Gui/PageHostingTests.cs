@@ -43,6 +43,12 @@ namespace Dranefen.Tests
                 Assert.Same(second, host.SelectedPanel);
                 Assert.True(second.Visible);
                 Assert.False(first.Visible);
+
+                // A page is selected by name past the tabs in the same host.
+                host.SelectedPanel = first;
+                second.Name = "second";
+                host.SelectPanel("second");
+                Assert.Same(second, host.SelectedPanel);
             }
         }
 
