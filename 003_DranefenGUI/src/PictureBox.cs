@@ -344,6 +344,9 @@ namespace Dranefen.GUI
 								break;
 						}
 
+						if (this._prevImg != null)
+							this._prevImg.Dispose();
+
 						this._prevImg = ThumbnailCreator.FromImage(this.Image, attr);
 						// The brush is only needed while the thumbnail is created.
 						Memory.DisposeObject(attr.BackgroundBrush);
