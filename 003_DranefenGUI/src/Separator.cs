@@ -69,6 +69,10 @@ namespace Dranefen.GUI
   protected override void OnPaint(PaintEventArgs e)
   {
    Graphics graphics = e.Graphics;
+   if (ClientRectangle.Width <= 0 || ClientRectangle.Height <= 0)
+   {
+    return;
+   }
    graphics.FillRectangle(new LinearGradientBrush(ClientRectangle, nearColor, farColor, angle), ClientRectangle);
   }
  }
