@@ -652,7 +652,10 @@ namespace Dranefen.GUI
 						// Without effects the height jumps straight to the target. The open height
 						// is saved first so that reopening can restore it.
 						this.closedHeight = this.MinimumSize.Height;
-						this.openHeight = this.Height;
+						if (this.Height != this.closedHeight)
+						{
+							this.openHeight = this.Height;
+						}
 						this.Height = this.closedHeight;
 					}
 				}

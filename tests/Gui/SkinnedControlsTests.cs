@@ -98,6 +98,11 @@ namespace Dranefen.Tests
                 task.State = TaskPanel.StateTypes.Open;
                 Assert.Equal(120, task.Height);
                 Assert.Equal(2, stateChanges);
+                // Closing an already closed panel keeps its open height.
+                task.State = TaskPanel.StateTypes.Closed;
+                task.State = TaskPanel.StateTypes.Closed;
+                task.State = TaskPanel.StateTypes.Open;
+                Assert.Equal(120, task.Height);
 
                 Assert.Equal(16, progress.Height);
                 progress.Value = 50;
