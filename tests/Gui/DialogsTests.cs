@@ -109,6 +109,10 @@ namespace Dranefen.Tests
                 Mouse(angle, "OnMouseUp", 31, 0, 1);
                 Assert.Equal(0, angle.Angle);
 
+                // A family can be picked before any font is set.
+                Gui.Field<ComboBox>(font, "fontName_box").SelectedIndex = 0;
+                Assert.NotNull(font.SelectedFont);
+
                 int fontChanges = 0;
                 font.SelectedFontChanged += delegate { fontChanges++; };
                 font.SelectedFont = new Font(FontFamily.GenericSansSerif, 10f);

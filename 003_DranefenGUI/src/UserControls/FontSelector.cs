@@ -58,9 +58,9 @@ namespace Dranefen.GUI.UserControls {
         
         #region Event handlers
         void FontNameChanged(object sender, EventArgs e) {
-            // Keeps the current size and style and swaps only the family; assumes a font has
-            // already been set.
-            FontChanged(((FontFamilyWrapper)fontName_box.SelectedItem).Family, font.Size, font.Style);
+            // Keeps the current size and style and swaps only the family; uses the control's font
+            // when none has been set yet.
+            FontChanged(((FontFamilyWrapper)fontName_box.SelectedItem).Family, (font ?? Font).Size, (font ?? Font).Style);
         }
         
         void ColourPickSelect(object sender, EventArgs e) { PickColour(); }
@@ -107,7 +107,7 @@ namespace Dranefen.GUI.UserControls {
         /// <summary>
         /// Runs only after validation passed, so the size text is a positive number here.
         /// </summary>
-        void SizeOnValidated(object sender, EventArgs e) { FontChanged(font.FontFamily, float.Parse(fontSize_box.Text), font.Style); }
+        void SizeOnValidated(object sender, EventArgs e) { FontChanged((font ?? Font).FontFamily, float.Parse(fontSize_box.Text), (font ?? Font).Style); }
         
         void picker_Click(object sender, EventArgs e) { PickColour(); }
         #endregion
