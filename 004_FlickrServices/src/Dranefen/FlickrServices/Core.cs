@@ -251,22 +251,22 @@ namespace Dranefen.FlickrServices
         public int MinLatitude
         {
             get { return m_MinLatitude; }
-            set { m_MinLatitude = value > 180 ? 180 : ((m_MinLatitude < -90) ? 90 : value); }
+            set { m_MinLatitude = value > 180 ? 180 : ((value < -90) ? -90 : value); }
         }
         public int MaxLatitude
         {
             get { return m_MaxLatitude; }
-            set { m_MaxLatitude = value > 180 ? 180 : ((m_MaxLatitude < -90) ? 90 : value); }
+            set { m_MaxLatitude = value > 180 ? 180 : ((value < -90) ? -90 : value); }
         }
         public int MinLongitude
         {
             get { return m_MinLongitude; }
-            set { m_MinLongitude = value > 180 ? 180 : ((m_MinLongitude < -90) ? 90 : value); }
+            set { m_MinLongitude = value > 180 ? 180 : ((value < -90) ? -90 : value); }
         }
         public int MaxLongitude
         {
             get { return m_MaxLongitude; }
-            set { m_MaxLongitude = value > 180 ? 180 : ((m_MaxLongitude < -90) ? 90 : value); }
+            set { m_MaxLongitude = value > 180 ? 180 : ((value < -90) ? -90 : value); }
         }
         /// <summary>
         /// Output order is longitude before latitude, minimum corner first, then maximum corner.
