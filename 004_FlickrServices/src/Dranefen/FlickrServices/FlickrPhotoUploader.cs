@@ -347,19 +347,21 @@ namespace Dranefen.FlickrServices
         /// Shared path for blocking and background uploads. A wait handle is created only when wait
         /// is true. In background mode completion is reported only through events. Every exception
         /// is swallowed here, including the one for a second concurrent upload, so callers learn of
-        /// a failure only through UploadFailed, or not at all if building the request failed.
+        /// a failure only through UploadFailed.
         /// </summary>
         private void SendPhoto(bool wait)
         {
             HttpWebRequest webRequest = null;
             Stream httpRequestStream = null;
             InternalUploadProgress progress = null;
+            bool busyFlagSet = false;
 
             try
             {
-                // The busy flag is cleared only by SetUploadCompletedEvent, that is, after a
-                // response has been read. A send that fails or is aborted leaves it set, and any
-                // later call on this instance is then rejected.
+                // Once the worker has started, the busy flag is cleared only by
+                // SetUploadCompletedEvent, that is, after a response has been read. A send that
+                // fails or is aborted there leaves it set, and any later call on this instance is
+                // then rejected.
                 if (m_asyncUploadInProgress)
                     throw new System.Exception("An unfinished upload process is already in progress.");
 
@@ -367,6 +369,7 @@ namespace Dranefen.FlickrServices
                 // before WaitOne is reached.
                 m_uploadEvent = wait ? new ManualResetEvent(false) : null;
                 m_asyncUploadInProgress = true;
+                busyFlagSet = true;
 
                 Hashtable attributes = new Hashtable();
 
@@ -390,8 +393,13 @@ namespace Dranefen.FlickrServices
                 if (wait)
                     m_uploadEvent.WaitOne();
             }
-            catch
+            catch (System.Exception ex)
             {
+                if (busyFlagSet && progress == null)
+                    m_asyncUploadInProgress = false;
+
+                OnUploadFailed(this, new FlickrPhotoTransferFailed(null, ex));
+
                 if (webRequest != null) 
                     webRequest.Abort();
 
