@@ -41,7 +41,10 @@ namespace Dranefen.FlickrServices
         {
             // Loading replaces the whole list rather than merging into it.
             m_Entities.Clear();
+            bool isEmpty = reader.IsEmptyElement;
             reader.ReadStartElement();
+            if (isEmpty)
+                return;
             // Reads one EntityData element per pass until the list's closing tag; every element
             // must follow the exact nesting WriteXml produces, or the reads below throw.
             while (reader.NodeType != XmlNodeType.EndElement)
@@ -60,6 +63,7 @@ namespace Dranefen.FlickrServices
                 // Add throws if two EntityData elements carry the same key attribute.
                 m_Entities.Add(entityKey, new CallDetails(callID, dateCalled));
             }
+            reader.ReadEndElement();
         }
 
         public void WriteXml(System.Xml.XmlWriter writer)
