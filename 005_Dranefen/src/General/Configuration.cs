@@ -41,10 +41,10 @@ namespace Dranefen.General
             m_AutoSave = autoSave;
             m_Encrypt = encrypt;
 
-            // The mutex name is built from a fresh random string, so each instance gets its own
-            // lock and two instances never share one, even for the same configuration name.
-            string randomGeneratedString = ValueGenerator.GenerateRandomString(32);
-            m_ConfigurationFileLock = new Mutex(false, string.Format("Global\\{{{0}}}", randomGeneratedString));
+            // The mutex name is built from the configuration name, so every instance and process
+            // working on the same configuration shares one lock.
+            string lockName = (configurationName ?? GetType().FullName).Replace('\\', '/');
+            m_ConfigurationFileLock = new Mutex(false, string.Format("Global\\{{Configuration.{0}}}", lockName));
 
             // Loading runs last, after the name, encryption flag and lock are set, because
             // LoadConfiguration needs all three.
