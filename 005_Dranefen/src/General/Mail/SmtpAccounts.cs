@@ -260,7 +260,7 @@ namespace Dranefen.General.Mail
         }
 
         /// <summary>
-        /// 返回用户名域名密码。
+        /// 返回用户名域名。
         /// 生成：
         /// 2012/5/18 16:45:41
         /// </summary>
@@ -270,7 +270,7 @@ namespace Dranefen.General.Mail
             // "u1".
             string userNameAndDomain = string.IsNullOrEmpty(this.Domain) ? this.UserName : string.Format("{0}@{1}", this.UserName, this.Domain);
 
-            return string.Format("{0} - {1}", userNameAndDomain, this.Password);
+            return userNameAndDomain;
         }
     }
 
