@@ -59,10 +59,15 @@ namespace Dranefen.General
             if (diff > Interval)
             {
                 timer.Stop();
+                List<T> batch;
+                lock (items)
+                    batch = new List<T>(items);
                 OnUpdate(this, EventArgs.Empty);
-                // The list is cleared after the handlers return, so handlers can still enumerate
-                // the batch.
-                items.Clear();
+                // The batch is removed after the handlers return, so handlers can still enumerate
+                // it; items added meanwhile stay for the next Update.
+                lock (items)
+                    foreach (T done in batch)
+                        items.Remove(done);
             }
         }
 
@@ -84,9 +89,12 @@ namespace Dranefen.General
         public void Add(T item)
         {
             // A duplicate is not stored twice, but it still restarts the idle countdown.
-            if (!items.Contains(item))
-                items.Add(item);
-            lastupdate = Environment.TickCount;
+            lock (items)
+            {
+                if (!items.Contains(item))
+                    items.Add(item);
+                lastupdate = Environment.TickCount;
+            }
             if (!timer.Enabled)
                 startTimer();
         }
@@ -96,20 +104,23 @@ namespace Dranefen.General
         /// </summary>
         public void Remove(T item)
         {
-            if (items.Contains(item))
-                items.Remove(item);
+            lock (items)
+                if (items.Contains(item))
+                    items.Remove(item);
         }
 
         public void Clear()
         {
-            items.Clear();
+            lock (items)
+                items.Clear();
         }
         public void Cancel()
         {
             stopTimer();
             // Cancelled is raised before clearing, so handlers still see the pending items.
             OnCancelled(this, EventArgs.Empty);
-             items.Clear();
+             lock (items)
+                 items.Clear();
         }
         /// <summary>
         /// Items are kept after this Update; call Clear to drop them.
@@ -146,7 +157,9 @@ namespace Dranefen.General
         /// </summary>
         IEnumerator<T> IEnumerable<T>.GetEnumerator()
         {
-            List<T> ret = new List<T>(items);
+            List<T> ret;
+            lock (items)
+                ret = new List<T>(items);
             return ret.GetEnumerator();
         }
         #endregion
@@ -155,7 +168,9 @@ namespace Dranefen.General
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            List<T> ret = new List<T>(items);
+            List<T> ret;
+            lock (items)
+                ret = new List<T>(items);
             return ret.GetEnumerator();
         }
 
