@@ -95,7 +95,10 @@ namespace Dranefen.General
         public void ReadXml(XmlReader reader)
         {
             XmlSerializer s = new XmlSerializer(typeof(Parameter));
+            bool isEmpty = reader.IsEmptyElement;
             reader.Read();
+            if (isEmpty)
+                return;
             while (reader.NodeType != XmlNodeType.EndElement)
             {
                 Parameter p = (Parameter)s.Deserialize(reader);
@@ -104,6 +107,7 @@ namespace Dranefen.General
                 reader.MoveToContent();
                 m_Parameters.Add(p.Name, p.Values);
             }
+            reader.ReadEndElement();
         }
 
         public void WriteXml(XmlWriter writer)
