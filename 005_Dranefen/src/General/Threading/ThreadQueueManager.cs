@@ -254,9 +254,9 @@ namespace Dranefen.General.Threading {
                 // already wait, or when the cap is reached, keeping first-in first-out order.
                 if(!_autoThreadStart || (_queuedThreads.Count > 0 || _runningThreads.Count >= _maxRunningThreads)) {
 
-                    // A limit of zero accepts any number of jobs; otherwise the call throws once
+                    // A limit of zero or less accepts any number of jobs; otherwise the call throws once
                     // the queue holds _queueMaxLength items.
-                    if(_queueMaxLength == 0 || _queuedThreads.Count < _queueMaxLength) _queuedThreads.Enqueue(internalThread);
+                    if(_queueMaxLength <= 0 || _queuedThreads.Count < _queueMaxLength) _queuedThreads.Enqueue(internalThread);
                     else {
                         throw new Exception(Resources.QUEUE_IS_FULL);
                     }
@@ -315,6 +315,7 @@ namespace Dranefen.General.Threading {
                 if(threadsToAbort != null) {
                     if(wait) {
                         Boolean threadsAreTerminatedTest = false;
+                        Int32 waitStart = Environment.TickCount;
                         while(!threadsAreTerminatedTest) {
                             threadsAreTerminatedTest = true;
                             // Releases the lock for up to 100 ms per pass so finishing workers can
@@ -324,6 +325,7 @@ namespace Dranefen.General.Threading {
                                 internalThread = (QueuedThread)threadsToAbort[n];
                                 if(internalThread.Instance.IsAlive) threadsAreTerminatedTest = false;
                             }
+                            if(!threadsAreTerminatedTest && waitTimeout > 0 && Environment.TickCount - waitStart >= waitTimeout) break;
                         }
                         // Clearing after the wait drops any entries the workers did not remove
                         // themselves.
@@ -402,7 +404,7 @@ namespace Dranefen.General.Threading {
 
         private void DequeueAndStartThread() {
             lock(_lockObject) {
-                if(_queuedThreads.Count > 0 && _runningThreads.Count < _maxRunningThreads) {
+                if(_autoThreadStart && _queuedThreads.Count > 0 && _runningThreads.Count < _maxRunningThreads) {
                     QueuedThread data = _queuedThreads.Dequeue();
                     this.StartThread(data);
                 }
