@@ -58,6 +58,36 @@ namespace Dranefen.Tests
             }
         }
 
+        // After an edit the bitmap is a new in-memory one; the one-argument save keeps the loaded format.
+        [Fact]
+        public void SavesAnEditedImageInItsOriginalFormat()
+        {
+            string source = ThumbnailTests.WriteImage(40, 20);
+            try
+            {
+                using (ImageEditor editor = new ImageEditor(source))
+                using (MemoryStream saved = new MemoryStream())
+                {
+                    editor.Resize(50);
+                    editor.SaveImage(saved);
+                    saved.Position = 0;
+                    using (Image image = Image.FromStream(saved))
+                        Assert.Equal(ImageFormat.Png.Guid, image.RawFormat.Guid);
+                }
+            }
+            finally
+            {
+                File.Delete(source);
+            }
+        }
+
+        [Fact]
+        public void ConvertsOneBitImagesToArgb()
+        {
+            using (Bitmap converted = ImageEditor.ConvertIndexedToARGB(new Bitmap(8, 8, PixelFormat.Format1bppIndexed), true))
+                Assert.Equal(PixelFormat.Format32bppArgb, converted.PixelFormat);
+        }
+
         private static bool[] Pixels(Bitmap bitmap, System.Func<Color, bool> test)
         {
             bool[] result = new bool[bitmap.Width * bitmap.Height];

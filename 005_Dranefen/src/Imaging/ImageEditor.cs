@@ -140,7 +140,7 @@ namespace Dranefen.Imaging
 		/// <param name="stream">The stream, which to save the image in.</param>
 		public void SaveImage(Stream stream)
 		{
-			SaveImage(stream, m_Bitmap.RawFormat);
+			SaveImage(stream, m_OriginalFormat);
 		}
 
 		/// <summary>
@@ -316,7 +316,7 @@ namespace Dranefen.Imaging
 		/// <param name="filename">The file, which to save the image in.</param>
 		public void SaveImage(string filename)
 		{
-			SaveImage(filename, m_Bitmap.RawFormat);
+			SaveImage(filename, m_OriginalFormat);
 		}
 
 		/// <summary>
@@ -671,6 +671,7 @@ namespace Dranefen.Imaging
 
 						thumbnailStream = new MemoryStream(thumbnail.Length);
 						thumbnailStream.Write(thumbnail, 0, thumbnail.Length);
+						thumbnailStream.Position = 0L;
 
 						sourceImage = Image.FromStream(thumbnailStream);
 
@@ -784,9 +785,9 @@ namespace Dranefen.Imaging
 
 		public static Bitmap ConvertIndexedToARGB(Bitmap bitmap, bool disposeOld)
 		{
-			// Only these two exact pixel format values are converted; any other bitmap is returned
+			// Only indexed pixel formats are converted; any other bitmap is returned
 			// as it is.
-			if (bitmap.PixelFormat == PixelFormat.Indexed || bitmap.PixelFormat == PixelFormat.Format8bppIndexed)
+			if ((bitmap.PixelFormat & PixelFormat.Indexed) == PixelFormat.Indexed || bitmap.PixelFormat == PixelFormat.Format8bppIndexed)
 			{
 				Bitmap newBitmap = new Bitmap(bitmap.Width, bitmap.Height, PixelFormat.Format32bppArgb);
 				Graphics g = Graphics.FromImage(newBitmap);
@@ -808,7 +809,8 @@ namespace Dranefen.Imaging
 		public static Bitmap GetUnlockedCopy(string filename)
 		{
 			string path = filename;
-			return GetUnlockedCopy(Image.FromFile(path) as Bitmap);
+			using (Bitmap source = Image.FromFile(path) as Bitmap)
+				return GetUnlockedCopy(source);
 		}
 
 		public static Bitmap GetUnlockedCopy(Bitmap i)
