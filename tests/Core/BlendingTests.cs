@@ -52,5 +52,16 @@ namespace Dranefen.Tests
             Assert.Equal(64, multiplied.GetPixel(0, 0).R);
             Assert.Equal(191, screened.GetPixel(0, 0).R);
         }
+
+        // Overlay branches on the destination: a dark source over a light destination screens.
+        [Fact]
+        public void OverlayFollowsTheDestination()
+        {
+            Bitmap source = new Bitmap(1, 1), target = new Bitmap(1, 1);
+            source.SetPixel(0, 0, Color.FromArgb(255, 100, 100, 100));
+            target.SetPixel(0, 0, Color.FromArgb(255, 200, 200, 200));
+            ImageBlender.Blend(source, target, null, PhotoshopBlenders.Overlay);
+            Assert.InRange(target.GetPixel(0, 0).R, 187, 189);
+        }
     }
 }

@@ -266,11 +266,11 @@ namespace Dranefen.Imaging
 
         public static void OverlayBlender(byte sA, byte sR, byte sG, byte sB, ref byte dA, ref byte dR, ref byte dG, ref byte dB, double factor)
         {
-            // Same as HardLight with the operands in the other order, but the branch is still
-            // chosen by the source channel.
-            dR = (sR < 128) ? (byte)Math.Max(Math.Min((float)(dR / 255.0f * sR / 255.0f * 255.0f * 2), (float)255.0), (float)0.0) : (byte)Math.Max(Math.Min((float)(255.0f - (255.0f - dR) / 255.0f * (255.0f - sR) / 255.0f * 255.0f * 2), (float)255.0), (float)0.0);
-            dG = (sG < 128) ? (byte)Math.Max(Math.Min((float)(dG / 255.0f * sG / 255.0f * 255.0f * 2), (float)255.0), (float)0.0) : (byte)Math.Max(Math.Min((float)(255.0f - (255.0f - dG) / 255.0f * (255.0f - sG) / 255.0f * 255.0f * 2), (float)255.0), (float)0.0);
-            dB = (sB < 128) ? (byte)Math.Max(Math.Min((float)(dB / 255.0f * sB / 255.0f * 255.0f * 2), (float)255.0), (float)0.0) : (byte)Math.Max(Math.Min((float)(255.0f - (255.0f - dB) / 255.0f * (255.0f - sB) / 255.0f * 255.0f * 2), (float)255.0), (float)0.0);
+            // Same as HardLight with the operands in the other order, and the branch is
+            // chosen by the destination channel.
+            dR = (dR < 128) ? (byte)Math.Max(Math.Min((float)(dR / 255.0f * sR / 255.0f * 255.0f * 2), (float)255.0), (float)0.0) : (byte)Math.Max(Math.Min((float)(255.0f - (255.0f - dR) / 255.0f * (255.0f - sR) / 255.0f * 255.0f * 2), (float)255.0), (float)0.0);
+            dG = (dG < 128) ? (byte)Math.Max(Math.Min((float)(dG / 255.0f * sG / 255.0f * 255.0f * 2), (float)255.0), (float)0.0) : (byte)Math.Max(Math.Min((float)(255.0f - (255.0f - dG) / 255.0f * (255.0f - sG) / 255.0f * 255.0f * 2), (float)255.0), (float)0.0);
+            dB = (dB < 128) ? (byte)Math.Max(Math.Min((float)(dB / 255.0f * sB / 255.0f * 255.0f * 2), (float)255.0), (float)0.0) : (byte)Math.Max(Math.Min((float)(255.0f - (255.0f - dB) / 255.0f * (255.0f - sB) / 255.0f * 255.0f * 2), (float)255.0), (float)0.0);
             DoInterpolation(sA, sR, sG, sB, ref dA, ref dR, ref dG, ref dB);
         }
 
