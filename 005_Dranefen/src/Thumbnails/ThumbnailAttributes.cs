@@ -68,10 +68,16 @@ namespace Dranefen.Thumbnails
 			patternAttributes.Size = Size;
 			patternAttributes.BackgroundBrush = null;
 
+			Bitmap pattern = ThumbnailCreator.FromFile(patternPath, patternAttributes);
+			if(pattern == null)
+			{
+				return;
+			}
+
 			Array.Resize(ref _patternsPaths, _patternsPaths.Length + 1);
 			_patternsPaths[_patternsPaths.Length - 1] = patternPath;
 
-			Patterns.Add(ThumbnailCreator.FromFile(patternPath, patternAttributes));
+			Patterns.Add(pattern);
 		}
 		public void FastAddPattern(Bitmap patternBitmap)
 		{
