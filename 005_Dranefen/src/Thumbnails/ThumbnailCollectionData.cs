@@ -34,13 +34,17 @@ namespace Dranefen.Thumbnails
 		public void ReadXml(XmlReader reader)
 		{
 			XmlSerializer ser = new XmlSerializer(typeof(ThumbnailData));
+			bool isEmpty = reader.IsEmptyElement;
 			reader.Read();
+			if (isEmpty)
+				return;
 			while (reader.NodeType != XmlNodeType.EndElement)
 			{
 				ThumbnailData user = (ThumbnailData)ser.Deserialize(reader);
 				reader.MoveToContent();
 				Data.Add(user.GetHashCode(), user);
 			}
+			reader.ReadEndElement();
 		}
 		public void WriteXml(XmlWriter writer)
 		{
