@@ -273,6 +273,8 @@ namespace Dranefen.Thumbnails
 					
 				}
 			}
+			graphics.Dispose();
+			imageAttributes.Dispose();
 			bitmap.SetResolution(96,96);
 			return bitmap;
 		}
