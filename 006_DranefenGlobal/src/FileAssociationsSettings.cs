@@ -100,12 +100,21 @@ namespace Dranefen.Global
                 {
                     try
                     {
-                        // Takes the last character of the file name as the icon number:
+                        // A "file,index" value gives the number after the last comma. Otherwise
+                        // takes the last character of the file name as the icon number:
                         // "stub3.ico" gives "stub3" and then 3. A name ending in a letter parses
                         // to 0. An empty name makes Substring throw, which the catch absorbs, and
                         // stubVersion stays 0.
-                        var prevStubFileName = Path.GetFileNameWithoutExtension(prevStubVersion);
-                        int.TryParse(prevStubFileName.Substring(prevStubFileName.Length - 1, 1), out stubVersion);
+                        var commaIndex = prevStubVersion.LastIndexOf(',');
+                        if (commaIndex >= 0)
+                        {
+                            int.TryParse(prevStubVersion.Substring(commaIndex + 1), out stubVersion);
+                        }
+                        else
+                        {
+                            var prevStubFileName = Path.GetFileNameWithoutExtension(prevStubVersion);
+                            int.TryParse(prevStubFileName.Substring(prevStubFileName.Length - 1, 1), out stubVersion);
+                        }
                     }
                     catch { prevStubVersion = null; }
                 }
