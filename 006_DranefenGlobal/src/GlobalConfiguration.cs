@@ -47,7 +47,7 @@ namespace Dranefen.Global
             this.Parameters.SetDefaultParameter("FirstTime", bool.TrueString);
             // Stored as a signed ARGB integer. This opaque dark grey becomes the negative value
             // -15461356.
-            this.Parameters.SetDefaultParameter("SkinBaseColor", Color.FromArgb(20, 20, 20).ToArgb().ToString());
+            this.Parameters.SetDefaultParameter("SkinBaseColor", Color.FromArgb(20, 20, 20).ToArgb().ToString(CultureInfo.InvariantCulture));
             this.Parameters.SetDefaultParameter("CurrentSkinName", new string[] { Environment.GetFolderPath(Environment.SpecialFolder.MyPictures) });
             this.Parameters.SetDefaultEnumParameter("ThumbnailsQuality", ThumbnailQuality.Size256);
             this.Parameters.SetDefaultParameter("UseSameFolderForTempFiles", bool.FalseString);
