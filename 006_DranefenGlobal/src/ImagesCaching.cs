@@ -235,24 +235,24 @@ namespace Dranefen.Global
 						if (cached)
 						{
 							sw.Stop();
-							ticks = sw.ElapsedTicks;
+							ticks = sw.Elapsed.Ticks;
 							ticks_result += ticks;
 							// This is the images left times the average ticks per generated image.
 							// With 10 left and 3 generated images taking 600 ticks in total, the
 							// estimate is 10 × 200 = 2000.
 							Int64 remaining_ticks = ((all_images_count - total_iteration) * (ticks_result / images_iteration));
-							// DateTime's constructor throws outside this range, and zero is
-							// excluded too.
+							// Zero is excluded; the bounds keep the estimate within DateTime's
+							// tick range.
 							if (remaining_ticks > DateTime.MinValue.Ticks &&
 								remaining_ticks < DateTime.MaxValue.Ticks)
 							{
-								DateTime output = new DateTime(remaining_ticks);
-								if (output.Minute < 1)
+								TimeSpan output = new TimeSpan(remaining_ticks);
+								if (output.TotalMinutes < 1)
 									InvokeManager.SetText(time_left, "W ciągu najbliższej minuty operacja powinna się zakończyć.");
-								else if (output.Hour < 1)
-									InvokeManager.SetText(time_left, String.Format("Do zakończenia operacji pozostało {0} minut.", output.Minute));
+								else if (output.TotalHours < 1)
+									InvokeManager.SetText(time_left, String.Format("Do zakończenia operacji pozostało {0} minut.", output.Minutes));
 								else
-									InvokeManager.SetText(time_left, String.Format("Do zakończenia operacji pozostało {0} godzin i {1} minut.", output.Hour, output.Minute));
+									InvokeManager.SetText(time_left, String.Format("Do zakończenia operacji pozostało {0} godzin i {1} minut.", (long)output.TotalHours, output.Minutes));
 							}
 							++images_iteration;
 						}
