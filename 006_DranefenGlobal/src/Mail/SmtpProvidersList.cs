@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
+using System.Net;
 using System.Security;
 using System.Xml.Serialization;
 using Dranefen.General;
@@ -78,6 +79,17 @@ namespace Dranefen.Global.Mail
 
 		void wdp_Error (object sender, WebDataPoster.ExceptionEventArgs e)
 		{
+			// An abort (a new search, or Dispose) is no failure of the search, and the control
+			// may be gone.
+			WebException we = e.Exception as WebException;
+			if (we != null && we.Status == WebExceptionStatus.RequestCanceled)
+				return;
+			if (this.InvokeRequired)
+			{
+				this.Invoke (new EventHandler <WebDataPoster.ExceptionEventArgs> (this.wdp_Error), new object [2] { sender, e });
+				return;
+			}
+			this.SetFtpProviders (null);
 		}
 
 		void FtpProvider_GotResponse (object sender, WebDataPoster.ResponseEventArgs e)
@@ -102,6 +114,10 @@ namespace Dranefen.Global.Mail
 					serializer = new XmlSerializer (typeof (SmtpProviders));
 					reader = new StringReader (response);
 					list = serializer.Deserialize (reader) as SmtpProviders;
+				}
+				catch (InvalidOperationException)
+				{
+					list = null;
 				}
 				finally
 				{
