@@ -94,7 +94,7 @@ namespace Dranefen.Global
 			numImage.Maximum = bitmaps.Length;
 			lblOf.Text = string.Format("of {0}", numImage.Maximum.ToString());
 
-			// With no requested format, the first page's own format is used.
+			// With no requested format, the first page's own format picks the initial selection.
 			if (targetFormat != null) this.targetFormat = targetFormat;
 			else this.targetFormat = images[0].RawFormat;
 
@@ -108,6 +108,11 @@ namespace Dranefen.Global
 			// imageParamsPanel.
 			this.RecreateParamsPanel();
 			this.AddSupportedFilesCollection();
+			if (targetFormat == null)
+			{
+				ImageFormat shown = Dranefen.General.Imaging.Extensions.SupportedImageFormats[((ImageFormatObject)imgCombo.SelectedItem).Title];
+				if (shown.Guid != this.targetFormat.Guid) { this.targetFormat = shown; this.RecreateParamsPanel(); }
+			}
 		}
 
 		#region Gui
