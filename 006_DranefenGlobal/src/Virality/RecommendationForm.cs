@@ -180,6 +180,7 @@ namespace Dranefen.Global.Virality
 			// Runs on every close path, including the title bar, so a pending send is aborted
 			// whenever the form goes away.
 			recommender.Abort();		
+			messageGen.Abort();
 			base.OnClosing(e);
 		}
 
