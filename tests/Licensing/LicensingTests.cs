@@ -180,6 +180,14 @@ namespace Dranefen.Tests
 			}
 			string[] recorded = File.ReadAllLines(Path.Combine(standIn.Store, "recommendations", "recommendations.log"));
 			Assert.Equal(new[] { "bob@example.org", "bob@example.org", "carol@example.org" }, recorded.Select(l => l.Split('\t')[2]));
+
+			// a sender name with an ampersand reaches the server as typed
+			Recommender recommender = new Recommender();
+			bool sent = false;
+			recommender.RecommendationSent += (s, e) => sent = true;
+			recommender.Send("Ann & Bob Lee", "ann@example.org", new[] { "dave@example.org" }, null, true);
+			Assert.True(sent);
+			Assert.Equal("Ann & Bob Lee\tann@example.org\tdave@example.org", File.ReadAllLines(Path.Combine(standIn.Store, "recommendations", "recommendations.log")).Last());
 		}
 
 		[Fact]

@@ -141,19 +141,19 @@ namespace Dranefen.Global.Virality
             // /></Recipients></RecommendationRequest>; the Message element is left out when the
             // message is null or empty.
             string sMessage = @"<RecommendationRequest>";
-            sMessage += string.Format(@"<Sender Name=""{0}"" Email=""{1}"" />", senderName, senderEmail);
+            sMessage += string.Format(@"<Sender Name=""{0}"" Email=""{1}"" />", SecurityElement.Escape(senderName), SecurityElement.Escape(senderEmail));
             sMessage += "<Recipients>";
             
             foreach (string recipientEmail in recipients)
             {
-                sMessage += string.Format("<Recipient Email=\"{0}\" />", recipientEmail);
+                sMessage += string.Format("<Recipient Email=\"{0}\" />", SecurityElement.Escape(recipientEmail));
             }
             
             sMessage += "</Recipients>";
         
             if (!string.IsNullOrEmpty(message))
             {
-                sMessage += string.Format("<Message><![CDATA[{0}]]></Message>", message);
+                sMessage += string.Format("<Message><![CDATA[{0}]]></Message>", message.Replace("]]>", "]]]]><![CDATA[>"));
             }
             
             sMessage += "</RecommendationRequest>";
