@@ -19,7 +19,7 @@ namespace Dranefen.Plugins.Artwork
             {
                 // The radius slider runs 1 to 100, and multiplying by 2.55 maps it onto the 0 to
                 // 255 span, e.g. 50 gives 127.5.
-                byte depthFactor = (byte)(-(this.radiusTrackBar.Value*2.55f));
+                byte depthFactor = (byte)(this.radiusTrackBar.Value*2.55f);
                 // The intensity slider runs 1 to 100, so its value always fits in a byte
                 // unchanged.
                 byte radius = (byte)this.intensityTrackBar.Value;

@@ -221,6 +221,13 @@ namespace Dranefen.Tests
 			Assert.Equal(2, parameters.DetailLevel);
 		}
 
+		// The radius slider runs 1 to 100 onto strengths 0 to 255; the opened editor's 50 gives 127.
+		[Fact]
+		public void GlowEditorMapsItsRadiusSliderOntoTheStrength()
+		{
+			Assert.Equal(127, ((GlowParameters)Effect("DreamGlow").CreateSettingsDialog().Parameters).Strength);
+		}
+
 		static void Nudge(Control control)
 		{
 			foreach (Control c in control.Controls)
