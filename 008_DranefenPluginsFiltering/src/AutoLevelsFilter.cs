@@ -158,7 +158,7 @@ namespace Dranefen.Plugins.Filtering
 						
 			//Prepare to adjust all colors balancing them according to the white point
 			for (int i = 0; i < 256; i++)
-				filterParameters.values[i] = (toatalHistogram[i] - toatalHistogram[0])
+				filterParameters.values[i] = (noPixels == toatalHistogram[0]) ? i : (toatalHistogram[i] - toatalHistogram[0])
 						* (256 - 1) / (noPixels - toatalHistogram[0]);
 			
 			//Soften

@@ -38,6 +38,13 @@ namespace Dranefen.Tests
 		}
 
 		[Fact]
+		public void AutoLevelsLeavesAnAllBlackImageBlack()
+		{
+			Bitmap result = FilterRun.Apply("AutoLevels", new AutoLevelsParameters(255, 8), (x, y) => Color.FromArgb(255, 0, 0, 0));
+			FilterRun.AssertEach(result, (x, y) => Color.Empty, c => Color.FromArgb(255, 0, 0, 0));
+		}
+
+		[Fact]
 		public void AutoColorShiftsTheMeanTowardTheLightSource()
 		{
 			// Mean 200,180,150 under white light: the gaps 55,75,105 less the smallest give +0,+20,+50.
