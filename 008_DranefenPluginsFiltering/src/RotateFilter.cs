@@ -113,8 +113,8 @@ namespace Dranefen.Plugins.Filtering
                         double realY = Math.Sin(rad) * (dx - rcx) + Math.Cos(rad) * (dy - rcy)
                             + rcy;
 
-                        // The cast truncates toward zero. The fractional remainder becomes the
-                        // interpolation weight in smooth mode.
+                        // The cast truncates toward zero. Smooth mode rounds down instead and
+                        // uses the fractional remainder as the interpolation weight.
                         prevX = (int)realX;
                         prevY = (int)realY;
 
@@ -123,6 +123,8 @@ namespace Dranefen.Plugins.Filtering
                             // These are bilinear weights over the four neighbours and they always
                             // sum to 1. With deltaX 0.25 and deltaY 0.5 they are 0.375, 0.125,
                             // 0.375 and 0.125.
+                            prevX = (int)Math.Floor(realX);
+                            prevY = (int)Math.Floor(realY);
                             double deltaX = realX - prevX;
                             double deltaY = realY - prevY;
                             double ideltaX = 1 - deltaX;

@@ -40,6 +40,20 @@ namespace Dranefen.Tests
 		}
 
 		[Fact]
+		public void SmoothRotateBlendsNeighboursUpToTheEdges()
+		{
+			// Columns of greys 100 and 200: each pixel is a blend between the two, or the fill.
+			Color dark = Color.FromArgb(255, 100, 100, 100), light = Color.FromArgb(255, 200, 200, 200);
+			Bitmap result = FilterRun.Apply("Rotate", new RotateParameters(10, Black, Point.Empty, true), (x, y) => x % 2 == 0 ? dark : light);
+			for (int x = 0; x < 40; x++)
+				for (int y = 0; y < 40; y++)
+				{
+					Color c = result.GetPixel(x, y);
+					Assert.True(c == Black || (c.R >= 99 && c.R <= 200), string.Format("{0},{1}: {2}", x, y, c));
+				}
+		}
+
+		[Fact]
 		public void ZoomScalesAboutTheCentre()
 		{
 			Bitmap result = FilterRun.Apply("Zoom", new ZoomParameters(2f, Black, Point.Empty), FilterRun.Sample);
