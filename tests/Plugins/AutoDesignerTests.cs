@@ -86,5 +86,38 @@ namespace Dranefen.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void APageWithNoLayersIsRenderedBlankAndTheRunFinishes()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "templates-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "test.xml"), Template
+                .Replace("</PageTypes>", "<PageType Id='Blank'><Title>Blank</Title><Layers/></PageType></PageTypes>")
+                .Replace("<Page>Cover</Page><Page>Cover</Page>", "<Page>Cover</Page><Page>Blank</Page>"));
+            try
+            {
+                AutoDesignerPluginControllers controllers = new AutoDesignerPluginControllers();
+                controllers.LoadXmlBasedPluginsFromPath(folder);
+                XmlBasedTemplate template = (XmlBasedTemplate)((AutoDesignerPluginController)controllers[new Guid("9a1c2e3f-4b5d-4c6e-8f70-112233445566")]).Instance;
+                template.ItemRequest += (sender, e) => e.Item = new TestFillItem(Color.Red, new Rectangle(0, 0, 60, 40));
+                PagesContainer pages = new PagesContainer();
+                template.FillDefaultPages(pages, null);
+
+                AutoDesignerProcessor processor = new AutoDesignerProcessor();
+                Dictionary<Page, Bitmap> drawings = null;
+                ManualResetEvent finished = new ManualResetEvent(false);
+                processor.ProcessFinished += (sender, e) => { drawings = e.Result; finished.Set(); };
+                processor.ProcessAll(template, pages, null);
+
+                Assert.True(finished.WaitOne(10000));
+                Assert.Equal(2, drawings.Count);
+                Assert.Equal(0, drawings[pages[1]].GetPixel(5, 5).A);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

@@ -277,8 +277,8 @@ namespace Dranefen.PluginServices.AutoDesigner {
             mps.MainCanvas = canvasGraphics;
             mps.TempSurface = canvas;
             mps.Page = page;
-            // A page with no layers never reaches DrawItemsDone. Its canvas is never added to
-            // Drawings, and the finished count never reaches PagesCount.
+            // A page with no layers goes straight to DrawItemsDone, so its empty canvas is
+            // added to Drawings and counted as finished.
             if (page.Layers != null && page.Layers.Count > 0) {
                 // The sorted list, lastDrawnIndex and the layer queue are stored on the instance.
                 // This only works because pages run one at a time on a single-thread page queue.
@@ -363,6 +363,9 @@ namespace Dranefen.PluginServices.AutoDesigner {
                     }, this.processPriority, new object[] { wrk });
                     ++index;
                 }
+            }
+            else {
+                this.DrawItemsDone(mps);
             }
         }
         /// <summary>
