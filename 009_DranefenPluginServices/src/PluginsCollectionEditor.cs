@@ -205,7 +205,8 @@ namespace Dranefen.PluginServices
 		private void EnableMenuItem_Click(object sender, System.EventArgs e)
 		{
 			// inverse current state
-			pluginsList.SelectedItems[0].Checked = !pluginsList.SelectedItems[0].Checked;
+			if (pluginsList.SelectedItems.Count > 0)
+				pluginsList.SelectedItems[0].Checked = !pluginsList.SelectedItems[0].Checked;
 		}
 
 		private void impList_SelectedIndexChanged(object sender, ListViewItemSelectionChangedEventArgs e)
