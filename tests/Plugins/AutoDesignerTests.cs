@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Threading;
+using System.Xml.Serialization;
 using Dranefen.Plugins.AutoDesigner;
 using Dranefen.PluginServices.AutoDesigner;
 using Dranefen.PluginsInterface.AutoDesigner;
@@ -31,6 +32,21 @@ namespace Dranefen.Tests
                 g.Clear(color);
             return new TargetSurface(surface, area.Location);
         }
+    }
+
+    // A layer configuration of the tests' own, as a plugin assembly defines one.
+    public sealed class TestColorConfiguration : ItemConfiguration
+    {
+        public string Color;
+
+        public override ItemConfiguration Clone() { return new TestColorConfiguration { Color = Color }; }
+    }
+
+    // A saved design that holds a user state with a member after it.
+    public class TestSavedState
+    {
+        public TemplateUserState State;
+        public string Name;
     }
 
     public class AutoDesignerTests
@@ -85,6 +101,29 @@ namespace Dranefen.Tests
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void ASavedUserStateReadsBackItsPluginConfigurationsAndTheMembersAfterIt()
+        {
+            TemplateUserState state = new TemplateUserState(new Guid("9a1c2e3f-4b5d-4c6e-8f70-112233445566"), null);
+            state.itemConfigurations.Add("Box", new TestColorConfiguration { Color = "Blue" });
+
+            TestSavedState loaded = RoundTrip(new TestSavedState { State = state, Name = "Cover" });
+            TestSavedState empty = RoundTrip(new TestSavedState { State = new TemplateUserState(), Name = "Blank" });
+
+            Assert.Equal("Blue", ((TestColorConfiguration)loaded.State.itemConfigurations["Box"]).Color);
+            Assert.Equal("Cover", loaded.Name);
+            Assert.Empty(empty.State.itemConfigurations);
+            Assert.Equal("Blank", empty.Name);
+        }
+
+        private static T RoundTrip<T>(T value)
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(T));
+            StringWriter writer = new StringWriter();
+            serializer.Serialize(writer, value);
+            return (T)serializer.Deserialize(new StringReader(writer.ToString()));
         }
 
         [Fact]

@@ -104,7 +104,8 @@ namespace Dranefen.PluginsInterface.AutoDesigner
             pluginGuid = new System.Guid(reader.ReadElementString(ProjectData.strPluginGuid));
 
             // Every child of the item data element is one layer configuration, read until its end
-            // tag.
+            // tag. A state with no configurations writes the element empty, with no end tag.
+            bool noItemData = reader.IsEmptyElement;
             reader.ReadStartElement(ProjectData.strItemData);
 
             while (reader.NodeType != System.Xml.XmlNodeType.EndElement)
@@ -117,11 +118,11 @@ namespace Dranefen.PluginsInterface.AutoDesigner
 
                 reader.ReadStartElement(ProjectData.strElement);
 
-                // The type is resolved only in the executing assembly, so a configuration type
-                // defined in another assembly yields a null type and the serializer constructor
+                // The type is resolved first in the executing assembly, then in the other loaded
+                // assemblies; a type found in none yields null and the serializer constructor
                 // throws.
                 System.Xml.Serialization.XmlSerializer serializer =
-                  new System.Xml.Serialization.XmlSerializer(System.Type.GetType(string.Format("{0}.{1}, {2}", elementNamespace, elementTypeName, System.Reflection.Assembly.GetExecutingAssembly().GetName().Name)));
+                  new System.Xml.Serialization.XmlSerializer(ResolveType(string.Format("{0}.{1}", elementNamespace, elementTypeName)));
 
                 // A deserialized object that is not an ItemConfiguration is stored as null under
                 // its name.
@@ -134,6 +135,38 @@ namespace Dranefen.PluginsInterface.AutoDesigner
                 // data end tag.
                 reader.ReadEndElement();
             }
+
+            // Closes the item data element and then the element that holds this state.
+            if (!noItemData)
+            {
+                reader.ReadEndElement();
+            }
+            reader.ReadEndElement();
+        }
+
+        /// <summary>
+        /// Resolves a type by full name in the executing assembly or any loaded assembly.
+        /// </summary>
+        /// <param name="fullName">The full type name.</param>
+        /// <returns>The type, or null when none is found.</returns>
+        private static System.Type ResolveType(string fullName)
+        {
+            System.Type type = System.Type.GetType(string.Format("{0}, {1}", fullName, System.Reflection.Assembly.GetExecutingAssembly().GetName().Name));
+            if (type != null)
+            {
+                return type;
+            }
+
+            foreach (System.Reflection.Assembly assembly in System.AppDomain.CurrentDomain.GetAssemblies())
+            {
+                type = assembly.GetType(fullName);
+                if (type != null)
+                {
+                    return type;
+                }
+            }
+
+            return null;
         }
 
         /// <summary>
