@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.IO;
 using System.Threading;
 using System.Xml.Serialization;
@@ -46,6 +47,13 @@ namespace Dranefen.Tests
     public class TestSavedState
     {
         public TemplateUserState State;
+        public string Name;
+    }
+
+    // Saved output parameters with a member after them.
+    public class TestSavedParameters
+    {
+        public UserParameters Output;
         public string Name;
     }
 
@@ -116,6 +124,16 @@ namespace Dranefen.Tests
             Assert.Equal("Cover", loaded.Name);
             Assert.Empty(empty.State.itemConfigurations);
             Assert.Equal("Blank", empty.Name);
+        }
+
+        [Fact]
+        public void SavedUserParametersReadBackWithTheMembersAfterThem()
+        {
+            TestSavedParameters loaded = RoundTrip(new TestSavedParameters { Output = new UserParameters(new Size(800, 600), InterpolationMode.HighQualityBicubic), Name = "Web" });
+
+            Assert.Equal(new Size(800, 600), loaded.Output.TargetSize);
+            Assert.Equal(InterpolationMode.HighQualityBicubic, loaded.Output.Interpolation);
+            Assert.Equal("Web", loaded.Name);
         }
 
         private static T RoundTrip<T>(T value)

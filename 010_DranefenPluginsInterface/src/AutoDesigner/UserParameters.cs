@@ -14,6 +14,13 @@ namespace Dranefen.PluginsInterface.AutoDesigner
         private System.Drawing.Drawing2D.InterpolationMode imageInterpolation;
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="UserParameters"/> class for the XML serializer.
+        /// </summary>
+        public UserParameters()
+        {
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="UserParameters"/> class.
         /// </summary>
         /// <param name="targetSize">The final image size.</param>
@@ -78,6 +85,8 @@ namespace Dranefen.PluginsInterface.AutoDesigner
             typeof(System.Drawing.Drawing2D.InterpolationMode),
             reader.ReadElementString("ImageInterpolation")
             );
+
+            reader.ReadEndElement();
         }
 
         /// <summary>
