@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.Text;
+using Dranefen.General;
 using Dranefen.PluginServices;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Automation;
@@ -78,6 +79,17 @@ namespace Dranefen.Tests
                 PluginsManager.LoadPlugins();
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void AVariableKeepsItsParametersThroughBinarySerialization()
+        {
+            Variable variable = new Variable(Guid.NewGuid(), "File", "Name", "Text");
+            variable.Parameters["Length"] = new ParameterValue("8");
+
+            Variable loaded = Base64Encoding.FromBase64<Variable>(Base64Encoding.ToBase64(variable));
+
+            Assert.Equal("8", loaded.Parameters["Length"].Value);
         }
 
         // The plugin assembly: a subclass of TestAutomationPlugin with its rules and variables

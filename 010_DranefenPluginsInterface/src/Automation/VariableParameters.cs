@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Runtime.Serialization;
 
 namespace Dranefen.PluginsInterface.Automation
 {
@@ -9,6 +10,17 @@ namespace Dranefen.PluginsInterface.Automation
 	[Serializable]
 	public sealed class VariableParameters : Hashtable, IReadableVariableParamaters
 	{
+		/// <summary>
+		/// Initializes a new, empty collection of variable parameters.
+		/// </summary>
+		public VariableParameters()
+		{
+		}
+
+		private VariableParameters(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
 		#region IVariableParamaters
 
 		/// <summary>
