@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Xml.Serialization;
@@ -134,6 +135,27 @@ namespace Dranefen.Tests
             Assert.Equal(new Size(800, 600), loaded.Output.TargetSize);
             Assert.Equal(InterpolationMode.HighQualityBicubic, loaded.Output.Interpolation);
             Assert.Equal("Web", loaded.Name);
+        }
+
+        [Fact]
+        public void FractionalStretchAndDpiOfATemplateAreReadAlikeInEveryCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                XmlBasedTemplate template = new XmlBasedTemplate(XmlBasedTemplate.GetXmlDocumentFromString(Template
+                    .Replace("<DpiX>150</DpiX>", "<DpiX>72.5</DpiX>")
+                    .Replace("</GlobalParameters>", "<HorizontalStretch>1.5</HorizontalStretch><VerticalStretch>0.5</VerticalStretch></GlobalParameters>")), new AutoDesignerConfiguration("TestTemplate"), null);
+
+                Assert.Equal(1.5, template.TemplateGlobalParameters.WebSurfaceSizeRatio);
+                Assert.Equal(0.5, template.TemplateGlobalParameters.PrinterSurfaceSizeRatio);
+                Assert.Equal(72.5f, template.TemplateGlobalParameters.PrintSetting.Dpi.HorizontalResolution);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         private static T RoundTrip<T>(T value)

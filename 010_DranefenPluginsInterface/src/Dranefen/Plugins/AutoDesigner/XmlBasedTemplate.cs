@@ -292,10 +292,8 @@ namespace Dranefen.Plugins.AutoDesigner
 				XmlNode node2 = node1.SelectSingleNode("DpiSettings");
 				if (node2 != null)
 				{
-					// float.Parse here uses the current culture, so "72.5" may fail or misread
-					// where the decimal separator is a comma.
-					dpiX = float.Parse(GetStringValue(node2, "DpiX"));
-					dpiY = float.Parse(GetStringValue(node2, "DpiY"));
+					dpiX = float.Parse(GetStringValue(node2, "DpiX"), CultureInfo.InvariantCulture);
+					dpiY = float.Parse(GetStringValue(node2, "DpiY"), CultureInfo.InvariantCulture);
 				}
 				
 				// get paper size data:
@@ -313,11 +311,11 @@ namespace Dranefen.Plugins.AutoDesigner
 			size = Conversions.ParseSize(GetStringValue(node, "Size"));
 			
 			// get stretching
-			double.TryParse(GetStringValue(node, "HorizontalStretch"), out hStretch);
+			double.TryParse(GetStringValue(node, "HorizontalStretch"), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out hStretch);
 			if (hStretch == 0)
 				hStretch = 1;
 			
-			double.TryParse(GetStringValue(node, "VerticalStretch"), out vStretch);
+			double.TryParse(GetStringValue(node, "VerticalStretch"), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out vStretch);
 			if (vStretch == 0)
 				vStretch = 1;
 			
