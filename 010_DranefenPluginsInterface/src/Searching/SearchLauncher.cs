@@ -459,8 +459,9 @@ namespace Dranefen.PluginsInterface.Searching
                                     if (state)
                                     {
                                         // matchedFiles and failedFiles are plain lists that
-                                        // several workers add to with no lock around the call.
-                                        this.matchedFiles.Add(currentFile);
+                                        // several workers add to, so each call locks the list.
+                                        lock (this.matchedFiles)
+                                            this.matchedFiles.Add(currentFile);
                                         OnFoundMatch(this, new SearchResultEventArgs(currentFile));
                                     }
                                 }
@@ -471,7 +472,8 @@ namespace Dranefen.PluginsInterface.Searching
                                     // itself would throw, and the outer handler would report the
                                     // whole search as failed.
                                     var failedRecord = new FailedToAnalyzeItem(currentFile, currentProviderInstances[k].Plugin, e1);
-                                    failedFiles.Add(failedRecord);
+                                    lock (failedFiles)
+                                        failedFiles.Add(failedRecord);
                                     OnFailedToAnalyze(this, new FailedFileSearchEventArgs(currentProviderInstances[k].Plugin, currentFile, e1));
                                 }
                                 finally
@@ -575,6 +577,7 @@ namespace Dranefen.PluginsInterface.Searching
         {
             lock (this)
             {
+                CancelSearch(true);
                 // Clearing a shared list also empties any list reference already handed out
                 // through SourceFiles.
                 if (files != null)
@@ -584,7 +587,6 @@ namespace Dranefen.PluginsInterface.Searching
                 }
                 failedFiles.Clear();
                 this.matchedFiles.Clear();
-                CancelSearch(true);
             }
         }
         /// <summary>
