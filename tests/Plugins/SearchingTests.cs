@@ -43,6 +43,13 @@ namespace Dranefen.Tests
     public class SearchingTests
     {
         [Fact]
+        public void EqualsModeFollowsTheComparisonAskedFor()
+        {
+            Assert.True(new SearchParameters(StringComparison.OrdinalIgnoreCase, TextCompareModes.Equals, true).StringsMatch("Black Cat", "black cat"));
+            Assert.False(new SearchParameters(StringComparison.Ordinal, TextCompareModes.Equals, true).StringsMatch("Black Cat", "black cat"));
+        }
+
+        [Fact]
         public void FindsMatchingFilesOnSeveralThreadsAndCancels()
         {
             string folder = Path.Combine(Path.GetTempPath(), "search-" + Guid.NewGuid().ToString("N"));

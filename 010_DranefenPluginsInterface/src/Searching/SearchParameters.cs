@@ -41,7 +41,7 @@ namespace Dranefen.PluginsInterface.Searching
             switch (textCompareModes)
             {
                 case TextCompareModes.Equals:
-                    return text == compareWith;
+                    return string.Equals(text, compareWith, comparisonType);
                 case TextCompareModes.Contains:
                     return text.IndexOf(compareWith, 0, text.Length, comparisonType) > -1;
             }
