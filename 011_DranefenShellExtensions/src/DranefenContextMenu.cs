@@ -968,7 +968,15 @@ namespace Dranefen.ShellExtensions
         {
             // Compares the lowercased extension against the extension list held in resources. For
             // example, ".JPG" is checked as ".jpg".
-            return Resources.SupportedExtensions.Contains(input.ToLower());
+            string ext = input.ToLower().TrimStart('.');
+            if (ext.Length == 0)
+                return false;
+            foreach (string supported in Resources.SupportedExtensions.ToLower().Split(new char[] { ';' }))
+            {
+                if (supported.Trim().TrimStart('*', '.') == ext)
+                    return true;
+            }
+            return false;
         }
 
         /// <summary>

@@ -120,6 +120,15 @@ namespace Dranefen.Tests
         }
 
         [Fact]
+        public void OnlyTheListedImageExtensionsAreAccepted()
+        {
+            MethodInfo check = typeof(DranefenContextMenu).GetMethod("CheckExtension", BindingFlags.Instance | BindingFlags.NonPublic);
+            Assert.True((bool)check.Invoke(menu, new object[] { ".JPG" }));
+            Assert.False((bool)check.Invoke(menu, new object[] { "" }));
+            Assert.False((bool)check.Invoke(menu, new object[] { ".jp" }));
+        }
+
+        [Fact]
         public void EditOneFileOpensItInTheViewer()
         {
             string a = Image("a.jpg");
