@@ -3,6 +3,7 @@ using System.Text;
 using System.Security;
 using System.Net;
 using System.IO;
+using Dranefen.General;
 
 namespace Dranefen.Update
 {
@@ -63,7 +64,7 @@ namespace Dranefen.Update
                 relativePath = relativePath.Replace('/', '\\');
                 request = (HttpWebRequest)HttpWebRequest.Create(String.Format("{0}/{1}", updateUrl, requestPage));
                 request.Method = "POST";
-                string content = String.Format(Properties.Resources.HttpRequestBodyFormat, userName, password, relativePath, updatesPath);
+                string content = String.Format(Properties.Resources.HttpRequestBodyFormat, Cryptography.SecureStringToString(userName), Cryptography.SecureStringToString(password), relativePath, updatesPath);
                 byte[] buffer = System.Text.Encoding.UTF8.GetBytes(content);
                 request.ContentType = Properties.Resources.HttpRequestBodyContentType;
                 request.ContentLength = buffer.Length;
