@@ -79,6 +79,10 @@ internal sealed class PhotoUploadControl : UserControl
 
     protected override void Dispose (bool disposing)
     {
+        if (disposing)
+        {
+            this.StopUpload ();
+        }
         if (disposing && this.components != null)
         {
             this.components.Dispose ();
@@ -287,6 +291,7 @@ internal sealed class PhotoUploadControl : UserControl
         lock (this.syncRoot)
         {
             this.uploadThread = new Thread (new ThreadStart (this.UploadThreadProc));
+            this.uploadThread.IsBackground = true;
             this.uploadThread.Start ();
         }
     }
