@@ -384,10 +384,11 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 		finally
 		{
 			// delete temporary file
-			if (File.Exists(tempFile))
+			if (File.Exists(tempFile) && File.Exists(currentFilePath))
 			{
 				// After a successful move the temporary file no longer exists, so this only
-				// removes leftovers from a failed or cancelled save.
+				// removes leftovers from a failed or cancelled save. It is kept when
+				// currentFilePath is gone, as it is then the only copy of the picture.
 				File.Delete(tempFile);
 			}
 
@@ -526,7 +527,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 		finally
 		{
 			// delete temporary file
-			if (File.Exists(tempFile))
+			if (File.Exists(tempFile) && File.Exists(currentFilePath))
 			{
 				File.Delete(tempFile);
 			}

@@ -426,11 +426,12 @@ public sealed class SaveImageForm : SkinnedForm
             finally
             {
                 // Runs on success and on failure. The temporary file still exists here only if it
-                // was never moved into place.
+                // was never moved into place. It is kept when _filename is gone, as it is then the
+                // only copy of the picture.
                 this.Cursor = System.Windows.Forms.Cursors.Default;
                 this.Close();
 
-                if( File.Exists( tmpFile ) )
+                if( File.Exists( tmpFile ) && File.Exists( _filename ) )
                 {
                     File.Delete( tmpFile );
                 }
