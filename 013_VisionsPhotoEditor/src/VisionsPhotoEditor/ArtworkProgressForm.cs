@@ -284,7 +284,7 @@ namespace VisionsPhotoEditor
          // _cancelButton
          //
          _cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-         _cancelButton.DialogResult = DialogResult.Cancel;
+         _cancelButton.DialogResult = DialogResult.None;
          _cancelButton.Enabled = false;
          _cancelButton.Image = ImageResources.GetImage08();
          _cancelButton.Location = new Point(303, 48);
