@@ -38,6 +38,21 @@ namespace Dranefen.Tests
                 height.Value = 100;
                 Assert.Equal(new Size(200, 100), dialog.NewSize);
                 Assert.True(dialog.OriginalSizeChanged);
+
+                // Ticking proportions again returns to the original size the spinners show.
+                Gui.Field<Dranefen.GUI.CheckBox>(dialog, "chbKeepProportions").Checked = true;
+                Assert.Equal(800, width.Value);
+                Assert.Equal(new Size(800, 600), dialog.NewSize);
+                Assert.False(dialog.OriginalSizeChanged);
+                // A tiny width keeps the derived height at one pixel.
+                width.Value = 1;
+                Assert.Equal(1, height.Value);
+                Assert.Equal(new Size(1, 1), dialog.NewSize);
+            }
+            using (ResizeDialog tall = new ResizeDialog(new Size(600, 800), true))
+            {
+                Gui.Field<NumericUpDown>(tall, "ntxHeight").Value = 1;
+                Assert.Equal(new Size(1, 1), tall.NewSize);
             }
         }
 
@@ -88,6 +103,15 @@ namespace Dranefen.Tests
                 Mouse(angle, "OnMouseUp", 63, 32, 1);
                 Assert.InRange(angle.Angle, 88, 92);
                 Assert.True(turned > 0);
+                // With steps of 15, a drag just left of the top snaps to 0.
+                angle.AngleSteps = 15;
+                Mouse(angle, "OnMouseDown", 31, 0, 1);
+                Mouse(angle, "OnMouseUp", 31, 0, 1);
+                Assert.Equal(0, angle.Angle);
+
+                // A family can be picked before any font is set.
+                Gui.Field<ComboBox>(font, "fontName_box").SelectedIndex = 0;
+                Assert.NotNull(font.SelectedFont);
 
                 int fontChanges = 0;
                 font.SelectedFontChanged += delegate { fontChanges++; };
@@ -96,6 +120,69 @@ namespace Dranefen.Tests
                 Assert.True(font.SelectedFont.Bold);
                 Assert.Equal(10f, font.SelectedFont.Size);
                 Assert.True(fontChanges >= 2);
+            }
+        }
+
+        [Fact]
+        public void ColorDialogAddsAndRemovesTheSelectedCustomColor()
+        {
+            using (Dranefen.GUI.Dialogs.ColorDialog dialog = new Dranefen.GUI.Dialogs.ColorDialog())
+            {
+                dialog.CustomColors = new System.Collections.Generic.List<Color> { Color.Red, Color.Blue };
+                dialog.Color = Color.Lime;
+                Dranefen.GUI.Button add = Gui.Field<Dranefen.GUI.Button>(dialog, "btnAdd");
+                Assert.True(add.Enabled);
+                Gui.Click(add);
+                Assert.Equal(new[] { Color.Red, Color.Blue, Color.Lime }, dialog.CustomColors);
+
+                // Once confirmed, only the selected colour goes.
+                dialog.Color = Color.Red;
+                Gui.WhileModal(() => { Gui.Click(Gui.Field<Dranefen.GUI.Button>(dialog, "btnRemove")); return 0; }, () =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "CustomMessageBox" && f.Visible);
+                    if (box == null)
+                        return false;
+                    ((Dranefen.GUI.Button)box.Controls.Find("ynYesButton", true)[0]).PerformClick();
+                    return true;
+                });
+                Assert.Equal(new[] { Color.Blue, Color.Lime }, dialog.CustomColors);
+            }
+        }
+
+        [Fact]
+        public void AdvancedColorPickerDrawsThePaletteInTheHueChosenForAGrey()
+        {
+            using (AdvancedColorPicker picker = new AdvancedColorPicker())
+            {
+                picker.Color = Color.Gray;
+                Gui.Field<ColorPicker>(picker, "HuePicker").PickColor(new Point(128, 0));
+                Assert.True(Gui.Near(Gui.Field<Bitmap>(picker, "paletteBitmap").GetPixel(254, 0), Color.Cyan));
+                Gui.Field<NumericUpDown>(picker, "NumDegrees").Value = 120;
+                Assert.True(Gui.Near(Gui.Field<Bitmap>(picker, "paletteBitmap").GetPixel(254, 0), Color.Lime));
+            }
+        }
+
+        [Fact]
+        public void ColorPickerSamplesAtEndInitAndOutlivesAZeroSize()
+        {
+            using (ColorPicker palette = new ColorPicker())
+            {
+                // Built as designer code builds it: the colour is sampled at EndInit, with no change event.
+                int picked = 0;
+                palette.BeginInit();
+                palette.SetColorBrightnessPalette(0, 1);
+                palette.Palette = ColorPicker.PaletteTypes.ColorBrightness;
+                palette.Size = new Size(100, 20);
+                palette.PickedColorChanged += delegate { picked++; };
+                palette.EndInit();
+                Assert.True(Gui.Near(palette.PickedColor, Color.Black));
+                Assert.Equal(0, picked);
+
+                // A zero width leaves no buffer to pick from; a later width builds it again.
+                palette.Width = 0;
+                Assert.Equal(Color.Empty, palette.PickColor(new Point(0, 10)));
+                palette.Width = 100;
+                Assert.True(Gui.Near(palette.PickColor(new Point(99, 10)), Color.Red));
             }
         }
     }

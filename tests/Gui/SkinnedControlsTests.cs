@@ -98,6 +98,11 @@ namespace Dranefen.Tests
                 task.State = TaskPanel.StateTypes.Open;
                 Assert.Equal(120, task.Height);
                 Assert.Equal(2, stateChanges);
+                // Closing an already closed panel keeps its open height.
+                task.State = TaskPanel.StateTypes.Closed;
+                task.State = TaskPanel.StateTypes.Closed;
+                task.State = TaskPanel.StateTypes.Open;
+                Assert.Equal(120, task.Height);
 
                 Assert.Equal(16, progress.Height);
                 progress.Value = 50;
@@ -127,6 +132,7 @@ namespace Dranefen.Tests
         [Fact]
         public void MenuOpensItsItemsAndHeaderAndGroupBoxDraw()
         {
+            Font shared;
             using (Form form = new Form())
             {
                 Dranefen.GUI.Menu menu = Add(form, new Dranefen.GUI.Menu(), 0, 0, 200, 24);
@@ -158,7 +164,13 @@ namespace Dranefen.Tests
                 Gui.Draw(menu).Dispose();
                 Gui.Draw(header).Dispose();
                 Gui.Draw(group).Dispose();
+                shared = new Font(FontFamily.GenericSansSerif, 9f);
+                group.CaptionFont = shared;
+                header.Headers["Plain"] = new Header.HeaderFormat("Plain");
             }
+            // Disposing the controls leaves the caption font and the default font usable.
+            Assert.True(shared.GetHeight() > 0);
+            Assert.True(Control.DefaultFont.GetHeight() > 0);
         }
     }
 }

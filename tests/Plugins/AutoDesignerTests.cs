@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Globalization;
 using System.IO;
 using System.Threading;
+using System.Xml.Serialization;
 using Dranefen.Plugins.AutoDesigner;
 using Dranefen.PluginServices.AutoDesigner;
 using Dranefen.PluginsInterface.AutoDesigner;
@@ -31,6 +34,28 @@ namespace Dranefen.Tests
                 g.Clear(color);
             return new TargetSurface(surface, area.Location);
         }
+    }
+
+    // A layer configuration of the tests' own, as a plugin assembly defines one.
+    public sealed class TestColorConfiguration : ItemConfiguration
+    {
+        public string Color;
+
+        public override ItemConfiguration Clone() { return new TestColorConfiguration { Color = Color }; }
+    }
+
+    // A saved design that holds a user state with a member after it.
+    public class TestSavedState
+    {
+        public TemplateUserState State;
+        public string Name;
+    }
+
+    // Saved output parameters with a member after them.
+    public class TestSavedParameters
+    {
+        public UserParameters Output;
+        public string Name;
     }
 
     public class AutoDesignerTests
@@ -80,6 +105,93 @@ namespace Dranefen.Tests
                     Assert.Equal(Color.Red.ToArgb(), page.GetPixel(5, 5).ToArgb());
                     Assert.Equal(Color.Blue.ToArgb(), page.GetPixel(15, 15).ToArgb());
                 }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ASavedUserStateReadsBackItsPluginConfigurationsAndTheMembersAfterIt()
+        {
+            TemplateUserState state = new TemplateUserState(new Guid("9a1c2e3f-4b5d-4c6e-8f70-112233445566"), null);
+            state.itemConfigurations.Add("Box", new TestColorConfiguration { Color = "Blue" });
+
+            TestSavedState loaded = RoundTrip(new TestSavedState { State = state, Name = "Cover" });
+            TestSavedState empty = RoundTrip(new TestSavedState { State = new TemplateUserState(), Name = "Blank" });
+
+            Assert.Equal("Blue", ((TestColorConfiguration)loaded.State.itemConfigurations["Box"]).Color);
+            Assert.Equal("Cover", loaded.Name);
+            Assert.Empty(empty.State.itemConfigurations);
+            Assert.Equal("Blank", empty.Name);
+        }
+
+        [Fact]
+        public void SavedUserParametersReadBackWithTheMembersAfterThem()
+        {
+            TestSavedParameters loaded = RoundTrip(new TestSavedParameters { Output = new UserParameters(new Size(800, 600), InterpolationMode.HighQualityBicubic), Name = "Web" });
+
+            Assert.Equal(new Size(800, 600), loaded.Output.TargetSize);
+            Assert.Equal(InterpolationMode.HighQualityBicubic, loaded.Output.Interpolation);
+            Assert.Equal("Web", loaded.Name);
+        }
+
+        [Fact]
+        public void FractionalStretchAndDpiOfATemplateAreReadAlikeInEveryCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                XmlBasedTemplate template = new XmlBasedTemplate(XmlBasedTemplate.GetXmlDocumentFromString(Template
+                    .Replace("<DpiX>150</DpiX>", "<DpiX>72.5</DpiX>")
+                    .Replace("</GlobalParameters>", "<HorizontalStretch>1.5</HorizontalStretch><VerticalStretch>0.5</VerticalStretch></GlobalParameters>")), new AutoDesignerConfiguration("TestTemplate"), null);
+
+                Assert.Equal(1.5, template.TemplateGlobalParameters.WebSurfaceSizeRatio);
+                Assert.Equal(0.5, template.TemplateGlobalParameters.PrinterSurfaceSizeRatio);
+                Assert.Equal(72.5f, template.TemplateGlobalParameters.PrintSetting.Dpi.HorizontalResolution);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        private static T RoundTrip<T>(T value)
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(T));
+            StringWriter writer = new StringWriter();
+            serializer.Serialize(writer, value);
+            return (T)serializer.Deserialize(new StringReader(writer.ToString()));
+        }
+
+        [Fact]
+        public void APageWithNoLayersIsRenderedBlankAndTheRunFinishes()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "templates-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "test.xml"), Template
+                .Replace("</PageTypes>", "<PageType Id='Blank'><Title>Blank</Title><Layers/></PageType></PageTypes>")
+                .Replace("<Page>Cover</Page><Page>Cover</Page>", "<Page>Cover</Page><Page>Blank</Page>"));
+            try
+            {
+                AutoDesignerPluginControllers controllers = new AutoDesignerPluginControllers();
+                controllers.LoadXmlBasedPluginsFromPath(folder);
+                XmlBasedTemplate template = (XmlBasedTemplate)((AutoDesignerPluginController)controllers[new Guid("9a1c2e3f-4b5d-4c6e-8f70-112233445566")]).Instance;
+                template.ItemRequest += (sender, e) => e.Item = new TestFillItem(Color.Red, new Rectangle(0, 0, 60, 40));
+                PagesContainer pages = new PagesContainer();
+                template.FillDefaultPages(pages, null);
+
+                AutoDesignerProcessor processor = new AutoDesignerProcessor();
+                Dictionary<Page, Bitmap> drawings = null;
+                ManualResetEvent finished = new ManualResetEvent(false);
+                processor.ProcessFinished += (sender, e) => { drawings = e.Result; finished.Set(); };
+                processor.ProcessAll(template, pages, null);
+
+                Assert.True(finished.WaitOne(10000));
+                Assert.Equal(2, drawings.Count);
+                Assert.Equal(0, drawings[pages[1]].GetPixel(5, 5).A);
             }
             finally
             {
