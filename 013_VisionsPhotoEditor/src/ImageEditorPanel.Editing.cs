@@ -1162,17 +1162,17 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 		MainApplication.ShowHelp(this, ApplicationHelpTopics.PhotoEditor_ImageResize);
 	}
 
-	private void ExportCurrentImage(object sender, ExifChangeEventArgs e)
+	private void OnExifSaveFailed(object sender, ExifChangeEventArgs e)
 	{
 		Bitmap image = GetCurrentItemImage().GetCurrentBitmap();
 		currentFrame.Undo(ref image);
 	}
 
-	private void HandleEmptyExport(object sender, ExifChangeEventArgs e)
+	private void OnExifSaved(object sender, ExifChangeEventArgs e)
 	{
 	}
 
-	private void ExportFilesWithModeOne(object sender, ExifChangeEventArgs e)
+	private void OnExifSaving(object sender, ExifChangeEventArgs e)
 	{
 		// The number of affected files is inserted into the message, and the list is refreshed so
 		// it shows the changed metadata.
@@ -1180,33 +1180,33 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 		RefreshFileList();
 	}
 
-	private void ExportPreviewImage(object sender, ExifChangeEventArgs e)
+	private void OnExifAddFailed(object sender, ExifChangeEventArgs e)
 	{
 		Bitmap image = GetCurrentItemImage().GetCurrentBitmap();
 		currentFrame.Undo(ref image);
 	}
 
-	private void OnEmptyExportAlt(object sender, ExifChangeEventArgs e)
+	private void OnExifAdded(object sender, ExifChangeEventArgs e)
 	{
 	}
 
-	private void ExportFilesWithModeThree(object sender, ExifChangeEventArgs e)
+	private void OnExifDeleting(object sender, ExifChangeEventArgs e)
 	{
 		currentFrame.Push(e.GetExifTags(), e.GetPropertyItems(), ExifOperation.Remove, string.Format(StringTable.GetString(-1715483671), e.GetExifTags().Length));
 		RefreshFileList();
 	}
 
-	private void OnEmptyExportThird(object sender, ExifChangeEventArgs e)
+	private void OnExifDeleted(object sender, ExifChangeEventArgs e)
 	{
 	}
 
-	private void ExportFilesWithModeTwo(object sender, ExifChangeEventArgs e)
+	private void OnExifAdding(object sender, ExifChangeEventArgs e)
 	{
 		currentFrame.Push(e.GetExifTags(), e.GetPropertyItems(), ExifOperation.Merge, string.Format(StringTable.GetString(-1715483709), e.GetExifTags().Length));
 		RefreshFileList();
 	}
 
-	private void ExportBitmapThird(object sender, ExifChangeEventArgs e)
+	private void OnExifDeleteFailed(object sender, ExifChangeEventArgs e)
 	{
 		Bitmap image = GetCurrentItemImage().GetCurrentBitmap();
 		currentFrame.Undo(ref image);

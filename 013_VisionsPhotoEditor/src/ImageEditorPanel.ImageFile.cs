@@ -328,15 +328,15 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 		{
 			renderer = new ExifEditorPanel();
 			renderer.Dock = DockStyle.Fill;
-			renderer.AddSavingHandler(new EventHandler<ExifChangeEventArgs>(ExportFilesWithModeOne));
-			renderer.AddSavedHandler(new EventHandler<ExifChangeEventArgs>(HandleEmptyExport));
-			renderer.AddSaveFailedHandler(new EventHandler<ExifChangeEventArgs>(ExportCurrentImage));
-			renderer.AddAddingHandler(new EventHandler<ExifChangeEventArgs>(ExportFilesWithModeTwo));
-			renderer.AddAddedHandler(new EventHandler<ExifChangeEventArgs>(OnEmptyExportAlt));
-			renderer.AddAddFailedHandler(new EventHandler<ExifChangeEventArgs>(ExportPreviewImage));
-			renderer.AddDeletingHandler(new EventHandler<ExifChangeEventArgs>(ExportFilesWithModeThree));
-			renderer.AddDeletedHandler(new EventHandler<ExifChangeEventArgs>(OnEmptyExportThird));
-			renderer.AddDeleteFailedHandler(new EventHandler<ExifChangeEventArgs>(ExportBitmapThird));
+			renderer.AddSavingHandler(new EventHandler<ExifChangeEventArgs>(OnExifSaving));
+			renderer.AddSavedHandler(new EventHandler<ExifChangeEventArgs>(OnExifSaved));
+			renderer.AddSaveFailedHandler(new EventHandler<ExifChangeEventArgs>(OnExifSaveFailed));
+			renderer.AddAddingHandler(new EventHandler<ExifChangeEventArgs>(OnExifAdding));
+			renderer.AddAddedHandler(new EventHandler<ExifChangeEventArgs>(OnExifAdded));
+			renderer.AddAddFailedHandler(new EventHandler<ExifChangeEventArgs>(OnExifAddFailed));
+			renderer.AddDeletingHandler(new EventHandler<ExifChangeEventArgs>(OnExifDeleting));
+			renderer.AddDeletedHandler(new EventHandler<ExifChangeEventArgs>(OnExifDeleted));
+			renderer.AddDeleteFailedHandler(new EventHandler<ExifChangeEventArgs>(OnExifDeleteFailed));
 			overlayPanel.Controls.Add(renderer);
 		}
 
