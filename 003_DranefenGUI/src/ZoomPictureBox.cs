@@ -209,13 +209,13 @@ namespace Dranefen.GUI
             }
             else
             {
-                float num = this.image.Width * this.zoom;
-                float num2 = this.image.Height * this.zoom;
+                float scaledWidth = this.image.Width * this.zoom;
+                float scaledHeight = this.image.Height * this.zoom;
                 // On each axis, an image smaller than the control is always centred, since Max
                 // with a positive half-gap wins. Otherwise the offset stays between W-w and 0, so
                 // no empty edge shows. An 800-wide image in a 400-wide control gives X in
                 // [-400,0].
-                this.picturePoint = new Point(Math.Max(Math.Min(this.picturePoint.X, 0), (int)((((float)base.Width) - num) / ((base.Width > num) ? 2f : 1f))), Math.Max(Math.Min(this.picturePoint.Y, 0), (int)((((float)base.Height) - num2) / ((base.Height > num2) ? 2f : 1f))));
+                this.picturePoint = new Point(Math.Max(Math.Min(this.picturePoint.X, 0), (int)((base.Width - scaledWidth) / ((base.Width > scaledWidth) ? 2f : 1f))), Math.Max(Math.Min(this.picturePoint.Y, 0), (int)((base.Height - scaledHeight) / ((base.Height > scaledHeight) ? 2f : 1f))));
                 Matrix matrix = new Matrix(this.zoom, 0f, 0f, this.zoom, 0f, 0f);
                 // Translate prepends by default, so it applies before the scale. Dividing by zoom
                 // makes the net shift equal picturePoint in device pixels.

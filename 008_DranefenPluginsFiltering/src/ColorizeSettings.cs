@@ -253,19 +253,19 @@ namespace Dranefen.Plugins.Filtering
 			byte r = 0;
 			byte g = 0;
 			byte b = 0;
-			float num = 0f;
-			float num2 = 1f;
-			float num3 = 1f;
+			float hue = 0f;
+			float saturation = 1f;
+			float value = 1f;
 			if (checkBox_UseHue.Checked)
 			{
-				num = (float)GetHueValue();
+				hue = GetHueValue();
 			}
 			if (checkBox_UseSaturation.Checked)
 			{
-				num2 = (float)GetSaturationValue() / 100f;
+				saturation = GetSaturationValue() / 100f;
 			}
-			ImagingHelpers.HSVtoRGB((double)num, (double)num2, (double)num3, ref r, ref g, ref b);
-			return Color.FromArgb((int)r, (int)g, (int)b);
+			ImagingHelpers.HSVtoRGB(hue, saturation, value, ref r, ref g, ref b);
+			return Color.FromArgb(r, g, b);
 		}
 
 		public override void LoadState(DialogState state)

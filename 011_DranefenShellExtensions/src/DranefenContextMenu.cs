@@ -264,12 +264,12 @@ namespace Dranefen.ShellExtensions
         /// left for derived classes to extend.
         /// </summary>
         [ComRegisterFunction]
-        public static void RegisterServer(string str1)
+        public static void RegisterServer(string registryKey)
         {
         }
 
         [ComUnregisterFunction]
-        public static void UnregisterServer(string str1)
+        public static void UnregisterServer(string registryKey)
         {
         }
 
