@@ -324,7 +324,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 			{
 				// With a renderer the item's own metadata is written into the bitmap; otherwise
 				// EXIF is copied over from originalImage.
-				GetCurrentItemImage().CopyExifToImage(outputImage, true);
+				GetExifEditor().CopyExifToImage(outputImage, true);
 			}
 			else
 			{
@@ -453,7 +453,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 				// merge metadata with image
 				if (renderer != null)
 				{
-					GetCurrentItemImage().CopyExifToImage(outputImage, true);
+					GetExifEditor().CopyExifToImage(outputImage, true);
 				}
 				else
 				{
@@ -581,7 +581,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 
 		if (renderer != null)
 		{
-			GetCurrentItemImage().ClearImage();
+			GetExifEditor().ClearImage();
 		}
 
 		ResetHistory();
@@ -599,7 +599,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 
 		if (renderer != null)
 		{
-			GetCurrentItemImage().LoadImage(currentBitmap);
+			GetExifEditor().LoadImage(currentBitmap);
 		}
 	}
 
@@ -1164,7 +1164,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 
 	private void OnExifSaveFailed(object sender, ExifChangeEventArgs e)
 	{
-		Bitmap image = GetCurrentItemImage().GetCurrentBitmap();
+		Bitmap image = GetExifEditor().GetCurrentBitmap();
 		currentFrame.Undo(ref image);
 	}
 
@@ -1182,7 +1182,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 
 	private void OnExifAddFailed(object sender, ExifChangeEventArgs e)
 	{
-		Bitmap image = GetCurrentItemImage().GetCurrentBitmap();
+		Bitmap image = GetExifEditor().GetCurrentBitmap();
 		currentFrame.Undo(ref image);
 	}
 
@@ -1208,7 +1208,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 
 	private void OnExifDeleteFailed(object sender, ExifChangeEventArgs e)
 	{
-		Bitmap image = GetCurrentItemImage().GetCurrentBitmap();
+		Bitmap image = GetExifEditor().GetCurrentBitmap();
 		currentFrame.Undo(ref image);
 	}
 

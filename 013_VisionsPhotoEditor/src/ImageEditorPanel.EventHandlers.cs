@@ -21,7 +21,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 {
 	private void OnMainLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 	{
-		_Open();
+		BrowseForImage();
 	}
 	private void OnDragOverImage(object sender, DragEventArgs e)
 	{
@@ -54,7 +54,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 	}
 	private void OnRefreshRequested(object sender, EventArgs e)
 	{
-		_Open();
+		BrowseForImage();
 	}
 	private void OnPromptSaveClicked(object sender, EventArgs e)
 	{

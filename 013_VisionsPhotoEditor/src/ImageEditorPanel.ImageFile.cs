@@ -48,7 +48,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 	/// <summary>
 	/// Lets the user choose an image file and opens it.
 	/// </summary>
-	private void _Open()
+	private void BrowseForImage()
 	{
 		using (OpenFileDialog dialog = new OpenFileDialog())
 		{
@@ -426,7 +426,7 @@ public sealed partial class ImageEditorPanel : BaseApplicationPanel
 	/// <summary>
 	/// The EXIF editor showing the image's properties, when it is open.
 	/// </summary>
-	private ExifEditorPanel GetCurrentItemImage()
+	private ExifEditorPanel GetExifEditor()
 	{
 		return renderer;
 	}
