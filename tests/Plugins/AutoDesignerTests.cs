@@ -78,7 +78,10 @@ namespace Dranefen.Tests
         {
             string folder = Path.Combine(Path.GetTempPath(), "templates-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "test.xml"), Template);
+            // A page with no layers is rendered blank, and the run still finishes.
+            File.WriteAllText(Path.Combine(folder, "test.xml"), Template
+                .Replace("</PageTypes>", "<PageType Id='Blank'><Title>Blank</Title><Layers/></PageType></PageTypes>")
+                .Replace("</DefaultPages>", "<Page>Blank</Page></DefaultPages>"));
             try
             {
                 AutoDesignerPluginControllers controllers = new AutoDesignerPluginControllers();
@@ -97,8 +100,9 @@ namespace Dranefen.Tests
                 processor.ProcessAll(template, pages, null);
 
                 Assert.True(finished.WaitOne(10000));
-                Assert.Equal(2, drawings.Count);
-                foreach (Bitmap page in drawings.Values)
+                Assert.Equal(3, drawings.Count);
+                Assert.Equal(0, drawings[pages[2]].GetPixel(5, 5).A);
+                foreach (Bitmap page in new[] { drawings[pages[0]], drawings[pages[1]] })
                 {
                     Assert.Equal(new Size(60, 40), page.Size);
                     Assert.Equal(150f, page.HorizontalResolution);
@@ -164,39 +168,6 @@ namespace Dranefen.Tests
             StringWriter writer = new StringWriter();
             serializer.Serialize(writer, value);
             return (T)serializer.Deserialize(new StringReader(writer.ToString()));
-        }
-
-        [Fact]
-        public void APageWithNoLayersIsRenderedBlankAndTheRunFinishes()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "templates-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "test.xml"), Template
-                .Replace("</PageTypes>", "<PageType Id='Blank'><Title>Blank</Title><Layers/></PageType></PageTypes>")
-                .Replace("<Page>Cover</Page><Page>Cover</Page>", "<Page>Cover</Page><Page>Blank</Page>"));
-            try
-            {
-                AutoDesignerPluginControllers controllers = new AutoDesignerPluginControllers();
-                controllers.LoadXmlBasedPluginsFromPath(folder);
-                XmlBasedTemplate template = (XmlBasedTemplate)((AutoDesignerPluginController)controllers[new Guid("9a1c2e3f-4b5d-4c6e-8f70-112233445566")]).Instance;
-                template.ItemRequest += (sender, e) => e.Item = new TestFillItem(Color.Red, new Rectangle(0, 0, 60, 40));
-                PagesContainer pages = new PagesContainer();
-                template.FillDefaultPages(pages, null);
-
-                AutoDesignerProcessor processor = new AutoDesignerProcessor();
-                Dictionary<Page, Bitmap> drawings = null;
-                ManualResetEvent finished = new ManualResetEvent(false);
-                processor.ProcessFinished += (sender, e) => { drawings = e.Result; finished.Set(); };
-                processor.ProcessAll(template, pages, null);
-
-                Assert.True(finished.WaitOne(10000));
-                Assert.Equal(2, drawings.Count);
-                Assert.Equal(0, drawings[pages[1]].GetPixel(5, 5).A);
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
         }
     }
 }
