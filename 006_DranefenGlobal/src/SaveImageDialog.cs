@@ -111,7 +111,11 @@ namespace Dranefen.Global
 			if (targetFormat == null)
 			{
 				ImageFormat shown = Dranefen.General.Imaging.Extensions.SupportedImageFormats[((ImageFormatObject)imgCombo.SelectedItem).Title];
-				if (shown.Guid != this.targetFormat.Guid) { this.targetFormat = shown; this.RecreateParamsPanel(); }
+				if (shown.Guid != this.targetFormat.Guid)
+				{
+					this.targetFormat = shown;
+					this.RecreateParamsPanel();
+				}
 			}
 		}
 
