@@ -223,7 +223,10 @@ namespace Dranefen.GUI
         public override void Collapse(bool ignoreChildren)
         {
             base.Collapse(ignoreChildren);
-            getFolderData(this).IsExpanded = false;
+            // As in Expand, folder data may not be present yet while the node is loading.
+            ExtendedFolderData folderData = getFolderData(this);
+            if (folderData != null)
+                folderData.IsExpanded = false;
         }
 
         /// <summary>
@@ -771,8 +774,12 @@ namespace Dranefen.GUI
                 {
                     RootFolderTreeNode rootFolder = e.Node as RootFolderTreeNode;
 
-                    RemoveRoot(rootFolder.Path);
-                    OnNodeRootLoadingFailed(this, new RootNodeLoadingFailedEventArgs(rootFolder, e.Error));
+                    // Raised on the loader thread, so the tree is changed on the UI thread.
+                    Dranefen.General.InvokeManager.Generic.InvokeMethod(this, delegate()
+                    {
+                        RemoveRoot(rootFolder.Path);
+                        OnNodeRootLoadingFailed(this, new RootNodeLoadingFailedEventArgs(rootFolder, e.Error));
+                    });
                 });
                 folder.MaxLoadingDepth = maxLoadingDepth;
                 folder.LoadEmptyFolders = loadAll;

@@ -90,5 +90,32 @@ namespace Dranefen.Tests
                 TreeFiles.Delete(cache);
             }
         }
+
+        [Fact]
+        public void CollapsesAFolderStillLoadingAndDropsARootThatFailsOnTheUiThread()
+        {
+            string cache = Path.Combine(Path.GetTempPath(), "gtc" + Guid.NewGuid().ToString("N"));
+            FolderTreeView tree = null;
+            try
+            {
+                using (UiHost ui = Show(cache, () => tree = new FolderTreeView()))
+                {
+                    // A node whose folder details have not loaded yet.
+                    FolderTreeNode loading = new FolderTreeNode(new RootFolderTreeNode(cache, new[] { "*.png" }, System.Threading.ThreadPriority.Normal));
+                    ui.Do(delegate { tree.Nodes.Add(loading); loading.Collapse(false); tree.Nodes.Clear(); });
+
+                    int uiThread = ui.Do(() => System.Threading.Thread.CurrentThread.ManagedThreadId), failedOn = 0;
+                    ui.Do(delegate { tree.RootsFailedToLoad += delegate { failedOn = System.Threading.Thread.CurrentThread.ManagedThreadId; }; });
+                    ui.Do(() => tree.AddRoot(Path.Combine(cache, "missing"), new[] { "*.png" }, 2, false));
+                    Assert.True(ui.WaitFor(() => failedOn != 0));
+                    Assert.Equal(uiThread, failedOn);
+                    Assert.Equal(0, ui.Do(() => tree.Nodes.Count));
+                }
+            }
+            finally
+            {
+                TreeFiles.Delete(cache);
+            }
+        }
     }
 }
