@@ -107,11 +107,11 @@ namespace Dranefen.GUI
 				if (dragArgs.Data.GetDataPresent(typeof(List<string>))) return true;
 			}
 
-			// A string array counts under PathsList as well, just like a file drop.
+			// A string array counts under PathsList as well.
 			if (HasDropDataType(ImageDropDataTypes.PathsList, imageDropDataType)
 				&& dragArgs.Data.GetDataPresent(typeof(string[]))) return true;
 
-			if (HasDropDataType(ImageDropDataTypes.PathsList, imageDropDataType)
+			if (HasDropDataType(ImageDropDataTypes.SystemFileDrop, imageDropDataType)
 				&& dragArgs.Data.GetDataPresent(DataFormats.FileDrop)) return true;
 
 			if (HasDropDataType(ImageDropDataTypes.DirectoryNode, imageDropDataType)

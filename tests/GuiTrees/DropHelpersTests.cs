@@ -28,6 +28,7 @@ namespace Dranefen.Tests
                 DataObject files = new DataObject(DataFormats.FileDrop, new[] { alpha, beta, Path.Combine(root, "Empty", "notes.txt") });
                 Assert.Equal(new[] { "a1.png", "a2.png", "b1.png" }, Dropped(files, Dranefen.GUI.General.ImageDropDataTypes.All));
                 Assert.Empty(Dropped(files, Dranefen.GUI.General.ImageDropDataTypes.Path));
+                Assert.Equal(new[] { "a1.png", "a2.png", "b1.png" }, Dropped(files, Dranefen.GUI.General.ImageDropDataTypes.SystemFileDrop));
 
                 Assert.Equal(new[] { "b1.png" }, Dropped(new List<string> { beta }, Dranefen.GUI.General.ImageDropDataTypes.PathsList));
 
