@@ -111,5 +111,14 @@ namespace Dranefen.Tests
 			Assert.Equal(0, secondProgress);
 			Assert.Equal(new Size(160, 160), second.DownloadedPhoto.Size);
 		}
+
+		// A photo of a set keeps the time it was last updated.
+		[Fact]
+		public void ReadsThePhotoSetPhotosLastUpdate()
+		{
+			System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(PhotoSetPhoto), new System.Xml.Serialization.XmlRootAttribute("photo"));
+			PhotoSetPhoto photo = (PhotoSetPhoto)serializer.Deserialize(new StringReader("<photo id=\"7\" lastupdate=\"1000000000\" />"));
+			Assert.Equal(2001, photo.LastUpdate.Year);
+		}
 	}
 }

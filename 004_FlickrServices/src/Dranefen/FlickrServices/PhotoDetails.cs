@@ -305,7 +305,6 @@ namespace Dranefen.FlickrServices
 		[XmlAttribute("originalformat")]
 		public string OriginalFormat;
 
-		[XmlAttribute("lastupdate")]
 		public DateTime DateUpload
 		{
 			// Parsed again on every read. RawDateUpload is expected to hold a Unix timestamp.
@@ -318,6 +317,7 @@ namespace Dranefen.FlickrServices
 			get{ return Dates.MySqlDateTimeToDate(RawDateTaken); }
 		}
 
+		[XmlAttribute("lastupdate")]
 		public string RawLastUpdate;
 
 		public DateTime LastUpdate
