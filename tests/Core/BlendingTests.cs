@@ -53,6 +53,17 @@ namespace Dranefen.Tests
             Assert.Equal(191, screened.GetPixel(0, 0).R);
         }
 
+        // Draw adds the input's alpha to the output's: a transparent input leaves it as it was.
+        [Fact]
+        public void DrawRaisesTheOutputAlphaByTheInputs()
+        {
+            byte a = 0, r = 0, g = 0, b = 0;
+            Blenders.Draw(0, 255, 255, 255, ref a, ref r, ref g, ref b, 1);
+            Assert.Equal(0, a);
+            Blenders.Draw(128, 255, 255, 255, ref a, ref r, ref g, ref b, 1);
+            Assert.Equal(128, a);
+        }
+
         // Overlay branches on the destination: a dark source over a light destination screens.
         [Fact]
         public void OverlayFollowsTheDestination()

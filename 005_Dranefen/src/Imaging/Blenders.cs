@@ -312,9 +312,9 @@ namespace Dranefen.Imaging
 			// Input alpha 255 replaces the colour outright, and 0 leaves it unchanged. Values in
 			// between interpolate linearly, and results truncate toward zero.
 			float normalizedInputAlpha = inputAlpha / 255f;
-			// Output alpha grows by the input's transparency, 255 minus its alpha, and is capped
-			// at 255. An opaque input therefore leaves output alpha unchanged.
-			outputAlpha = (byte)Math.Min(outputAlpha + 255 - inputAlpha, 255);
+			// Output alpha grows by the input's alpha and is capped at 255. A transparent input
+			// therefore leaves output alpha unchanged.
+			outputAlpha = (byte)Math.Min(outputAlpha + inputAlpha, 255);
 			outputRed = (byte)((outputRed * (1 - normalizedInputAlpha)) + (inputRed * normalizedInputAlpha));
 			outputGreen = (byte)((outputGreen * (1 - normalizedInputAlpha)) + (inputGreen * normalizedInputAlpha));
 			outputBlue = (byte)((outputBlue * (1 - normalizedInputAlpha)) + (inputBlue * normalizedInputAlpha));
