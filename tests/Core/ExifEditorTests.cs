@@ -100,6 +100,11 @@ namespace Dranefen.Tests
                     ExifTag flash = ExifEditor.AvailableTags.Find(t => t.ID == (int)EXIFIDCodes.ExifFlash);
                     Assert.Equal(3, flash.Sections[2].MaskStart);
                     Assert.Equal("Auto mode", Array.Find(flash.Sections[2].Values, v => v.Raw == "3").Value);
+                    // A tag from the file that gives no type takes it from the image and keeps its sections.
+                    ExifTag untyped = new ExifTag();
+                    untyped.Sections = flash.Sections;
+                    ExifTag.CompleteTagFromProperty(ref untyped, editor.GetPropertyByID(EXIFIDCodes.ExifFlash));
+                    Assert.Same(flash.Sections, untyped.Sections);
 
                     editor.SetProperty((int)EXIFIDCodes.ImageDescription, "Changed", EncodingType.ASCII);
                     editor.SetProperty((int)EXIFIDCodes.Artist, "Someone", EncodingType.ASCII);

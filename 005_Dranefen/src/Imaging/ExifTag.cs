@@ -78,7 +78,7 @@ namespace Dranefen.Imaging
 
         /// <summary>
         /// Fills a tag loaded from the definition file with the type and id of the actual property,
-        /// keeping its title and any edit mode set in the file.
+        /// keeping its title, its sections and any edit mode set in the file.
         /// </summary>
         public static void CompleteTagFromProperty(ref ExifTag tag, PropertyItem property)
         {
@@ -94,8 +94,6 @@ namespace Dranefen.Imaging
                 tag.ID = property.Id;
 
             tag.Type = (EXIFPropertyTypes)property.Type;
-            // Sections are always dropped here, even when the definition file supplied them.
-            tag.Sections = null;
             tag.EncodeAs = EncodingType.ASCII;
 
             // Only an edit mode left at the enum's default value is replaced from the property
