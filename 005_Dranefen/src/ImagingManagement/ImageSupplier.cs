@@ -18,15 +18,19 @@ namespace Dranefen.ImagingManagement
         public static ReadOnlyManagedImage RequestImageForRead(IImageConsumer requestingConsumer, string imagePath)
         {
             ReadOnlyManagedImage outImage = null;
-            if (readImages.ContainsKey(imagePath))
+            // Requests may come from several threads; the lookup and the add are one step.
+            lock (readImages)
             {
-                outImage = readImages[imagePath];
-                outImage.Attach(requestingConsumer);
-            }
-            else
-            {
-                outImage = new ReadOnlyManagedImage(imagePath, requestingConsumer);
-                readImages.Add(imagePath, outImage);
+                if (readImages.ContainsKey(imagePath))
+                {
+                    outImage = readImages[imagePath];
+                    outImage.Attach(requestingConsumer);
+                }
+                else
+                {
+                    outImage = new ReadOnlyManagedImage(imagePath, requestingConsumer);
+                    readImages.Add(imagePath, outImage);
+                }
             }
             return outImage;
         }
@@ -34,15 +38,19 @@ namespace Dranefen.ImagingManagement
         public static ReadWriteManagedImage RequestImageForWrite(IImageConsumer requestingConsumer, string imagePath)
         {
             ReadWriteManagedImage outImage = null;
-            if (writeImages.ContainsKey(imagePath))
+            // Requests may come from several threads; the lookup and the add are one step.
+            lock (writeImages)
             {
-                outImage = writeImages[imagePath];
-                outImage.Attach(requestingConsumer);
-            }
-            else
-            {
-                outImage = new ReadWriteManagedImage(imagePath, requestingConsumer);
-                writeImages.Add(imagePath, outImage);
+                if (writeImages.ContainsKey(imagePath))
+                {
+                    outImage = writeImages[imagePath];
+                    outImage.Attach(requestingConsumer);
+                }
+                else
+                {
+                    outImage = new ReadWriteManagedImage(imagePath, requestingConsumer);
+                    writeImages.Add(imagePath, outImage);
+                }
             }
             return outImage;
         }
