@@ -20,7 +20,8 @@ namespace Dranefen.Plugins.Filtering {
 		/// </summary>
 		private const string NUMBER_FORMAT = "{0}";
 
-		int prevRVal, prevGVal, prevBVal;
+		// The sliders' starting values, set before their handlers are attached.
+		int prevRVal = 8, prevGVal = 8, prevBVal = 8;
 		/// <summary>
 		/// Set while a handler moves the other sliders. The handlers those moves fire then skip
 		/// propagation, so only the slider the user moved raises settings-changed, and only once.

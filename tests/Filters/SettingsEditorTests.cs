@@ -77,6 +77,17 @@ namespace Dranefen.Tests
 			Assert.Equal(saved, loaded);
 		}
 
+		// With Stick checked, the first move of a slider moves the others by the same step.
+		[Fact]
+		public void PosterizeStickMovesTheOtherSlidersByTheSameStep()
+		{
+			PluginSettingsEditor editor = FilterRun.Plugin("Posterize").CreateSettingsDialog();
+			((Dranefen.GUI.CheckBox)editor.Controls.Find("checkStick", true)[0]).Checked = true;
+			((TrackBarBase)editor.Controls.Find("trackR", true)[0]).Value = 10;
+			Dranefen.Plugins.Filtering.PosterizeParameters parameters = (Dranefen.Plugins.Filtering.PosterizeParameters)editor.Parameters;
+			Assert.Equal(new byte[] { 10, 10, 10 }, new[] { parameters.RedLevels, parameters.GreenLevels, parameters.BlueLevels });
+		}
+
 		static void Nudge(Control control)
 		{
 			foreach (Control c in control.Controls)
