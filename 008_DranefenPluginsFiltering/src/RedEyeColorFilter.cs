@@ -68,8 +68,8 @@ namespace Dranefen.Plugins.Filtering {
 				// (61+40)/2 is 50, so red becomes 50 and green and blue keep their values.
 				if ( (float) *( pixel + 2 ) > (float) *pixel + values[ 0 ] ) {
 					*( pixel + 2 ) = (byte) Math.Min( ( *( pixel + 1 ) + *pixel ) / 2 * values[ 1 ], 255 );
-					*( pixel + 1 ) = (byte) ( *( pixel + 1 ) * values[ 1 ] );
-					*( pixel + 0 ) = (byte) ( *( pixel + 0 ) * values[ 1 ] );
+					*( pixel + 1 ) = (byte) Math.Min( *( pixel + 1 ) * values[ 1 ], 255 );
+					*( pixel + 0 ) = (byte) Math.Min( *( pixel + 0 ) * values[ 1 ], 255 );
 				}
 			}
 

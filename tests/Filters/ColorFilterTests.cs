@@ -152,6 +152,11 @@ namespace Dranefen.Tests
 			Func<int, int, Color> image = (x, y) => x < 20 ? eye : skin;
 			Bitmap result = FilterRun.Apply("RedEye", new RedEyeParameters(63.75f, 1f), image);
 			FilterRun.AssertEach(result, image, c => c == eye ? Color.FromArgb(255, 50, 61, 40) : skin);
+
+			// A factor above 1 brightens green and blue up to 255, not past it.
+			Func<int, int, Color> bright = (x, y) => Color.FromArgb(255, 255, 200, 40);
+			result = FilterRun.Apply("RedEye", new RedEyeParameters(40f, 1.5f), bright);
+			FilterRun.AssertEach(result, bright, c => Color.FromArgb(255, 180, 255, 60));
 		}
 
 		[Fact]
