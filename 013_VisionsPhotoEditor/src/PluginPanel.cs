@@ -128,8 +128,11 @@ internal sealed class PluginPanel : UserControl
 	{
 		Cursor = Cursors.WaitCursor;
 		// Existing category rows are dropped before reloading, so calling this twice never
-		// duplicates categories.
+		// duplicates categories; they are disposed with their handles and thumbnails.
+		Control[] rows = new Control[ controlsList.Controls.Count ];
+		controlsList.Controls.CopyTo( rows, 0 );
 		controlsList.Controls.Clear( );
+		foreach ( Control row in rows ) row.Dispose( );
 
 		// Получаем словарь доступных категорий
 		CategoriesContainer categories = pluginControllers.GetCategories( interfaceType );
@@ -160,7 +163,10 @@ internal sealed class PluginPanel : UserControl
 	public void LoadPlugins( CategorizedPluginControllers pluginControllers, Bitmap bitmap, bool keepImages )
 	{
 		Cursor = Cursors.WaitCursor;
+		Control[] rows = new Control[ controlsList.Controls.Count ];
+		controlsList.Controls.CopyTo( rows, 0 );
 		controlsList.Controls.Clear( );
+		foreach ( Control row in rows ) row.Dispose( );
 
 		List<string> types = new List<string>( );
 

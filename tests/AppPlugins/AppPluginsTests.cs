@@ -156,7 +156,7 @@ namespace Dranefen.Tests
 		public void FilterChosenInItsTabIsPreviewedAppliedToTheSelectionAndUndone()
 		{
 			WriteImage(200, 100);
-			bool hoverOpened = true, previewOnly = false;
+			bool hoverOpened = true, previewOnly = false, oldRowDisposed = false;
 			Size thumbnail = Size.Empty;
 			Color applied = Color.Empty, outside = Color.Empty, undone = Color.Empty;
 			Run(() => { },
@@ -184,7 +184,18 @@ namespace Dranefen.Tests
 					Gui.Click(Field<Control>(editor, "undoButton"));
 					undone = Pixel(editor.GetPreviewBitmap(), 150, 50);
 					return true;
+				},
+				editor =>
+				{
+					// Loading the plugins anew disposes the old category rows.
+					Control panel = Field<Control>(editor, "fourthState");
+					Control row = Field<Control>(panel, "controlsList").Controls[0];
+					panel.GetType().GetMethod("LoadPlugins", new[] { typeof(CategorizedPluginControllers), typeof(Bitmap), typeof(bool) })
+						.Invoke(panel, new object[] { PluginsManager.FilteringPlugins, null, false });
+					oldRowDisposed = row.IsDisposed;
+					return true;
 				});
+			Assert.True(oldRowDisposed);
 			Assert.False(hoverOpened);
 			Assert.True(thumbnail.Width > 1 && thumbnail.Height > 1, thumbnail.ToString());
 			Assert.True(previewOnly);
