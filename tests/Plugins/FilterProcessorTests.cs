@@ -85,6 +85,17 @@ namespace Dranefen.Tests
             // The abort is reported from the band's own thread, which may end after Apply returns.
             System.Threading.SpinWait.SpinUntil(() => aborted > 0, 5000);
             Assert.Equal(1, aborted);
+
+            // A filter failing on the caller's own thread leaves the processor idle and the image
+            // free, so the next run has nothing to abort.
+            Bitmap small = PluginTestHelpers.Filled(16, 16, Orange);
+            processor = new FilterProcessor(small);
+            processor.FilterAborted += delegate { aborted++; };
+            Assert.Throws<InvalidOperationException>(() => processor.Apply(new TestFailingFilter(), null, null, true));
+            Assert.Equal(ProcessStates.Idle, processor.FilterState);
+            processor.Apply(new TestInvertFilter(), null, null, true);
+            Assert.Equal(1, aborted);
+            Assert.Equal(Inverted, small.GetPixel(5, 5));
         }
     }
 }
