@@ -109,8 +109,14 @@ namespace Dranefen.GUI
             });
             this.node.NodeRemoved += new EventHandler<TreeNodeEventArgs>(delegate(object sender, TreeNodeEventArgs e)
             {
+                // Raised on the loader's thread like the other loader events, so the node is
+                // removed on the UI thread.
                 if (Parent != null)
-                    Parent.Nodes.Remove(this);
+                    Dranefen.General.InvokeManager.Generic.InvokeMethod(TreeView, delegate()
+                    {
+                        if (Parent != null)
+                            Parent.Nodes.Remove(this);
+                    });
             });
 
             // Set our default back color

@@ -24,11 +24,12 @@ namespace Dranefen.GUI
     EventHandler<ContentChangedEventArgs> contentChanged;
 
     /// <summary>
-    /// Stops refreshing from disk changes, for a root taken out of its tree (the tree nodes it
-    /// would refresh are gone).
+    /// Stops loading and refreshing from disk changes, for a root taken out of its tree (the tree
+    /// nodes it would fill or refresh are gone).
     /// </summary>
     internal void StopFollowingDisk()
     {
+      AbortLoading();
       FileSystemWatchers.FileSystemContentChanged -= contentChanged;
       if (refreshTimer != null) refreshTimer.Dispose();
       refreshTimer = null;

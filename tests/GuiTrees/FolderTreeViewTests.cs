@@ -94,6 +94,7 @@ namespace Dranefen.Tests
         [Fact]
         public void CollapsesAFolderStillLoadingAndDropsARootThatFailsOnTheUiThread()
         {
+            string root = TreeFiles.Make();
             string cache = Path.Combine(Path.GetTempPath(), "gtc" + Guid.NewGuid().ToString("N"));
             FolderTreeView tree = null;
             try
@@ -110,10 +111,23 @@ namespace Dranefen.Tests
                     Assert.True(ui.WaitFor(() => failedOn != 0));
                     Assert.Equal(uiThread, failedOn);
                     Assert.Equal(0, ui.Do(() => tree.Nodes.Count));
+
+                    // Roots cleared while their folders still load stop loading: nothing reaches
+                    // their nodes, which have left the tree.
+                    BaseFolderTreeNode cleared = ui.Do(() =>
+                    {
+                        tree.AddRoot(root, new[] { "*.png" }, 2, false);
+                        BaseFolderTreeNode logical = ((FolderTreeNode)tree.Nodes[0]).LogicalNode;
+                        tree.ClearRoots();
+                        return logical;
+                    });
+                    System.Threading.Thread.Sleep(1000);
+                    Assert.NotEqual(NodeLoadingState.Full, cleared.LoadingState);
                 }
             }
             finally
             {
+                TreeFiles.Delete(root);
                 TreeFiles.Delete(cache);
             }
         }
