@@ -137,7 +137,8 @@ namespace Dranefen.Plugins.Filtering
 				 float bottom = 0;
 				 
 				 int a = (int)Math.Floor(regions[i]);
-				 int b = (int)Math.Floor(regions[i+1]);
+				 // The last region takes in 255, as its lookup entries do.
+				 int b = (int)Math.Floor(regions[i+1]) + (i == nColors - 1 ? 1 : 0);
 				 for(int j = a; j < b; j++)
 				 {
 					top += j * probabilities[j];
@@ -151,6 +152,8 @@ namespace Dranefen.Plugins.Filtering
 			  for(int i = 1; i < nColors; i++)
 			  {
 				 float boundaryValue = (Reconstants[i-1] + Reconstants[i]) / 2f;
+				 // A boundary beside an empty region stays where it is.
+				 if (Single.IsNaN(boundaryValue)) continue;
 				 maxMovement = Math.Max(Math.Abs(regions[i] - boundaryValue), maxMovement);
 				 regions[i] = boundaryValue;
 			  }

@@ -84,6 +84,11 @@ namespace Dranefen.Tests
 			Assert.Equal(2, reds.Count);
 			Assert.Equal(3, greens.Count);
 			Assert.Equal(4, blues.Count);
+
+			// Two flat colours leave most levels' regions empty: each colour keeps its own value.
+			result = FilterRun.Apply("Posterize", new PosterizeParameters(8, 8, 8), (x, y) => x < 20 ? Color.FromArgb(255, 40, 40, 40) : Color.White);
+			Assert.Equal(Color.FromArgb(255, 40, 40, 40), result.GetPixel(5, 5));
+			Assert.Equal(Color.FromArgb(255, 255, 255, 255), result.GetPixel(35, 5));
 		}
 	}
 }
