@@ -112,6 +112,43 @@ namespace Dranefen.Tests
 			Assert.Equal(new Size(160, 160), second.DownloadedPhoto.Size);
 		}
 
+		// A download that fails or is aborted ends like any other, so the downloader can be used
+		// again; one that is not cached is read from its first byte.
+		[Fact]
+		public void EndsFailedAndAbortedDownloadsAndGivesAnUncachedOneFromItsStart()
+		{
+			FlickrConnector connector = new FlickrConnector("key", "secret", "free-token");
+			string id = FlickrPhotoUploader.UploadPhoto(connector, new MemoryStream(NoisyJpeg(4)), "Field", null, null, 1, 1, 1);
+			string url = photosUrl + id + ".jpg";
+
+			FlickrPhotoDownloader missing = new FlickrPhotoDownloader(connector, id, photosUrl + "missing.jpg", CachingModes.None);
+			int finished = 0;
+			missing.DownloadFinished += (sender, e) => finished++;
+			missing.DownloadPhotoAndWait();
+			missing.DownloadPhotoAndWait();
+			Assert.Equal(2, finished);
+			Assert.Null(missing.DownloadedPhotoStream);
+
+			FlickrPhotoDownloader aborted = new FlickrPhotoDownloader(connector, id, url, CachingModes.None);
+			bool abort = true;
+			aborted.DownloadProgress += (sender, e) => { if (abort) aborted.Abort(); };
+			aborted.DownloadPhotoAndWait();
+			Assert.Null(aborted.DownloadedPhotoStream);
+			abort = false;
+			aborted.DownloadPhotoAndWait();
+			Assert.NotNull(aborted.DownloadedPhotoStream);
+
+			FlickrPhotoDownloader uncached = new FlickrPhotoDownloader(connector, id, url, CachingModes.None);
+			ManualResetEvent done = new ManualResetEvent(false);
+			uncached.DownloadFinished += (sender, e) => done.Set();
+			uncached.BeginPhotoDownload();
+			Assert.True(done.WaitOne(10000));
+			byte[] start = new byte[2];
+			uncached.DownloadedPhotoStream.Read(start, 0, 2);
+			// A JPEG's first two bytes.
+			Assert.Equal(new byte[] { 0xFF, 0xD8 }, start);
+		}
+
 		// A photo of a set keeps the time it was last updated.
 		[Fact]
 		public void ReadsThePhotoSetPhotosLastUpdate()

@@ -132,7 +132,7 @@ namespace Dranefen.FlickrServices
                     // DownloadedPhotoStream.
                     state.Photo = null;
                     state.Request.Abort();
-                    SignalTransfersComplete();
+                    SetFinishedTransfer();
                     return;                    
                 }
                 Retry(state);
@@ -166,8 +166,8 @@ namespace Dranefen.FlickrServices
                 // we have to accumulate until n is zero (which means the connection terminated)
                 if (n > 0) 
                 {
-                    // An abort is only noticed after a read completes, and it signals waiters
-                    // without raising DownloadFinished or clearing transferringPhoto.
+                    // An abort is only noticed after a read completes; it ends the transfer
+                    // like a failure, with no stream.
                     if (state.Abort != true)
                     {
                         // We have more data so go get it
@@ -182,7 +182,8 @@ namespace Dranefen.FlickrServices
                     else
                     {
                         // The buffered bytes are discarded here and nothing is cached.
-                        SignalTransfersComplete();
+                        state.Request.Abort();
+                        SetFinishedTransfer();
                         return;
                     }
                 }
@@ -198,7 +199,7 @@ namespace Dranefen.FlickrServices
                 {
                     state.Photo = null;
                     state.Request.Abort();
-                    SignalTransfersComplete();
+                    SetFinishedTransfer();
                     return;                    
                 }
                 Retry(state);
@@ -230,6 +231,8 @@ namespace Dranefen.FlickrServices
             this.photoStream = state.Photo;
             if (this.photoStream != null)
             {
+                // Rewound so readers start at the first byte, cached or not.
+                this.photoStream.Seek(0, SeekOrigin.Begin);
                 StoreStreamInCache(this.connector, this.photoStream, this.url, this.cacheID, this.cachingMode);
             }
             
