@@ -12,6 +12,8 @@ namespace Dranefen.Tests
         private const int Size = 256 * 1024;
         private readonly HttpListener listener = new HttpListener();
         private readonly string url;
+        // Set when the client broke off a "/slow" response before its end.
+        private readonly ManualResetEvent brokenOff = new ManualResetEvent(false);
 
         // Serves Size bytes (byte i = i % 251) in 8 KB pieces; "/slow" pauses between pieces.
         public StreamDownloaderTests()
@@ -43,7 +45,7 @@ namespace Dranefen.Tests
                             }
                             context.Response.Close();
                         }
-                        catch (Exception) { }
+                        catch (Exception) { brokenOff.Set(); }
                     }
                 }
                 catch (Exception) { }
@@ -84,6 +86,13 @@ namespace Dranefen.Tests
             Assert.True(aborted.WaitOne(10000));
             Assert.True(downloader.Aborted);
             Assert.Null(downloader.DownloadedStream);
+            Assert.False(downloader.IsDownloading);
+            // The connection is closed, so the server can't finish sending.
+            Assert.True(brokenOff.WaitOne(5000));
+
+            // A URL that can't be requested fails at once and leaves the downloader free.
+            downloader = new StreamDownloader("http://[bad");
+            Assert.ThrowsAny<UriFormatException>(() => downloader.BeginDownload());
             Assert.False(downloader.IsDownloading);
         }
     }

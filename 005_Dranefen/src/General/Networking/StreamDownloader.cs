@@ -159,6 +159,7 @@ namespace Dranefen.General.Networking {
                     return;
                 }
 
+                state.webRequest.Abort();
                 EndOfDownload(true);
                 return;
             }
@@ -273,6 +274,12 @@ namespace Dranefen.General.Networking {
                     downloadedStream = null;
                     throw;
                 }
+            }
+            catch (Exception exc) {
+                // A request that can't be made or started (a malformed URL) ends the download
+                // here, so the downloader can be used again.
+                if (!(exc is ThreadAbortException)) EndOfDownload(false);
+                throw;
             }
             finally {
                 if(response != null)
