@@ -3,6 +3,8 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Net.Mail;
+using System.Threading;
+using System.Threading.Tasks;
 using Dranefen.General.Mail;
 using netDumbster.smtp;
 using Xunit;
@@ -46,7 +48,25 @@ namespace Dranefen.Tests
                 Assert.Equal("Photo", received.Subject);
                 Assert.Equal("me@example.com", received.FromAddress.Address);
                 Assert.Contains("photo.png", received.Data);
+
+                // A waiting send from a thread whose context is busy waiting (a UI thread's)
+                // still ends.
+                MailMessage second = new MailMessage { Subject = "Again", Body = "Text." };
+                second.To.Add("you@example.com");
+                Task send = Task.Run(delegate
+                {
+                    SynchronizationContext.SetSynchronizationContext(new HeldContext());
+                    composer.Send(second, true);
+                });
+                Assert.True(send.Wait(20000));
+                Assert.Equal(2, server.ReceivedEmailCount);
             }
+        }
+
+        // Keeps what is posted to it, as a thread blocked in a wait does.
+        private sealed class HeldContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback callback, object state) { }
         }
 
         [Fact]

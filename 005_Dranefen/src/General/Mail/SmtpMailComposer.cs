@@ -142,7 +142,12 @@ namespace Dranefen.General.Mail
             // Cleared before SendAsync so a signal left from an earlier send cannot release this
             // wait.
             sendDone.Reset();
+            // A waiting caller's own context (a UI thread's) can't run the completion while it
+            // waits, so the completion is then left to a pool thread.
+            SynchronizationContext context = SynchronizationContext.Current;
+            if (wait) SynchronizationContext.SetSynchronizationContext(null);
             smtpClient.SendAsync(message, new SmtpMessageState(this.account, message, wait));
+            SynchronizationContext.SetSynchronizationContext(context);
 
             // With wait true the caller blocks until the completion handler signals.
             if (wait)
