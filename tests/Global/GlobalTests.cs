@@ -332,7 +332,16 @@ namespace Dranefen.Tests
 					Find<Dranefen.GUI.Button>(recipients, "ok_btn").PerformClick();
 					return true;
 				}))
-					ImageMailer.SendImages(new[] { picture }, null, EmailSendMethod.SMTPServer, false, true);
+				using (Form owner = new Form())
+				{
+					// Called from another thread, the send is carried over to the owner's thread
+					// with its method and watermark.
+					owner.Show();
+					System.Threading.Thread worker = new System.Threading.Thread(delegate() { ImageMailer.SendImages(new[] { picture }, owner, EmailSendMethod.SMTPServer, false, true); });
+					worker.Start();
+					while (!worker.Join(10))
+						Application.DoEvents();
+				}
 				smtp.Kill();
 			}
 

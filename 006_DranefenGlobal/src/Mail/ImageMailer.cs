@@ -26,7 +26,7 @@ namespace Dranefen.Global.Mail
         /// Has the shape of the two-argument SendImages overload, so the call can be marshalled
         /// onto the owner's UI thread.
         /// </summary>
-        private delegate void CallSendImages(string[] imagePaths, Control owner);        
+        private delegate void CallSendImages(string[] imagePaths, Control owner, EmailSendMethod method, bool confirm, bool setWatermark);        
         
         #endregion
 
@@ -184,7 +184,7 @@ namespace Dranefen.Global.Mail
             // from another thread is posted to the owner's thread and this call then ends.
             if (owner != null && owner.InvokeRequired)
             {
-                owner.Invoke(new CallSendImages(SendImages), new object[] { imagePaths, owner });
+                owner.Invoke(new CallSendImages(SendImages), new object[] { imagePaths, owner, method, confirm, setWatermark });
                 return;
             }
 
