@@ -32,6 +32,14 @@ namespace Dranefen.Tests
 
             Assert.Equal("from worker", text);
             Assert.False(enabled);
+
+            // A posted call's result comes later, so a result type that can't hold the pending
+            // call gets its default.
+            int ran = 0;
+            Assert.Equal(0, InvokeManager.Generic.BeginInvokeMethod<int>(box, new ParameterizedInvokeHandler<int>(delegate(object[] args) { return ++ran; }), 5));
+            Assert.Equal(0, InvokeManager.Generic.BeginInvokeMethod<int>(box, new InvokeHandler<int>(delegate { return ++ran; })));
+            form.Invoke(new InvokeHandler(delegate { }));
+            Assert.Equal(2, ran);
             form.Invoke(new InvokeHandler(form.Close));
             ui.Join(5000);
         }

@@ -831,8 +831,8 @@ namespace Dranefen.General
                 ParameterizedInvokeHandler<T> method
             )
             {
-                // Starts an asynchronous call, so T receives the BeginInvoke result, not the
-                // delegate's value, when a marshal is needed.
+                // Starts an asynchronous call, so T receives the BeginInvoke result where it can
+                // hold it, or default(T), not the delegate's value, when a marshal is needed.
                 return InvokeMethod<T>(control, method, true, new object[] { });
             }
 
@@ -852,7 +852,8 @@ namespace Dranefen.General
                 params object[] args
             )
             {
-                // Same caveat: off the UI thread the value returned is the IAsyncResult cast to T.
+                // Same caveat: off the UI thread the value returned is the IAsyncResult where T
+                // can hold it, or default(T).
                 return InvokeMethod<T>(control, method, true, args);
             }
 
@@ -917,8 +918,8 @@ namespace Dranefen.General
                 InvokeHandler<T> method
             )
             {
-                // Off the UI thread T receives the IAsyncResult from BeginInvoke; on the UI thread
-                // it receives the delegate's actual result.
+                // Off the UI thread T receives the IAsyncResult from BeginInvoke where it can hold
+                // it, or default(T); on the UI thread it receives the delegate's actual result.
                 return InvokeMethod<T>(control, method, true);
             }
 
@@ -1016,9 +1017,10 @@ namespace Dranefen.General
                         if (async)
                         {
                             // A null args array reaches the delegate with no arguments.
-                            // BeginInvoke returns an IAsyncResult, so the cast to T holds only
-                            // when T can hold that IAsyncResult.
-                            return (T)control.BeginInvoke(method);
+                            // BeginInvoke returns an IAsyncResult, not the delegate's result, so T
+                            // receives it where T can hold it and default(T) otherwise.
+                            object pending = control.BeginInvoke(method);
+                            return pending is T ? (T)pending : default(T);
                         }
                         else
                         {
@@ -1031,11 +1033,12 @@ namespace Dranefen.General
                         {
                             // The array is wrapped in another array so the delegate receives the
                             // whole array as its single parameter, not spread across several
-                            // parameters. The cast caveat for BeginInvoke applies here too.
-                            return (T)control.BeginInvoke(
+                            // parameters. BeginInvoke's IAsyncResult is handed on as above.
+                            object pending = control.BeginInvoke(
                                 method,
                                 new object[] { args }
                             );
+                            return pending is T ? (T)pending : default(T);
                         }
                         else
                         {
@@ -1107,10 +1110,10 @@ namespace Dranefen.General
                 {
                     if (async)
                     {
-                        // BeginInvoke returns an IAsyncResult, not the delegate's result, so this
-                        // cast succeeds only when T can hold that IAsyncResult; otherwise it
-                        // throws InvalidCastException.
-                        return (T)control.BeginInvoke(method);
+                        // BeginInvoke returns an IAsyncResult, not the delegate's result, so T
+                        // receives it where T can hold it and default(T) otherwise.
+                        object pending = control.BeginInvoke(method);
+                        return pending is T ? (T)pending : default(T);
                     }
                     else
                     {
