@@ -41,7 +41,8 @@ namespace Dranefen.GUI
 			{
 				string _value;
 				// Replaces the selection rather than merging; a null value clears it. A duplicate
-				// path in value makes Add throw.
+				// path in value makes Add throw. The folders ticked before are unticked first.
+				UpdateAllNodesState();
 				_selectedPaths = new Dictionary<string, bool>();
 
 				if (value != null)
@@ -194,7 +195,10 @@ namespace Dranefen.GUI
 				OnSelectedPathsChanged(this, EventArgs.Empty);
 			}
 			else
+			{
 				HandleUnParse(node);
+				OnSelectedPathsChanged(this, EventArgs.Empty);
+			}
 		}
 
 		private void EnsureChildNodes(DirectoryNode node)

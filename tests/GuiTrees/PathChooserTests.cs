@@ -42,9 +42,17 @@ namespace Dranefen.Tests
                     // Ticking the parent covers its subfolders; unticking one leaves the others.
                     ui.Do(delegate { node.Checked = true; });
                     Assert.Equal(new[] { top }, ui.Do(() => chooser.SelectedPaths.ToArray()));
+                    int changes = 0;
+                    ui.Do(delegate { chooser.SelectedPathsChanged += delegate { changes++; }; });
                     ui.Do(delegate { children["Alpha"].Checked = false; });
                     Assert.Equal(new[] { top + "\\Beta", top + "\\Empty" }, ui.Do(() => chooser.SelectedPaths.OrderBy(p => p).ToArray()));
                     Assert.True(ui.Do(() => node.Grayed && !node.Checked));
+                    Assert.True(changes > 0);
+
+                    // A new selection replaces the ticks on screen too.
+                    ui.Do(delegate { chooser.SelectedPaths = new string[0]; });
+                    Assert.Empty(ui.Do(() => chooser.SelectedPaths));
+                    Assert.False(ui.Do(() => children["Beta"].Checked || children["Empty"].Checked));
                 }
             }
             finally
