@@ -60,6 +60,10 @@ namespace Dranefen.Tests
                     });
                     Assert.Equal(new[] { Path.Combine(root, "Beta", "Gamma") }, clicked.ToArray());
                     Assert.Equal(2, ui.Do(() => Find<FolderSuggestResultControl>(list).Count()));
+
+                    // The next search disposes the items of the last one.
+                    ui.Do(delegate { box.Text = "bet"; });
+                    Assert.True(ui.WaitFor(() => results["Alpha"].IsDisposed && results["Beta"].IsDisposed));
                 }
             }
             finally

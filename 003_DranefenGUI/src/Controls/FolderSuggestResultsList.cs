@@ -46,9 +46,10 @@ namespace Dranefen.GUI.Controls
         private void suggestControl_SearchStopped(object sender, EventArgs e)
         {
             // Hides the list and drops all result items when the search is stopped from the
-            // suggest box.
+            // suggest box; disposing an item takes it out of the list.
             Visible = false;
-            itemsList.Controls.Clear();
+            while (itemsList.Controls.Count > 0)
+                itemsList.Controls[0].Dispose();
         }
 
         public int MaxItems
@@ -258,7 +259,8 @@ namespace Dranefen.GUI.Controls
             this.SuspendLayout();
             _searching = true;
             // Results from the previous search are dropped before new ones arrive.
-            itemsList.Controls.Clear();
+            while (itemsList.Controls.Count > 0)
+                itemsList.Controls[0].Dispose();
             topLeftBox.Visible = false;
             loadingIcon.Visible = true;
             headerText.Text = "Searching ...";
