@@ -92,8 +92,8 @@ namespace Dranefen.GUI
             TabbedPanelsHost host = relatedPanel.Host as TabbedPanelsHost;
             if (host.SelectTabOnDragEnter)
             {
-                // Leaving the button clears the selection with a null tab, so a drag that passes
-                // over several tabs leaves none selected.
+                // Leaving the button drops its pending selection, so a drag that only passes
+                // over a tab does not select it; a tab already selected stays selected.
                 host.SetIdleControl(null);
             }
             base.OnDragLeave(e);
