@@ -23,8 +23,8 @@ namespace Dranefen.Global.Mail
         #region Helpers
 
         /// <summary>
-        /// Has the shape of the two-argument SendImages overload, so the call can be marshalled
-        /// onto the owner's UI thread.
+        /// Has the shape of the five-argument SendImages overload, so the call can be marshalled
+        /// onto the owner's UI thread with all its settings.
         /// </summary>
         private delegate void CallSendImages(string[] imagePaths, Control owner, EmailSendMethod method, bool confirm, bool setWatermark);        
         

@@ -902,18 +902,22 @@ namespace Dranefen.PluginServices.Filtering
                         OnFilterProcessed(this, EventArgs.Empty);
                     }
                 }
-                catch
+                catch (Exception exception)
                 {
                     // A failure on this thread ends the run here: the timer and the surfaces are
                     // released and the processor is Idle again, so the next Apply has no run left
-                    // to abort.
-                    if (this.timer != null) this.timer.Dispose();
-                    if (this.currentProcessState != null)
+                    // to abort. An abort of this thread (a waiting caller) leaves running bands
+                    // their surfaces.
+                    if (!(exception is ThreadAbortException))
                     {
-                        if (this.currentProcessState.Info.Source != null) this.currentProcessState.Info.Source.Dispose();
-                        if (this.currentProcessState.Info.Dest != null) this.currentProcessState.Info.Dest.ReleaseSurface();
+                        if (this.timer != null) this.timer.Dispose();
+                        if (this.currentProcessState != null)
+                        {
+                            if (this.currentProcessState.Info.Source != null) this.currentProcessState.Info.Source.Dispose();
+                            if (this.currentProcessState.Info.Dest != null) this.currentProcessState.Info.Dest.ReleaseSurface();
+                        }
+                        this.state = ProcessStates.Idle;
                     }
-                    this.state = ProcessStates.Idle;
                     throw;
                 }
                 finally
