@@ -129,6 +129,11 @@ namespace Dranefen.Tests
 			Assert.Equal(2, finished);
 			Assert.Null(missing.DownloadedPhotoStream);
 
+			// A URL that can't be requested fails at once, every time, and not as a transfer still running.
+			FlickrPhotoDownloader malformed = new FlickrPhotoDownloader(connector, id, "http://[bad", CachingModes.None);
+			Assert.ThrowsAny<UriFormatException>(() => malformed.DownloadPhotoAndWait());
+			Assert.ThrowsAny<UriFormatException>(() => malformed.DownloadPhotoAndWait());
+
 			FlickrPhotoDownloader aborted = new FlickrPhotoDownloader(connector, id, url, CachingModes.None);
 			bool abort = true;
 			aborted.DownloadProgress += (sender, e) => { if (abort) aborted.Abort(); };

@@ -357,6 +357,14 @@ namespace Dranefen.FlickrServices
                     throw new FlickrException(9999, "General exception:" + generalExc.Message + "]");
                 }
             }
+            catch (Exception exc)
+            {
+                // A request that can't be made or started (a malformed URL) ends the transfer
+                // here, so the object can be used again; after a thread abort the callbacks end it.
+                if (!(exc is ThreadAbortException))
+                    this.transferringPhoto = false;
+                throw;
+            }
             finally
             {
                 if (webResponse != null)
