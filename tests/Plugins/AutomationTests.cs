@@ -1,9 +1,11 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.Text;
+using System.Threading;
 using Dranefen.General;
 using Dranefen.PluginServices;
 using Dranefen.PluginsInterface;
@@ -37,7 +39,8 @@ namespace Dranefen.Tests
         private const string Rules =
             "<rules><rule type='Action' key='Rename' name='Rename file' group='Files'><description>Renames</description>" +
             "<property name='Pattern' defaultValue='{0}' type='string' invertedOutput='false' platform='TextBoxWithVariables'><description>New name</description></property>" +
-            "<property name='Quality' defaultValue='90' type='int' invertedOutput='false' platform='RangedInteger' min='1' max='100'/></rule>" +
+            "<property name='Quality' defaultValue='90' type='int' invertedOutput='false' platform='RangedInteger' min='1' max='100'/>" +
+            "<property name='Strength' defaultValue='1' type='double' invertedOutput='false' platform='RangedDouble' min='0.5' max='2.5'/></rule>" +
             "<rule type='Condition' key='IsLarge' name='Is large' group='Files'><description>Checks the size</description>" +
             "<property name='Unit' defaultValue='KB' type='string' invertedOutput='false' platform='MultiValue'><range>KB</range><range>MB</range></property></rule></rules>";
 
@@ -55,11 +58,17 @@ namespace Dranefen.Tests
             {
                 WritePluginAssembly(folder);
                 PluginsManager.LoadPlugins(folder);
-                AvailableRule[] rules = PluginsManager.AutomationPlugins.AllRules.Cast<AvailableRule>().ToArray();
+                // The embedded bounds are read alike where a comma separates decimals.
+                CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                AvailableRule[] rules;
+                try { rules = PluginsManager.AutomationPlugins.AllRules.Cast<AvailableRule>().ToArray(); }
+                finally { Thread.CurrentThread.CurrentCulture = culture; }
 
                 Assert.Equal(new[] { "Rename", "IsLarge" }, rules.Select(r => r.Method));
-                Assert.Equal(new[] { "Pattern", "Quality" }, rules[0].AvailableProperties.Cast<AvailableRuleProperty>().Select(p => p.Name));
+                Assert.Equal(new[] { "Pattern", "Quality", "Strength" }, rules[0].AvailableProperties.Cast<AvailableRuleProperty>().Select(p => p.Name));
                 Assert.Equal(100d, ((AvailableRangedRuleProperty)rules[0].AvailableProperties[1]).UpperBound);
+                Assert.Equal(2.5, ((AvailableRangedRuleProperty)rules[0].AvailableProperties[2]).UpperBound);
                 Assert.Equal(new object[] { "KB", "MB" }, ((AvailableMultiValueRuleProperty)rules[1].AvailableProperties[0]).Values.ToArray());
                 Assert.Equal(RuleType.Condition, rules[1].Type);
 

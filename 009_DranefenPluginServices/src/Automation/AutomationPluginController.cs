@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Drawing;
+using System.Globalization;
 using System.Reflection;
 using System.Collections;
 using Dranefen.PluginsInterface;
@@ -77,10 +78,10 @@ namespace Dranefen.PluginServices.Automation
 									XmlAttribute @min = n.Attributes["min"];
 									XmlAttribute max = n.Attributes["max"];
 									// A missing bound stays open-ended, so min defaults to
-									// double.MinValue and max to double.MaxValue. Parsing uses the
-									// current culture.
-									double lower = @min != null ? double.Parse(@min.Value) : double.MinValue;
-									double upper = max != null ? double.Parse(max.Value) : double.MaxValue;
+									// double.MinValue and max to double.MaxValue. The bounds are
+									// read in the invariant culture, as the embedded data is written.
+									double lower = @min != null ? double.Parse(@min.Value, CultureInfo.InvariantCulture) : double.MinValue;
+									double upper = max != null ? double.Parse(max.Value, CultureInfo.InvariantCulture) : double.MaxValue;
 									this.LoadRangedProperty(props, name, defaultValue, description, type, inverted, platform, lower, upper);
 									break;
 								case EditPlatforms.MultiValue:
@@ -190,8 +191,8 @@ namespace Dranefen.PluginServices.Automation
 								case VariableEditPlatforms.RangedPercentage:
 									XmlAttribute @min = n.Attributes["min"];
 									XmlAttribute max = n.Attributes["max"];
-									double lower = @min != null ? double.Parse(@min.Value) : double.MinValue;
-									double upper = max != null ? double.Parse(max.Value) : double.MaxValue;
+									double lower = @min != null ? double.Parse(@min.Value, CultureInfo.InvariantCulture) : double.MinValue;
+									double upper = max != null ? double.Parse(max.Value, CultureInfo.InvariantCulture) : double.MaxValue;
 									this.LoadRangedVariable(av, n, parameterDescription, editPlatform, lower, upper);
 									break;
 
